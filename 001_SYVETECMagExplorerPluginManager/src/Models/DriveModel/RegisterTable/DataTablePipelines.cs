@@ -1,0 +1,9 @@
+namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable
+{
+    using System.Collections.Immutable;
+    using System.Web;
+
+    using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
+    using SYVETEC.MagExplorer.PluginManager.Models.protocols;
+    using SYVETEC.MagExplorer.Utilities.Utilities;
+}

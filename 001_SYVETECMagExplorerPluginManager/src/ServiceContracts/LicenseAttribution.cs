@@ -1,0 +1,45 @@
+using SYVETEC.MagExplorer.PluginManager.Models.licenses;
+using SYVETEC.MagExplorer.PluginManager.Utilities.Collections;
+using SYVETEC.MagExplorer.Utilities.Collections;
+using System;
+
+namespace SYVETEC.MagExplorer.PluginManager.ServiceContracts;
+
+/// <summary>
+/// Immutable description of one third-party library's licence, set once in the constructor.
+/// </summary>
+public class LicenseAttribution
+{
+    string libraryName;
+    string libraryVersion;
+    string copyright;
+    string licenseType;
+    Uri licenseUrl;
+    public LicenseAttribution(string libraryName, string libraryVersion, string copyright, string licenseType, Uri licenseUrl)
+    {
+        this.libraryName = libraryName;
+        this.libraryVersion = libraryVersion;
+        this.copyright = copyright;
+        this.licenseType = licenseType;
+        this.licenseUrl = licenseUrl;
+    }
+
+    public string LibraryName => libraryName;
+    public string LibraryVersion => libraryVersion;
+    public string Copyright => copyright;
+    public string LicenseType => licenseType;
+    public Uri LicenseUrl => licenseUrl;
+
+    /// <summary>
+    /// Returns an empty string rather than null when no licence text can be built for this
+    /// attribution.
+    /// </summary>
+    public string GetText()
+    {
+        if (ISoftwareLicense.ForAttribution(this) is { } license)
+        {
+            return license.TransformText();
+        }
+        return "";
+    }
+}

@@ -1,0 +1,11 @@
+namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.ParIO.Registers;
+
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.SelectionJsonConverters;
+
+/// <summary>
+/// Register which contains multiple predefined states.
+/// </summary>
+[PolymorphicChildJsonConverter(typeof(SecretSelectionRegisterJsonConverter))]
+public record SecretSelectionRegister(uint RegisterID, string RegisterName, string UserID, HashSet<Uri> Path, long Value, long Default, DriveDataItem.RegisterAttributes RegisterAttributes, SelectionList Selections)
+    : FileRegister(RegisterID, RegisterName, UserID, Path, Value, Default, RegisterAttributes);
