@@ -124,7 +124,7 @@ public interface IArchiveEntry
 
     long CompressedLength { get; }
 
-    ValueTask<(byte[], R)> ReadAndHashAsync<R>(Func<Stream, Task<R>> inputStream);
+    ValueTask<(byte[] hash, R data)> ReadAndHashAsync<R>(Func<Stream, Task<R>> inputStream);
 
     ValueTask<byte[]> ReadAndHashAsync(Func<Stream, Task> inputStream);
 

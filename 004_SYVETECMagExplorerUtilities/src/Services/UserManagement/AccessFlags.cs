@@ -1,10 +1,12 @@
 namespace SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 /// <summary>
-/// Read | Write equals 3. No member is named for 0.
+/// Read | Write equals 3.
 /// </summary>
 [Flags]
 public enum AccessFlags
 {
+    None = 0,
     Read = 1,
-    Write = 2
+    Write = 2,
+    ReadWrite = Read | Write
 }

@@ -141,12 +141,12 @@ public readonly record struct Permissions : IEnumerable<Permission>
 	{
 		// Sized to the largest defined value plus one, e.g. a maximum of 5 gives 6 bits; negative
 		// or out-of-range values passed to Get/Set throw.
-		PermissionMap = new(Enum.GetValues<Permission>().Max() + 1);
+		PermissionMap = new((int)Enum.GetValues<Permission>().Max() + 1);
 	}
 
 	public Permissions(Permission permission)
 	{
-		PermissionMap = new(Enum.GetValues<Permission>().Max() + 1);
+		PermissionMap = new((int)Enum.GetValues<Permission>().Max() + 1);
 		SetPermission(permission);
 	}
 
@@ -161,7 +161,7 @@ public readonly record struct Permissions : IEnumerable<Permission>
 
 	public Permissions(ReadOnlySpan<Permission> permissions)
 	{
-		PermissionMap = new(Enum.GetValues<Permission>().Max() + 1);
+		PermissionMap = new((int)Enum.GetValues<Permission>().Max() + 1);
 		foreach (var permission in permissions)
 		{
 			SetPermission(permission);

@@ -4,6 +4,11 @@ namespace SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 
 public readonly record struct User(string Name, ImmutableHashSet<Group> Groups)
 {
+    /// <summary>
+    /// A default User (such as Users.Noone) has no group set, and reads as having no groups.
+    /// </summary>
+    public ImmutableHashSet<Group> Groups { get => field ?? []; init => field = value; } = Groups;
+
     public User(string name) : this(name, ImmutableHashSet.Create<Group>()) { }
 
     public bool HasPermission(Permission permission) => Groups.Any(group => group.HasPermission(permission));

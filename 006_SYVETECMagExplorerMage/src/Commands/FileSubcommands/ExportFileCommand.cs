@@ -22,7 +22,7 @@ public class ExportFileCommand : RootAsyncCommand<ExportFileCommand.Settings>
         // given.
         if (settings.UserName.Length > 0)
         {
-            this.ActiveUser.Su(settings.UserName);
+            this.ActiveUser.SwitchUser(settings.UserName);
         }
 
         var task = await rootDriveFactory

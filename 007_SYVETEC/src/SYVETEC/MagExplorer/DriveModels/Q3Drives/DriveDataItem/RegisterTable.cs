@@ -439,7 +439,7 @@ internal sealed class RegisterTable : Table<Register>
         {
             // Only a selection-type password register switches the user; other row types are
             // ignored.
-            Q3ActiveUser.Su(Q3Users.GetUserFromPassword(selectionParameter));
+            Q3ActiveUser.SwitchUser(Q3Users.GetUserFromPassword(selectionParameter));
         }
     }
 
