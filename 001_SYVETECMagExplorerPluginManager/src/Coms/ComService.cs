@@ -1,7 +1,5 @@
-using SYVETEC.MagExplorer.Utilities.NotNullableConverter;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using static SYVETEC.MagExplorer.Utilities.NotNullableConverter.NotNullConvert;
 
 namespace SYVETEC.MagExplorer.PluginManager.Coms;
 

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
-using SYVETEC.MagExplorer.PluginManager.Drivers;
 using SYVETEC.MagExplorer.PluginManager.Utilities;
 using NLog;
 using PluginManager.Coms.Profile;

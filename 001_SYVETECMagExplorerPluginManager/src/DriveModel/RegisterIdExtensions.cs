@@ -1,5 +1,3 @@
-using SYVETEC.MagExplorer.PluginManager.Models.RegisterModel;
-using SYVETEC.MagExplorer.PluginManager.Models.SensorModel;
 using System;
 using SYVETEC.MagExplorer.Resources.Resources;
 using System.Text.RegularExpressions;

@@ -18,6 +18,4 @@ namespace SYVETEC.MagExplorer.PluginManager.ServiceContracts
 
         ExportFileTypeInfo ExportFileType { get; }
     }
-
-    public record ExportFileTypeInfo(Image preview, string exportExtension, string exportExtensionDescription);
 }

@@ -1,4 +1,3 @@
-using SYVETEC.MagExplorer.PluginManager.Common.Grid;
 using PluginManager.Coms.Profile;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using SYVETEC.MagExplorer.PluginManager.Models.licenses;
-using SYVETEC.MagExplorer.PluginManager.Utilities.Collections;
-using SYVETEC.MagExplorer.Utilities.Collections;
 using System;
 
 namespace SYVETEC.MagExplorer.PluginManager.ServiceContracts;

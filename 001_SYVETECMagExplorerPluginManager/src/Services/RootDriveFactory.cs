@@ -3,7 +3,6 @@ using SYVETEC.MagExplorer.PluginManager.Models;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 using SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
-using SYVETEC.MagExplorer.Utilities.IO.SerialIO;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 using PluginManager.Coms.Profile;
 using System;

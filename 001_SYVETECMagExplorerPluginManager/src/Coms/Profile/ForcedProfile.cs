@@ -9,7 +9,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile;
 /// Profile bound to one URI without checking the hardware; always available and hidden, with
 /// placeholder version strings.
 /// </summary>
-public readonly record struct ForcedProfile(Uri SourceUri, DriveModel.IDriveFactory DriveFactory, ComProfile Profile) : IDriveProfile
+public readonly record struct ForcedProfile(Uri SourceUri, Models.DriveModel.DriveModel.IDriveFactory DriveFactory, ComProfile Profile) : IDriveProfile
 {
     bool IDriveProfile.IsAvailable => true;
     public IDriveProfile.Claim ClaimResult => IDriveProfile.Claim.Forced;

@@ -1,7 +1,6 @@
 using System;
 
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel;
-using SYVETEC.MagExplorer.PluginManager.Drivers;
 using PluginManager.Coms.Profile;
 
 namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile;
@@ -19,7 +18,7 @@ public interface IDriveProfile : IDisposable
     ValueTask<IDriveProfile> ConfirmClaimAsync(CancellationToken token = default);
 
     ComProfile Profile { get; }
-    DriveModel.IDriveFactory DriveFactory { get; }
+    Models.DriveModel.DriveModel.IDriveFactory DriveFactory { get; }
 
     string ProductVersion { get; }
     string FirmwareVersion { get; }

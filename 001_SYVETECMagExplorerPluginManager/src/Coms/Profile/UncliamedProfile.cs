@@ -12,7 +12,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile;
 public class UncliamedProfile : IDriveProfile
 {
     public required ComProfile Profile { get; init; }
-    public required DriveModel.IDriveFactory DriveFactory { get; init; }
+    public required Models.DriveModel.DriveModel.IDriveFactory DriveFactory { get; init; }
     public string ProductVersion => "";
     public string FirmwareVersion => "";
     public bool Hidden => true;

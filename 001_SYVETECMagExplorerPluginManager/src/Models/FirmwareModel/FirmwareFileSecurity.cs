@@ -1,4 +1,3 @@
-using SYVETEC.MagExplorer.PluginManager.Models.JsonConverters;
 using SYVETEC.MagExplorer.Utilities.Security;
 
 using System.Collections.Immutable;

@@ -1,4 +1,3 @@
-using SYVETEC.MagExplorer.PluginManager.Models.JsonConverters;
 using SYVETEC.MagExplorer.PluginManager.Resources;
 using System.Collections.Immutable;
 using System.Text.Json;
@@ -20,7 +19,7 @@ public record FirmwareManifest(
     DateOnly
         Date,
     [property: JsonPropertyName("Product_Series")]
-    [property: JsonConverter(typeof(EnumStringJsonConverter<ProductSeries>))]
+    [property: JsonConverter(typeof(JsonStringEnumConverter<ProductSeries>))]
     ProductSeries
         Product,
     [property: JsonPropertyName("Product_Version")] string

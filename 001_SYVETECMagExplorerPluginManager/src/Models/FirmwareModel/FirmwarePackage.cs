@@ -12,8 +12,7 @@ using SYVETEC.MagExplorer.Utilities.Models;
 using SYVETEC.MagExplorer.Utilities.Security;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using SYVETEC.MagExplorer.Utilities.Utilities;
-using SYVETEC.MagExplorer.Utilities.Utilities.Extensions;
-using static SYVETEC.MagExplorer.Resources.Resources;
+using SYVETEC.MagExplorer.Resources.Resources;
 using FileSystem = SYVETEC.MagExplorer.Utilities.Utilities.FileSystem;
 
 namespace SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel;

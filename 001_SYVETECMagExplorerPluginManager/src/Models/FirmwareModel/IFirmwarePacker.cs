@@ -6,7 +6,6 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
-using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.IVIS_GSRC_5070A;
 using SYVETEC.MagExplorer.PluginManager.Models.licenses;
 using SYVETEC.MagExplorer.Utilities.Security;
 

@@ -29,6 +29,6 @@ public record LMFLashMethod : FlashMethod
     /// <summary>
     /// FlashInterface is written and read as an enum name string rather than its numeric value.
     /// </summary>
-    [JsonConverter(typeof(EnumStringJsonConverter<LMFlashInterface>))]
+    [JsonConverter(typeof(JsonStringEnumConverter<LMFlashInterface>))]
     public LMFlashInterface FlashInterface { get; init; }
 }

@@ -19,7 +19,7 @@ namespace Q3.DriveDataItem {
     /// <summary>
     /// Recorded ControlMode at the time of Capture. Available in versions 1.3.4 and above.
     /// </summary>
-    [global::System.Text.Json.Serialization.JsonConverterAttribute(typeof(SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel.EnumStringJsonConverter<ControlMode>))]
+    [global::System.Text.Json.Serialization.JsonConverterAttribute(typeof(global::System.Text.Json.Serialization.JsonStringEnumConverter<ControlMode>))]
     internal enum ControlMode {
         /// <summary>
         /// The numbers match DriveMode one for one, and None takes the place of Error at zero. It

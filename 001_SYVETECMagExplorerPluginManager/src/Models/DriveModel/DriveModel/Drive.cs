@@ -7,7 +7,6 @@ using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.MenuTree;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.ParameterWriting;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
-using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.NotificationModels;
 using DataPoint = SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.DataPoint;
 using FilterAndSort = SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Table.FilterAndSortInstructions;
 

@@ -10,6 +10,11 @@ using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 
 /// <summary>
+/// Passes the row together with the point's old and new value, so a handler can compare them.
+/// </summary>
+public delegate void DataRowDataChanged(DataRow row, DataPoint old, DataPoint dp);
+
+/// <summary>
 /// Represents a single row within a terver table
 /// </summary>
 public abstract record DataRow : AccessItem, IComparable<DataRow>
@@ -57,7 +62,7 @@ public abstract record DataRow : AccessItem, IComparable<DataRow>
     /// A user change is pushed to every data point so each point sees the same active user as its
     /// row.
     /// </summary>
-    protected override void OnActiveUserChanged(Utilities.Contracts.IActiveUser value)
+    protected override void OnActiveUserChanged(MagExplorer.Utilities.Contracts.IActiveUser value)
     {
         foreach (var dp in DataPoints)
         {

@@ -4,6 +4,5 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable
     using System.Web;
 
     using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
-    using SYVETEC.MagExplorer.PluginManager.Models.protocols;
     using SYVETEC.MagExplorer.Utilities.Utilities;
 }

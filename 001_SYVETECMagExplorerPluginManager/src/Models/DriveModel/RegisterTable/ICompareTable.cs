@@ -1,13 +1,13 @@
 namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable
 {
-    using global::PluginManager.FileHandling;
+
 
     /// <summary>
     /// Gives the left and right rows filtered for a comparison.
     /// </summary>
     public interface ICompareTable
     {
-        (IReadOnlyList<DataRow> Left, IReadOnlyList<DataRow> Right) View(CompareInstructions ci);
+        (IReadOnlyList<DataRow> left, IReadOnlyList<DataRow> right) View(CompareInstructions ci);
     }
 
     /// <summary>

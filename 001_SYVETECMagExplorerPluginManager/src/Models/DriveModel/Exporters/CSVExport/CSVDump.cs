@@ -23,7 +23,7 @@ internal class CSVDump : IFileExporter
         this.activeUser = activeUser;
     }
 
-    public ExportFileTypeInfo ExportFileType => new("csv", DefaultExtension: ".csv");
+    public ExportFileTypeInfo ExportFileType => new("csv", FileExtension: ".csv");
 
     public bool SupportsFile<T>() where T : IFileModel
     {

@@ -40,6 +40,8 @@ public record SelectionDataPoint : DataPoint
 
         public bool ValidateNew(uint Key) => Selections.Contains(Key);
 
+        public bool ValidateNew(DataPoint dp, string newData) => uint.TryParse(newData, out uint key) && ValidateNew(key);
+
         public bool IsDefaultValidator(DataPoint dp)
         {
             // A validator counts as default when it belongs to this data point or its selection

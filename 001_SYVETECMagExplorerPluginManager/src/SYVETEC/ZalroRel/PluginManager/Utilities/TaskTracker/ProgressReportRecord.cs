@@ -1,7 +1,7 @@
 using System.Collections.Immutable;
 using PluginManager.Utilities.TaskTracker;
 
-namespace SYVETEC.ZalroRel.PluginManager.Utilities.TaskTracker;
+namespace SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 
 /// <summary>
 /// Base of every snapshot sent to the listener; SubtaskReports nests child snapshots so one report

@@ -1,7 +1,7 @@
 using System.Collections.Immutable;
 using PluginManager.Utilities.TaskTracker;
 
-namespace SYVETEC.ZalroRel.PluginManager.Utilities.TaskTracker;
+namespace SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 
 /// <summary>
 /// Root factory and listener in one; each report reaches the callback through Progress&lt;T&gt;,

@@ -28,8 +28,8 @@ internal class CompareTableQ3(RegisterTable left, RegisterTable right, ISettings
     /// length and matching order, row for row.
     /// </summary>
     public override (
-        IReadOnlyList<DataRow> LeftReadOnlyDataRow,
-        IReadOnlyList<DataRow> RightReadOnlyDataRow) View(CompareInstructions ci)
+        IReadOnlyList<DataRow> left,
+        IReadOnlyList<DataRow> right) View(CompareInstructions ci)
     {
         var (filterAndSort, sortTable) = ci;
         var rows = ComparisonItems;
