@@ -47,7 +47,7 @@ public abstract class ComWrapper : IAsyncDisposable
         // A default result, including a missing stream, counts as a failure; so a delegate
         // returning 0, false or null always throws.
         if (EqualityComparer<R>.Default.Equals(result, default!))
-            throw new TaskTracker.CommunicationFailureException();
+            throw new Utilities.TaskTracker.CommunicationFailureException();
         
         return result;
     }

@@ -14,7 +14,7 @@ public static partial class RegisterIdExtensions
     public const int USE_FALLBACK_ID = -1;
     private const string AUTO_DRIVE_SERIAL_COM = "com://autodetect/";
 
-    public static async ValueTask<Uri> GetId(Uri drivePath, int parameterId)
+    public static async ValueTask<Uri> GetId(this Uri drivePath, int parameterId)
     {
         if (drivePath is null)
         {
@@ -43,7 +43,7 @@ public static partial class RegisterIdExtensions
     /// A null path means autodetect; any non-com scheme or a host failing the port pattern yields
     /// null.
     /// </summary>
-    public static Uri GetDrivePath(Uri drivePath)
+    public static Uri GetDrivePath(this Uri drivePath)
     {
         if (drivePath is null)
         {
@@ -60,7 +60,7 @@ public static partial class RegisterIdExtensions
     }
 
     internal static readonly Regex COM_REGEX = ComSyntaxMatcher();
-    public static string ValidateUriProfile(Uri profile)
+    public static string ValidateUriProfile(this Uri profile)
     {
         if (profile is not null)
         {

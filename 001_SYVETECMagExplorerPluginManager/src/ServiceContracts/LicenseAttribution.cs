@@ -13,13 +13,13 @@ public class LicenseAttribution
     string copyright;
     string licenseType;
     Uri licenseUrl;
-    public LicenseAttribution(string libraryName, string libraryVersion, string copyright, string licenseType, Uri licenseUrl)
+    public LicenseAttribution(string LibraryName, string Version, string Copyright, string LicenseId, Uri LicenseUrl)
     {
-        this.libraryName = libraryName;
-        this.libraryVersion = libraryVersion;
-        this.copyright = copyright;
-        this.licenseType = licenseType;
-        this.licenseUrl = licenseUrl;
+        this.libraryName = LibraryName;
+        this.libraryVersion = Version;
+        this.copyright = Copyright;
+        this.licenseType = LicenseId;
+        this.licenseUrl = LicenseUrl;
     }
 
     public string LibraryName => libraryName;

@@ -29,7 +29,7 @@ public static class UriUtils
         var dict = new Dictionary<string, string>();
 
         // Pairs are separated by commas, not by ampersands.
-        foreach (var pair in uri.Query.Split(','))
+        foreach (var pair in uri.Query.TrimStart('?').Split(','))
         {
             var split = pair.Split('=');
             switch (split.Length)

@@ -127,10 +127,10 @@ public sealed class FirmwarePackage : IAsyncDisposable, IDisposable, IReadOnlyLi
 
    
     public static async Task<FirmwarePackage> LoadSkipVerify(FileInfo file, IActiveUser user) =>
-        await Load(file, await user.HasAnyPermissionAsync([Permission.PE_Staff, Permission.STAFF]));
+        await Load(file, await user.HasAnyPermissionAsync([Permission.SkipFirmwareFileVerification, Permission.SilentSkipFirmwareFileVerification]));
 
     public static async Task<FirmwarePackage> Load(FileInfo file, IActiveUser user, bool skipVerify = false) =>
-        await Load(file, await user.HasPermissionAsync(Permission.STAFF) || skipVerify && await user.HasPermissionAsync(Permission.PE_Staff));
+        await Load(file, await user.HasPermissionAsync(Permission.SilentSkipFirmwareFileVerification) || skipVerify && await user.HasPermissionAsync(Permission.SkipFirmwareFileVerification));
 
     private static async Task<FirmwarePackage> LoadAndVerify(bool skipVerify, FileStream rawFile, IArchive zipFile)
     {

@@ -21,7 +21,7 @@ public class CommunicationFailureException
     /// </summary>
     [ExcludeFromCodeCoverage]
     public CommunicationFailureException()
-        : base(Resources.Resources.SharedErrors.FailedRequest) =>
+        : base(MagExplorer.Resources.Resources.SharedErrors.FailedRequest) =>
         ConnectionFailed = true;
 
     [ExcludeFromCodeCoverage]
@@ -47,7 +47,7 @@ public class CommunicationFailureException
     /// </summary>
     [ExcludeFromCodeCoverage]
     public CommunicationFailureException(bool communicationEstablished)
-        : base(Resources.Resources.SharedErrors.FailedRequest) =>
+        : base(MagExplorer.Resources.Resources.SharedErrors.FailedRequest) =>
         ConnectionFailed = communicationEstablished;
 
     [ExcludeFromCodeCoverage]
@@ -80,7 +80,7 @@ public class ProfileInUseException
     /// </summary>
     [ExcludeFromCodeCoverage]
     public ProfileInUseException()
-        : base(Resources.Resources.SharedErrors.ProfileInUse)
+        : base(MagExplorer.Resources.Resources.SharedErrors.ProfileInUse)
     {
     }
 }
@@ -93,7 +93,7 @@ public class UnexpectedResponseException
 {
     [ExcludeFromCodeCoverage]
     public UnexpectedResponseException()
-        : base(Resources.Resources.SharedErrors.UnexpectedResponse)
+        : base(MagExplorer.Resources.Resources.SharedErrors.UnexpectedResponse)
     {
     }
 
@@ -190,7 +190,7 @@ public class UnrecognizedFileFormat
     /// </summary>
     [ExcludeFromCodeCoverage]
     public UnrecognizedFileFormat()
-        : base(Resources.Resources.SharedErrors.FileReadFailed)
+        : base(MagExplorer.Resources.Resources.SharedErrors.FileReadFailed)
     {
     }
 
@@ -213,7 +213,7 @@ public class CorruptFileFault
 {
     [ExcludeFromCodeCoverage]
     public CorruptFileFault()
-        : base(Resources.Resources.SharedErrors.FileReadFailed)
+        : base(MagExplorer.Resources.Resources.SharedErrors.FileReadFailed)
     {
     }
 
@@ -223,7 +223,7 @@ public class CorruptFileFault
     /// </summary>
     [ExcludeFromCodeCoverage]
     public CorruptFileFault(Exception innerException)
-        : base(Resources.Resources.SharedErrors.FileReadFailed, innerException)
+        : base(MagExplorer.Resources.Resources.SharedErrors.FileReadFailed, innerException)
     {
     }
 
@@ -249,7 +249,7 @@ public class InvalidParameterPathFault
     /// </summary>
     [ExcludeFromCodeCoverage]
     public InvalidParameterPathFault()
-        : base(Resources.Resources.SharedErrors.InvalidParameterPath)
+        : base(MagExplorer.Resources.Resources.SharedErrors.InvalidParameterPath)
     {
     }
 
@@ -272,7 +272,7 @@ public class UnsupportedCommunicationProfile
 {
     [ExcludeFromCodeCoverage]
     public UnsupportedCommunicationProfile()
-        : base(Resources.Resources.SharedErrors.UnsupportedCommunicationProfile)
+        : base(MagExplorer.Resources.Resources.SharedErrors.UnsupportedCommunicationProfile)
     {
     }
 
@@ -289,7 +289,7 @@ public class ComNotFound
 {
     [ExcludeFromCodeCoverage]
     public ComNotFound()
-        : base(Resources.Resources.SharedErrors.ComNotFound)
+        : base(MagExplorer.Resources.Resources.SharedErrors.ComNotFound)
     {
     }
 
@@ -310,7 +310,7 @@ public class AutodetectCommunicationFailure
     /// </summary>
     [ExcludeFromCodeCoverage]
     public AutodetectCommunicationFailure()
-        : base(Resources.Resources.SharedErrors.ComNotFound)
+        : base(MagExplorer.Resources.Resources.SharedErrors.ComNotFound)
     {
     }
 
@@ -331,7 +331,7 @@ public class FileDriveMismatch
     /// </summary>
     [ExcludeFromCodeCoverage]
     public FileDriveMismatch()
-        : base(Resources.Resources.SharedErrors.FileDriveMismatch)
+        : base(MagExplorer.Resources.Resources.SharedErrors.FileDriveMismatch)
     {
     }
 

@@ -243,10 +243,10 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile.PortWatchers
             // "DeviceID=USB\VID_...".
             return new(
                 si,
-                Name: si.Name,
+                ProfileName: si.Name,
                 $"DeviceID={si.DeviceID}",
                 default,
-                IsDirectConnect: false);
+                Force: false);
         }
 
         /// <summary>

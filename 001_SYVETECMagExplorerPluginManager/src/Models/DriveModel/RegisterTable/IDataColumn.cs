@@ -15,5 +15,5 @@ public interface IDataColumn
     /// access to it includes View.
     /// </summary>
     bool IsColumnVisible(IActiveUser user, ColumnDisplayFilter cdf = ColumnDisplayFilter.GUI)
-        => DisplayFilter.HasFlag(cdf) && user.GetAccess(Access).HasFlag(AccessFlags.View);
+        => DisplayFilter.HasFlag(cdf) && user.GetAccess(Access).HasFlag(AccessFlags.Read);
 }

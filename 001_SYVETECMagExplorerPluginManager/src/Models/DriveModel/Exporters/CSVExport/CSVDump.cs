@@ -36,7 +36,7 @@ internal class CSVDump : IFileExporter
     {
         if (!file.GetType().IsSubclassOf(typeof(Drive)))
         {
-            throw new ArgumentException(Resources.Resources.InternalErrors.InternalError28);
+            throw new ArgumentException(MagExplorer.Resources.Resources.InternalErrors.InternalError28);
         }
 
         return DumpCSV((Drive)file, outputFile);
@@ -44,11 +44,8 @@ internal class CSVDump : IFileExporter
 
     public async Task DumpCSV(Drive file, FileInfo outputFile)
     {
-        // OpenWrite does not truncate, so an existing longer file would keep trailing bytes past
-        // the new content without this delete.
-        if (outputFile.Exists) outputFile.Delete();
-
-        await using var outStream = outputFile.OpenWrite();
+        // Create truncates an existing file, so no bytes of a longer earlier export remain.
+        await using var outStream = outputFile.Create();
         await using var sw = new StreamWriter(outStream);
 
         // Header, metadata and parameters must be written in this order; every row is laid out

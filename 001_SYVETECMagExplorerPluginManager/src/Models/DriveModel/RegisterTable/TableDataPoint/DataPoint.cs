@@ -23,6 +23,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
             /// <summary>
             /// Bit 0x01 is unused; Table counts each of these flags separately.
             /// </summary>
+            None = 0,
             Unsaved = 0x02,
             Invalid = 0x04,
             OverMax = 0x08,
@@ -117,7 +118,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
         {
             if (oldItem is not DataPoint old)
             {
-                throw new ArgumentException(Resources.Resources.InternalErrors.InvalidArgumentToChild, nameof(oldItem));
+                throw new ArgumentException(MagExplorer.Resources.Resources.InternalErrors.InvalidArgumentToChild, nameof(oldItem));
             }
 
             // If the new value validates, drop any previous "Invalid" flag otherwise add one

@@ -147,7 +147,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
                 {
                     1 => (long.Parse(splitText[0]), 0),
                     2 => (long.Parse(splitText[0]), uint.Parse(splitText[1])),
-                    _ => throw new InvalidOperationException(Resources.Resources.InternalErrors.InvalidNumberFormatWithNumericComparision)
+                    _ => throw new InvalidOperationException(MagExplorer.Resources.Resources.InternalErrors.InvalidNumberFormatWithNumericComparision)
                 };
             }
             catch (OverflowException oe)
