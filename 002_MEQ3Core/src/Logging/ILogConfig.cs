@@ -1,5 +1,4 @@
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
-using SYVETEC.MagExplorer.Resources.Enums;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Models;
 using SYVETEC.MagExplorer.Utilities.Models.SettingsModels;
@@ -47,7 +46,7 @@ namespace MEQ3.Core.Logging
 			SubLogConfig? csvConfig = settings.AppConfig.LogConfig.ParameterCSVLogConfig;
 			// The CSV parameter log is created only when configured and the user has Debug
 			// permission.
-			if (csvConfig is not null && settings.ActiveUser.HasPermission(Permission.Debug))
+			if (csvConfig is not null && settings.ActiveUser.HasPermission(Permission.DebugDataLogging))
 			{
 				c.CSVFileTargets(csvConfig, settings.ActiveUser);
 			}
@@ -68,7 +67,7 @@ namespace MEQ3.Core.Logging
 		/// </summary>
 		private static LogLevel LogLevelAllowedForUser(IActiveUser user, LogLevel level, LogLevel? defaultLevel = null)
 		{
-			return (level >= LogLevel.Info || user.HasPermission(Permission.VerboseLogging)) ? level : (defaultLevel ?? LogLevel.Info);
+			return (level >= LogLevel.Info || user.HasPermission(Permission.DebugDataLogging)) ? level : (defaultLevel ?? LogLevel.Info);
 		}
 
 		private static void NullifyMSLogs(this ISetupLoadConfigurationBuilder c)
@@ -101,7 +100,7 @@ namespace MEQ3.Core.Logging
 				.WriteTo(fileTarget);
 			// StreamRecorder traffic is written at Trace, regardless of the main level, only when
 			// enabled and the user has Debug permission.
-			if (logConfig.LogComInfo && User.HasPermission(Permission.Debug))
+			if (logConfig.LogComInfo && User.HasPermission(Permission.ComDataLogging))
 			{
 				c.ForLogger("*.StreamRecorder")
 					.FilterMinLevel(LogLevel.Trace)
@@ -155,7 +154,7 @@ namespace MEQ3.Core.Logging
 		{
 			// Full exception text, down to seven inner exceptions, only with ExceptionDetails
 			// permission; otherwise only type and message.
-			string exceptionLevel = User.HasPermission(Permission.ExceptionDetails) ? "${exception:format=tostring,maxInnerExceptionLevel=7}" : "";
+			string exceptionLevel = User.HasPermission(Permission.StackTraceDataLogging) ? "${exception:format=tostring,maxInnerExceptionLevel=7}" : "";
 			return new SimpleLayout() { Text = "${longdate}|${level}|${logger:shortname=true}|${message:raw=true}|${all-event-properties}|${exception:format=type} ${exception:format=message}" + exceptionLevel };
 		}
 
@@ -170,7 +169,7 @@ namespace MEQ3.Core.Logging
 				}
 			};
 
-			layout.Attributes.AddIfPermission(user, Permission.ExceptionDetails, () => new JsonAttribute("stacktrace", "${exception:format=tostring}"));
+			layout.Attributes.AddIfPermission(user, Permission.StackTraceDataLogging, () => new JsonAttribute("stacktrace", "${exception:format=tostring}"));
 
 			return layout;
 		}
@@ -205,7 +204,7 @@ namespace MEQ3.Core.Logging
 		/// </summary>
 		public static void UpdateFileLogLevel(IActiveUser user, LogLevel level)
 		{
-			if (level < LogLevel.Info && !user.HasPermission(Permission.VerboseLogging))
+			if (level < LogLevel.Info && !user.HasPermission(Permission.DebugDataLogging))
 			{
 				LogManager.GetCurrentClassLogger().Error("Failed to set loglevel to {@level}", level);
 				return;

@@ -35,11 +35,10 @@ public class ComProfileService : IComProfileService
 
    public async Task AddRange(IEnumerable<IDriveProfile> profiles, CancellationToken cancellationToken = default)
    {
+      // Taken before the try, so a cancelled wait never reaches the Release below.
+      await semaphore.WaitAsync(cancellationToken);
       try
       {
-         // When the token is cancelled here, WaitAsync throws and finally still calls Release;
-         // that release was never acquired, so the gate count can exceed one.
-         await semaphore.WaitAsync(cancellationToken);
          foreach (var profile in profiles)
             await Add(profile, ProfileList.Count == 0);
       }
@@ -50,9 +49,9 @@ public class ComProfileService : IComProfileService
    }
    public async Task AddRange(IAsyncEnumerable<IDriveProfile> profiles, CancellationToken cancellationToken = default)
    {
+      await semaphore.WaitAsync(cancellationToken);
       try
       {
-         await semaphore.WaitAsync(cancellationToken);
          await foreach (var profile in profiles)
             await Add(profile, ProfileList.Count == 0);
       }

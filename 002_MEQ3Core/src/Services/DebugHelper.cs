@@ -1,4 +1,4 @@
-using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
+using PluginManager.Coms.Profile;
 using MEQ3.Core.Contracts.Services;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 using SYVETEC.MagExplorer.PluginManager.ServiceContracts;

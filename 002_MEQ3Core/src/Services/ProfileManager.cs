@@ -5,7 +5,7 @@ using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 using SYVETEC.MagExplorer.PluginManager.ServiceContracts;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
-using SYVETEC.MagExplorer.Resources;
+using Resources = SYVETEC.MagExplorer.Resources.Resources;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using Com = PluginManager.Coms.Profile.ComProfile;
@@ -29,7 +29,7 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
     public async ValueTask<IDriveProfile> GetClaim (Com profile, CancellationToken token = default){
         IDriveProfile? confirmedClaim = null;
         var               results       = rootDriveFactory.TryClaimProfile(profile);
-        var successfulClaims = results.Where(x => x.ClaimResult == IDriveProfile.Claim.Success).ToImmutableList();
+        var successfulClaims = results.Where(x => x.ClaimResult == IDriveProfile.Claim.Claim).ToImmutableList();
         // Two plugins claiming the same connection outright is treated as an internal error
         // instead of picking one, since either choice could drive the wrong hardware.
         if (successfulClaims.Count > 1) throw new InternalError(Resources.InternalErrors.AmbiguousClaimedProfiles);
@@ -38,7 +38,7 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
         else
             foreach (var claim in results){
                 var confirmed = await claim.ConfirmClaimAsync(token);
-                if (confirmed?.ClaimResult != IDriveProfile.Claim.Success) continue;
+                if (confirmed?.ClaimResult != IDriveProfile.Claim.Claim) continue;
                 confirmedClaim = confirmed;
                 break;
             }
@@ -84,14 +84,14 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
     private async ValueTask<IDriveProfile?> GetClaim (Com profile){
         IDriveProfile? confirmedClaim = null;
         var               results       = rootDriveFactory.TryClaimProfile(profile);
-        var successfulClaims = results.Where(x => x.ClaimResult == IDriveProfile.Claim.Success).ToImmutableList();
+        var successfulClaims = results.Where(x => x.ClaimResult == IDriveProfile.Claim.Claim).ToImmutableList();
         if (successfulClaims.Count > 1) throw new InternalError(Resources.InternalErrors.AmbiguousClaimedProfiles);
         if (successfulClaims.Count == 1)
             confirmedClaim = successfulClaims.Single();
         else
             foreach (var claim in results){
                 var confirmed = await claim.ConfirmClaimAsync(default);
-                if (confirmed is null || confirmed.ClaimResult != IDriveProfile.Claim.Success) continue;
+                if (confirmed is null || confirmed.ClaimResult != IDriveProfile.Claim.Claim) continue;
                 confirmedClaim = confirmed;
                 break;
             }
@@ -111,7 +111,7 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
         // Exactly one claimed serial profile is required; with two or more the target is ambiguous
         // and with none there is nothing to connect to, so both fail rather than guessing.
         return driveProfiles.Length switch{
-                   > 1=> throw new AutodetectCommunicationFailure(Resources.SharedErrors.AutoDetectFailedByBadScheme),
+                   > 1=> throw new AutodetectCommunicationFailure(Resources.SharedErrors.AudoDetectFailedByAmbiguity),
                    1=> ValueTask.FromResult(driveProfiles[0]),
                    _=> throw new AutodetectCommunicationFailure(Resources.SharedErrors.ComNotFound)
                };

@@ -1,4 +1,4 @@
-using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
+using PluginManager.Coms.Profile;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 
 namespace MEQ3.Core.Contracts.Services

@@ -20,7 +20,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.Models;
 internal class Q3DriveProfile : IDriveProfile
 {
     /// <summary>
-    /// <see cref="Claim.Available"/> gets set when we are able to negotiate a Q3Profile
+    /// <see cref="IDriveProfile.Claim.Claim"/> gets set when we are able to negotiate a Q3Profile
     /// </summary>
     public IDriveProfile.Claim ClaimResult { get; private set; }
     public ComProfile? Profile { get; private set; }
@@ -46,7 +46,7 @@ internal class Q3DriveProfile : IDriveProfile
         }
 
         Profile = com;
-        ClaimResult = IDriveProfile.Claim.UnAvailable;
+        ClaimResult = IDriveProfile.Claim.Unclaimed;
         ProductVersion = "Unknown";
         FirmwareVersion = "----.--";
     }
@@ -61,25 +61,25 @@ internal class Q3DriveProfile : IDriveProfile
             try
             {
                 FirmwareVersion = (await GetDriveInfo(Profile, token)).MFwVersion.Value;
-                ClaimResult = IDriveProfile.Claim.Available;
+                ClaimResult = IDriveProfile.Claim.Claim;
             }
             catch (TaskTracker.CommunicationFailureException e) when (e.InnerException is ValidationException)
             {
                 FirmwareVersion = "----.--";
-                ClaimResult = IDriveProfile.Claim.Available;
+                ClaimResult = IDriveProfile.Claim.Claim;
             }
             catch (Exception e) when (e is TaskTracker.UnsupportedCommunicationProfile or TaskTracker.CommunicationFailureException)
             {
-                ClaimResult = IDriveProfile.Claim.UnAvailable;
+                ClaimResult = IDriveProfile.Claim.Unclaimed;
             }
             catch (TimeoutException)
             {
-                ClaimResult = IDriveProfile.Claim.UnAvailable;
+                ClaimResult = IDriveProfile.Claim.Unclaimed;
             }
         }
         else
         {
-            ClaimResult = IDriveProfile.Claim.UnAvailable;
+            ClaimResult = IDriveProfile.Claim.Unclaimed;
         }
 
         return this;
