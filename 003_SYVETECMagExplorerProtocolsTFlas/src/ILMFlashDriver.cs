@@ -16,7 +16,7 @@ internal interface ILMFlashDriver
     /// <summary>
     /// Runs the utility with the chosen method on the firmware file.
     /// </summary>
-    Task RunCommand(FirmwareModel.LMFLashMethod lfm, string FilePath);
+    Task RunCommand(PluginManager.Models.FirmwareModel.LMFLashMethod lfm, string FilePath);
 
     /// <summary>
     /// Lists the devices currently found in update mode.

@@ -20,74 +20,74 @@ internal class LibraryAttributionService : ILibraryAttributionService
     {
         yield return new LicenseAttribution(
             LibraryName: "FuzzySharp",
-            VersionNumber: "2.0.2",
+            Version: "2.0.2",
             Copyright: "",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.Binder",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.CommandLine",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.EnvironmentVariables",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.FileExtensions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.Json",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Configuration.UserSecrets",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         // The dependency injection packages are listed alongside configuration, logging and
@@ -95,178 +95,178 @@ internal class LibraryAttributionService : ILibraryAttributionService
         // itself.
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.DependencyInjection",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.DependencyInjection.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Diagnostics",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Diagnostics.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.FileProviders.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.FileProviders.Physical",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.FileSystemGlobbing",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Hosting",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Hosting.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.Abstractions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.Configuration",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.Console",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.Debug",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.EventLog",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Logging.EventSource",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Options",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Options.ConfigurationExtensions",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.Extensions.Primitives",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.NETCore.Platforms",
-            VersionNumber: "1.1.1",
+            Version: "1.1.1",
             Copyright: "© Microsoft Corporation.  All rights reserved.",
-            LicenseType: "",
-            LicenseUri: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
+            LicenseId: "",
+            LicenseUrl: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "Microsoft.NETCore.Targets",
-            VersionNumber: "1.1.3",
+            Version: "1.1.3",
             Copyright: "© Microsoft Corporation.  All rights reserved.",
-            LicenseType: "",
-            LicenseUri: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
+            LicenseId: "",
+            LicenseUrl: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "NLog",
-            VersionNumber: "5.3.4",
+            Version: "5.3.4",
             Copyright: "Copyright (c) 2004-2024 NLog Project - https://nlog-project.org/",
-            LicenseType: "BSD-3-Clause",
-            LicenseUri: new Uri("https://licenses.nuget.org/BSD-3-Clause")
+            LicenseId: "BSD-3-Clause",
+            LicenseUrl: new Uri("https://licenses.nuget.org/BSD-3-Clause")
         );
 
         // The serial port support ships one native runtime package for each operating system and
@@ -274,118 +274,118 @@ internal class LibraryAttributionService : ILibraryAttributionService
         // is the same as the managed System.IO.Ports entry.
         yield return new LicenseAttribution(
             LibraryName: "runtime.linux-arm.runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "runtime.linux-arm64.runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "runtime.linux-x64.runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         // This is the shared native package that the platform-specific entries around it belong
         // to. Keep it in the list together with them.
         yield return new LicenseAttribution(
             LibraryName: "runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "runtime.osx-arm64.runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "runtime.osx-x64.runtime.native.System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.CodeDom",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.Diagnostics.DiagnosticSource",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.Diagnostics.EventLog",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.IO.Ports",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.Management",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         // This is an older package line with an empty LicenseType and the same general licence Uri
         // as the platform packages above.
         yield return new LicenseAttribution(
             LibraryName: "System.Runtime",
-            VersionNumber: "4.3.1",
+            Version: "4.3.1",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "",
-            LicenseUri: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
+            LicenseId: "",
+            LicenseUrl: new Uri("http://go.microsoft.com/fwlink/?LinkId=329770")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.Text.Encodings.Web",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
 
         yield return new LicenseAttribution(
             LibraryName: "System.Text.Json",
-            VersionNumber: "8.0.0",
+            Version: "8.0.0",
             Copyright: "© Microsoft Corporation. All rights reserved.",
-            LicenseType: "MIT",
-            LicenseUri: new Uri("https://licenses.nuget.org/MIT")
+            LicenseId: "MIT",
+            LicenseUrl: new Uri("https://licenses.nuget.org/MIT")
         );
     }
 }

@@ -170,7 +170,7 @@ namespace SYVETEC.MagExplorer.Protocols.TFlash
                     await DataContents.CopyToAsync(fileStream);
                 }
 
-                _ = await this.lMFlashDriver.RunCommand(lmf, file: tempFile);
+                await this.lMFlashDriver.RunCommand(lmf, FilePath: tempFile);
             }
             finally
             {
@@ -188,7 +188,7 @@ namespace SYVETEC.MagExplorer.Protocols.TFlash
                     await fileStream.WriteAsync(DataContents);
                 }
 
-                _ = await this.lMFlashDriver.RunCommand(lmf, file: tempFile);
+                await this.lMFlashDriver.RunCommand(lmf, FilePath: tempFile);
             }
             finally
             {
@@ -217,7 +217,7 @@ namespace SYVETEC.MagExplorer.Protocols.TFlash
 
             if (connectedCount <= 0)
             {
-                throw new TaskTracker.CommunicationFailureException(Errors.DFUNotDetected);
+                throw new PluginManager.Utilities.TaskTracker.CommunicationFailureException(Errors.DFUNotDetected);
             }
         }
 

@@ -15,20 +15,20 @@ internal class LibraryAttributionService : ILibraryAttributionService
 			LibraryName: "Google.Protobuf",
 			Version: "3.28.2",
 			Copyright: "Copyright 2015, Google Inc.",
-			SpdxId: "BSD-3-Clause",
+			LicenseId: "BSD-3-Clause",
 			LicenseUrl: new Uri("https://licenses.nuget.org/BSD-3-Clause"));
 		yield return new LicenseAttribution(
 			LibraryName: "Google.Protobuf.Tools",
 			Version: "3.28.2",
 			Copyright: "Copyright 2015, Google Inc.",
-			SpdxId: "",
+			LicenseId: "",
 			LicenseUrl: new Uri("https://github.com/protocolbuffers/protobuf/blob/main/LICENSE"));
 
 		yield return new LicenseAttribution(
 			LibraryName: "Grpc.Tools",
 			Version: "2.66.0",
 			Copyright: "Copyright 2018 The gRPC Authors",
-			SpdxId: "Apache-2.0",
+			LicenseId: "Apache-2.0",
 			LicenseUrl: new Uri("https://licenses.nuget.org/Apache-2.0"));
 		
 		#endregion
@@ -39,7 +39,7 @@ internal class LibraryAttributionService : ILibraryAttributionService
 			LibraryName: "FuzzySharp",
 			Version: "2.0.2",
 			Copyright: "",
-			SpdxId: "MIT",
+			LicenseId: "MIT",
             LicenseUrl: new Uri("https://licenses.nuget.org/MIT"));
 
 		#endregion
@@ -50,7 +50,7 @@ internal class LibraryAttributionService : ILibraryAttributionService
 			LibraryName: "Microsoft.Extensions.Configuration",
 			Version: "8.0.0",
 			Copyright: "© Microsoft Corporation. All rights reserved.",
-			SpdxId: "MIT",
+			LicenseId: "MIT",
 			LicenseUrl: new Uri("https://licenses.nuget.org/MIT"));
 		yield return new LicenseAttribution(
 			"Microsoft.Extensions.Configuration.Abstractions",
