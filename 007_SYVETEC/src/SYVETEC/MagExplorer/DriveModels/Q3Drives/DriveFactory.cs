@@ -2,7 +2,6 @@ using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DFU;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DriveReaders;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.Models;
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.Services;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Models;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.Dashboard;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO;

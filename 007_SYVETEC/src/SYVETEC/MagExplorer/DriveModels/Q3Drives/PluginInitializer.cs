@@ -1,4 +1,3 @@
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.States.ICL;
 using SYVETEC.MagExplorer.PluginManager;
 using SYVETEC.MagExplorer.PluginManager.ServiceContracts;
 using Microsoft.Extensions.DependencyInjection;

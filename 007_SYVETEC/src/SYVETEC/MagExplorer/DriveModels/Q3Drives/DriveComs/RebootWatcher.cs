@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.PluginManager.Coms;
 using SYVETEC.MagExplorer.PluginManager.ServiceContracts;
 using SYVETEC.MagExplorer.PluginManager.Utilities;

@@ -1,3 +1,5 @@
+using ControlMode = Q3.DriveDataItem.ControlMode;
+
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;
 
 internal static class ControlModeExtensions

@@ -7,7 +7,7 @@ using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 using SYVETEC.MagExplorer.Resources;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using com.syvetec.q3.serial_com.features.parameter_information;
-using static SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using static SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterFieldId;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;

@@ -11,7 +11,7 @@ using com.syvetec.q3.serial_com.features.parameter_information;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;
 
-using static TableDataPoint;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using static ParameterFieldId;
 
 /// <summary>

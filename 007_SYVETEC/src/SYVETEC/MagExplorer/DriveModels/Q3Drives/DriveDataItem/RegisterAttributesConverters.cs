@@ -20,6 +20,7 @@ internal delegate void DataRowWithCompareChanged(Register newReg, Register compa
 [JsonConverter(typeof(RegisterAttributesJsonConverter))]
 public enum RegisterAttributes : ulong
 {
+    None = 0,
     //Control Modes
     /// <summary>
     /// Indicates whether the parameter is visible in DC control mode.

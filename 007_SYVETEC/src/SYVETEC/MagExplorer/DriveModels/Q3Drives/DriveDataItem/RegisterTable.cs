@@ -415,7 +415,7 @@ internal sealed class RegisterTable : Table<Register>
 
     #endregion
 
-    protected override void NotifyRowChanged(DataRow dataRow, TableDataPoint.DataPoint? old, TableDataPoint.DataPoint newDp)
+    protected override void NotifyRowChanged(DataRow dataRow, PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.DataPoint? old, PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.DataPoint newDp)
     {
         //check if password has changed
         if (dataRow.RowIdentifier == 0)

@@ -1,7 +1,7 @@
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models;
 
 using System.Collections.Immutable;
-using Resources = Resources.Resources;
+using Resources = SYVETEC.MagExplorer.Resources.Resources;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;

@@ -1,6 +1,5 @@
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveTranslator;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.ParIO.Registers;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Utilities;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel;

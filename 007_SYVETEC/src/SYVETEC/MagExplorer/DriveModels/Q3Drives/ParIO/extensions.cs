@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using System.Diagnostics;
 using System.IO.Compression;
 using System.Reflection;
@@ -12,10 +13,8 @@ using SYVETEC.MagExplorer.DriveModels.Q3Drives.ParIO.Registers;
 using SYVETEC.MagExplorer.PluginManager;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Utilities;
-using SYVETEC.MagExplorer.Utilities.Utilities.Extensions;
 using NLog;
 using System.Text.Json;
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.ParIO.Migration._0_0_0_2;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Resources;
 using SYVETEC.MagExplorer.PluginManager.Utilities;
 using System.Text.Json.Serialization.Metadata;

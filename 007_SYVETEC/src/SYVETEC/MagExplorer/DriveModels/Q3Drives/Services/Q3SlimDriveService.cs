@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using System.Collections.Immutable;
 
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs;
@@ -95,7 +96,7 @@ internal class Q3SlimDrive : SlimDrive
 	private CancellationToken MergeToken(CancellationToken token)
 		=> CancellationTokenSource.CreateLinkedTokenSource(token, ServiceToken).Token;
     
-	public override async ValueTask<RegisterTable.DataRow> ReadRegisterFromDrive(Uri parameterPath, CancellationToken cancellation = default)
+	public override async ValueTask<PluginManager.Models.DriveModel.RegisterTable.DataRow> ReadRegisterFromDrive(Uri parameterPath, CancellationToken cancellation = default)
 	{
 		ParseParameterId(parameterPath, out var parameterId);
 		// The final path segment is the parameter id, and every segment before it is passed along

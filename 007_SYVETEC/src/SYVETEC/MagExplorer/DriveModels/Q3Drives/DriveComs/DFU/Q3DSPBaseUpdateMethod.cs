@@ -1,5 +1,5 @@
 using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
-using SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel.FirmwarePackage;
+using static SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel.FirmwarePackage;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 using System.Collections.Immutable;

@@ -18,11 +18,9 @@ using SYVETEC.MagExplorer.Utilities.Utilities;
 
 using global::PluginManager.Coms.Profile;
 
-using GUI_Interface;
 
 using PluginManager.Coms.Profile;
 
-using Q3MagExplorerDriveCommunications;
 
 using static com.syvetec.q3.serial_com.SupervisorFirmwareUpdate;
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 
 using NLog;
 
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.SerialTransaction;
 using SYVETEC.MagExplorer.PluginManager;
 using SYVETEC.MagExplorer.PluginManager.Coms;
 using SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel;
@@ -18,9 +17,7 @@ using SYVETEC.MagExplorer.Utilities.Utilities;
 
 using global::PluginManager.Coms.Profile;
 
-using GUI_Interface;
 
-using MessageBoxManager.Models;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DFU;
 

@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Resources;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Utilities;

@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DriveReaders;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.Models;
@@ -6,7 +7,7 @@ using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.ParameterWriting;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.Resources;
 using SYVETEC.MagExplorer.Utilities.Contracts;
-using SYVETEC.MagExplorer.Utilities.Settings;
+using SYVETEC.MagExplorer.Utilities.Services;
 using com.syvetec.q3.serial_com.features.write_parameter;
 using PluginManager.Coms.Profile;
 using System;

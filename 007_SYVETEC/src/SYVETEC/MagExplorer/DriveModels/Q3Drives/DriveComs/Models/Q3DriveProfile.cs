@@ -1,3 +1,4 @@
+using TaskTracker = SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DriveReaders;
 using SYVETEC.MagExplorer.PluginManager.Coms;
 using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
@@ -10,7 +11,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading;
 using System.Threading.Tasks;
-using static SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.Models;
 
@@ -32,7 +33,7 @@ internal class Q3DriveProfile : IDriveProfile
     public bool IsAvailable { get; private set; } = true;
     private readonly NLog.Logger logger = LogManager.GetCurrentClassLogger();
 
-    public Q3DriveProfile(Q3Drives.DriveComs.DriveFactory driveFactory, ComProfile com)
+    public Q3DriveProfile(Q3Drives.DriveFactory driveFactory, ComProfile com)
     {
         DriveFactory = driveFactory;
 

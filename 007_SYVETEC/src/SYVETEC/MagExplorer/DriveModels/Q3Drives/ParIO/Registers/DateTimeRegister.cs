@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs;
-using SYVETEC.MagExplorer.DriveModels.Q3Drives.Extensions;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.SelectionJsonConverters;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.ParIO.Registers;
