@@ -19,7 +19,7 @@ internal interface IGraphAttributeProvider
     /// the signals. Progress is reported through the given reporter, and reading stops on
     /// cancellation.
     /// </summary>
-    Task<(IReadOnlyList<GraphFileFieldData> Attributes, IReadOnlyList<GraphFileFieldData> Indexes, IReadOnlyList<GraphFileFieldData> Signals)> GetFiedAttributes
+    Task<(IReadOnlyList<GraphFileFieldData> CommonFields, IReadOnlyList<GraphFileFieldData> ControlFields, IReadOnlyList<GraphFileFieldData> OemFields)> GetFiedAttributes
                                                        (IQ3Com com, Q3GraphFileSlot slot,
                                                        TaskProgressReporter reporter,
                                                        CancellationToken token);

@@ -2,7 +2,7 @@ using SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using System.Collections.Generic;
 using System.Threading;
-using static SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.Q3GraphFile;
+using static SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO.Q3GraphFile;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO
 {

@@ -5,7 +5,7 @@ using System.Buffers.Binary;
 using System.IO.Compression;
 using System.Threading;
 using System.Threading.Tasks;
-using static SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.Q3GraphFile.DataSet;
+using static SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO.Q3GraphFile.DataSet;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO;
 
