@@ -1,17 +1,16 @@
-using SYVETEC.ZalroRel.Mage.Properties;
-using SYVETEC.ZalroRel.Mage.Resources;
-using SYVETEC.ZalroRel.Mage.Utilities;
-using SYVETEC.ZalroRel.PluginManager;
-using SYVETEC.ZalroRel.PluginManager.DriveModel;
-using SYVETEC.ZalroRel.PluginManager.Models.DriveModel.DriveModel;
-using SYVETEC.ZalroRel.Utilities.Contracts;
+using SYVETEC.MagExplorer.Mage.Resources;
+using SYVETEC.MagExplorer.Mage.Utilities;
+using SYVETEC.MagExplorer.PluginManager;
+using SYVETEC.MagExplorer.PluginManager.DriveModel;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
+using SYVETEC.MagExplorer.Utilities.Contracts;
 using NLog;
 using PluginManager.Coms.Profile;
 using Spectre.Console;
 using Spectre.Console.Cli;
 using System.ComponentModel;
 
-namespace SYVETEC.ZalroRel.Mage.Commands.WriteSubcommands;
+namespace SYVETEC.MagExplorer.Mage.Commands.WriteSubcommands;
 
 public class WriteParameter : RootAsyncCommand<WriteParameter.Settings>
 {
@@ -74,7 +73,7 @@ public class WriteParameter : RootAsyncCommand<WriteParameter.Settings>
                 AnsiConsole.WriteLine(maybeResult);
             }
         }
-        catch (SYVETEC.ZalroRel.PluginManager.Utilities.TaskTracker.CommunicationFailureException e)
+        catch (SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.CommunicationFailureException e)
         {
             AnsiConsole.Console.WriteExceptionOrMessage(e);
         }
@@ -101,12 +100,12 @@ public class WriteParameter : RootAsyncCommand<WriteParameter.Settings>
             IdOverride = idOverride;
         }
 
-        [LocalizedDescription(nameof(StringLiterals.WriteParameter_Raw_value))]
+        [LocalizedDescription(nameof(CommandDescriptions.WriteParameter_Raw_value))]
         [CommandOption("--raw|-r")]
         [DefaultValue(false)]
         public bool RawValue { get; init; }
 
-        [LocalizedDescription(nameof(StringLiterals.WriteParameter_Value))]
+        [LocalizedDescription(nameof(CommandDescriptions.WriteParameter_Value))]
         [CommandArgument(0, "<Value>")]
         public string Value { get; init; }
 
@@ -114,11 +113,11 @@ public class WriteParameter : RootAsyncCommand<WriteParameter.Settings>
         /// Defaults to -1 when --id is omitted. The value is passed unchanged to GetId.
         /// </summary>
         [CommandOption("--id")]
-        [LocalizedDescription(nameof(StringLiterals.Read_Parameter_opt_id))]
+        [LocalizedDescription(nameof(CommandDescriptions.Read_Parameter_opt_id))]
         [DefaultValue(-1)]
         public int IdOverride { get; init; }
 
-        [LocalizedDescription(nameof(StringLiterals.ReadWrite_opt_ComProfile))]
+        [LocalizedDescription(nameof(CommandDescriptions.ReadWrite_opt_ComProfile))]
         [CommandOption("--com")]
         [DefaultUriValue("com://autodetect")]
         public override Uri ComProfile { get; init; }

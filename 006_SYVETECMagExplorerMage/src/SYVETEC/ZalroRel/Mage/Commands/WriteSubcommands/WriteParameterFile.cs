@@ -1,14 +1,13 @@
-using SYVETEC.ZalroRel.Mage.Properties;
-using SYVETEC.ZalroRel.Mage.Resources;
-using SYVETEC.ZalroRel.Mage.Utilities;
-using SYVETEC.ZalroRel.Mage.Utilities.AnsiConsoleLives;
-using SYVETEC.ZalroRel.PluginManager;
-using SYVETEC.ZalroRel.PluginManager.Coms.Profile;
-using SYVETEC.ZalroRel.PluginManager.DriveModel;
-using SYVETEC.ZalroRel.PluginManager.Models.DriveModel.DriveModel;
-using SYVETEC.ZalroRel.PluginManager.Models.DriveModel.ParameterWriting;
-using SYVETEC.ZalroRel.PluginManager.Utilities.TaskTracker;
-using SYVETEC.ZalroRel.Utilities.Contracts;
+using SYVETEC.MagExplorer.Mage.Resources;
+using SYVETEC.MagExplorer.Mage.Utilities;
+using SYVETEC.MagExplorer.Mage.Utilities.AnsiConsoleLives;
+using SYVETEC.MagExplorer.PluginManager;
+using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
+using SYVETEC.MagExplorer.PluginManager.DriveModel;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.ParameterWriting;
+using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
+using SYVETEC.MagExplorer.Utilities.Contracts;
 using NLog;
 using PluginManager.Coms.Profile;
 using PluginManager.Utilities.TaskTracker;
@@ -17,9 +16,9 @@ using Spectre.Console.Cli;
 using System.ComponentModel;
 using System.Collections.Immutable;
 using System.IO;
-using RegisterTable = SYVETEC.ZalroRel.PluginManager.Models.DriveModel.RegisterTable;
+using RegisterTable = SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 
-namespace SYVETEC.ZalroRel.Mage.Commands.WriteSubcommands;
+namespace SYVETEC.MagExplorer.Mage.Commands.WriteSubcommands;
 
 public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileSettings>
 {
@@ -281,7 +280,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
 
     public class WriteFileSettings : WriteSettings
     {
-        [LocalizedDescription(nameof(StringLiterals.WriteRead_arg_File))]
+        [LocalizedDescription(nameof(CommandDescriptions.WriteRead_arg_File))]
         [CommandArgument(0, "<SaveFile>")]
         public FileInfo SaveFile { get; init; }
 
@@ -296,7 +295,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
         public override LogLevel LogLevel { get; init; }
         [CommandOption("--beep")]
         public override bool BeepOnFinish { get; init; }
-        [LocalizedDescription(nameof(StringLiterals.ReadWrite_opt_ComProfile))]
+        [LocalizedDescription(nameof(CommandDescriptions.ReadWrite_opt_ComProfile))]
         [CommandOption("--com")]
         [DefaultUriValue("com://autodetect")]
         public override Uri ComProfile { get; init; }

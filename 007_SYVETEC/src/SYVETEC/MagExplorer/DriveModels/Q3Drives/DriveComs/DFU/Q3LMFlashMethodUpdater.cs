@@ -22,7 +22,7 @@ using global::PluginManager.Coms.Profile;
 using PluginManager.Coms.Profile;
 
 
-using static com.syvetec.q3.serial_com.SupervisorFirmwareUpdate;
+using SupervisorFirmwareUpdate;
 
 namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveComs.DFU;
 

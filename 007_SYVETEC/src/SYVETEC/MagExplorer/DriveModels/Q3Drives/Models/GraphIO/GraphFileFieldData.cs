@@ -52,7 +52,5 @@ internal partial record GraphFileBitmapFieldData(string FieldName,
     }
 
     [GeneratedRegex("m_bit_(?<bitId>\\d+)_reference")]
-    [GeneratedCode("System.Text.RegularExpressions.Generator",
-        "8.0.11.1707")]
     private static partial Regex BitNumberFeild();
 }
