@@ -39,6 +39,8 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable
         /// </summary>
         None = 0x00_00,
         TUI = 0x00_01,
-        GUI = 0x00_02
+        GUI = 0x00_02,
+        AHmi = 0x00_04,
+        All = TUI | GUI | AHmi
     }
 }

@@ -222,6 +222,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable
         [Flags]
         public enum FilterOptions : int
         {
+            NoFilter = 0,
             ModifiedOnly = 1,
             DifferencesOnly = 2,
             ModifiedAndDifferent = ModifiedOnly + DifferencesOnly,

@@ -109,11 +109,11 @@ internal class DriveFactory : IDriveFactory, IPluginComponent
         if (tivaFlasher is null)
         {
             logger.Error("Neccessary components for firmware upgrade are not installed");
-            return ValueTask.FromResult((IDeviceFirmwareUpgrader)new QUpdaterLoadFailed(Resources.Resources.SharedErrors.MissingFirmwarePlugin));
+            return ValueTask.FromResult((IDeviceFirmwareUpgrader)new QUpdaterLoadFailed(MagExplorer.Resources.Resources.SharedErrors.MissingFirmwarePlugin));
         } if (profile is not SerialProfile and not null)
         {
             logger.Error("Invalid profile for communicating with drive for Q3 firmware upgrade");
-            return ValueTask.FromResult((IDeviceFirmwareUpgrader)new QUpdaterLoadFailed(Resources.Resources.SharedErrors.InvalidProfile));
+            return ValueTask.FromResult((IDeviceFirmwareUpgrader)new QUpdaterLoadFailed(MagExplorer.Resources.Resources.SharedErrors.InvalidProfile));
         }
         // The updater runs as the user who is active at the moment of this call.
         return ValueTask.FromResult((IDeviceFirmwareUpgrader)new Q3Updater(FirmwarePackage, profile as SerialProfile, comProfileService, tivaFlasher, User));

@@ -168,7 +168,7 @@ internal class Q3Com : IQ3Com
 		var wr = new Request();
 
 		(oneof.Fields.FirstOrDefault(x => x.Name == request.Descriptor.Name) 
-			?? throw new InternalError(Resources.Resources.InternalErrors.MissingOneofField))
+			?? throw new InternalError(MagExplorer.Resources.Resources.InternalErrors.MissingOneofField))
 			.Accessor.SetValue(wr, request);
 
 		return WriteRead<R>(wr, cancellation);
@@ -184,7 +184,7 @@ internal class Q3Com : IQ3Com
 		var wr = new Request();
 
 		(oneof.Fields.FirstOrDefault(x => x.Name == request.Descriptor.Name) 
-			?? throw new InternalError(Resources.Resources.InternalErrors.MissingOneofField))
+			?? throw new InternalError(MagExplorer.Resources.Resources.InternalErrors.MissingOneofField))
 			.Accessor.SetValue(wr, request);
 
 		return WriteRead<R>(wr, cancellation);

@@ -95,7 +95,7 @@ internal record DateTimeParameter : Register
     /// Never writes; it always returns the "does not support writing" message.
     /// </summary>
     internal override ValueTask<string> TryWriteStringValue(IQ3Com com, string value, CancellationToken token = default)
-        => ValueTask.FromResult(Resources.Resources.SharedErrors.ParameterDoesNotSupportWriting);
+        => ValueTask.FromResult(MagExplorer.Resources.Resources.SharedErrors.ParameterDoesNotSupportWriting);
 
     public override bool Validate() => true;
 }

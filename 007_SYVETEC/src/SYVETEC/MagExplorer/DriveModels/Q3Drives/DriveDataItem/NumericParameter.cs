@@ -153,7 +153,7 @@ internal record NumericParameter : Register
             return WriteRegister(com, (uint)res, token);
         }
 
-        return ValueTask.FromResult(Resources.Resources.SharedErrors.InvalidValueForNumericRegister);
+        return ValueTask.FromResult(MagExplorer.Resources.Resources.SharedErrors.InvalidValueForNumericRegister);
     }
 
     
@@ -174,7 +174,7 @@ internal record NumericParameter : Register
             return true;
         }
 
-        errorString = Resources.Resources.SharedErrors.InvalidParameterPath;
+        errorString = MagExplorer.Resources.Resources.SharedErrors.InvalidParameterPath;
         return false;
     }
 

@@ -124,10 +124,10 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem
             // If the slot is not a MultiUriDataPoint, this returns a new empty set on each read,
             // and writes are ignored.
             get =>
-                (DataPoints[(int)ParameterFieldId.MenuId] as MultiUriDataPoint)?.Value ?? new HashSet<Uri>();
+                (DataPoints[(int)ParameterFieldId.MenuCode] as MultiUriDataPoint)?.Value ?? new HashSet<Uri>();
             set
             {
-                if (DataPoints[(int)ParameterFieldId.MenuId] is MultiUriDataPoint data)
+                if (DataPoints[(int)ParameterFieldId.MenuCode] is MultiUriDataPoint data)
                 {
                     data.Value = value;
                 }
@@ -136,22 +136,22 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem
 
         internal uint RegisterID
         {
-            get => DataPoints[(int)ParameterFieldId.Id].UIntValue;
-            set => DataPoints[(int)ParameterFieldId.Id].UIntValue = value;
+            get => DataPoints[(int)ParameterFieldId.RegisterID].UIntValue;
+            set => DataPoints[(int)ParameterFieldId.RegisterID].UIntValue = value;
         }
 
         public override ulong RowIdentifier => RegisterID;
 
         internal string RegisterName
         {
-            get => DataPoints[(int)ParameterFieldId.ParameterTitle].Text;
-            set => DataPoints[(int)ParameterFieldId.ParameterTitle].Text = value;
+            get => DataPoints[(int)ParameterFieldId.ParameterName].Text;
+            set => DataPoints[(int)ParameterFieldId.ParameterName].Text = value;
         }
 
         internal string UserID
         {
-            get => DataPoints[(int)ParameterFieldId.UserId].Text;
-            set => DataPoints[(int)ParameterFieldId.UserId].Text = value;
+            get => DataPoints[(int)ParameterFieldId.UserID].Text;
+            set => DataPoints[(int)ParameterFieldId.UserID].Text = value;
         }
 
         internal long Value
@@ -194,7 +194,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem
         {
             foreach (DataPoint dataPoint in DataPoints)
             {
-                dataPoint.Attributes &= ~DataPoint.DataAttributes.Modified;
+                dataPoint.Attributes &= ~DataPoint.DataAttributes.Unsaved;
             }
         }
 
@@ -232,7 +232,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem
             // All three Q3 users may always see the value cell. They can write it only when the
             // register is not read-only.
             AccessFlags accessFlags =
-                isReadOnly ? AccessFlags.ShowValue : AccessFlags.ShowValue | AccessFlags.WriteAccess;
+                isReadOnly ? AccessFlags.Read : AccessFlags.Read | AccessFlags.Write;
             dataAccess.Users[Q3Users.Q3User] = accessFlags;
             dataAccess.Users[Q3Users.Q3Engineer] = accessFlags;
             dataAccess.Users[Q3Users.Q3Factory] = accessFlags;

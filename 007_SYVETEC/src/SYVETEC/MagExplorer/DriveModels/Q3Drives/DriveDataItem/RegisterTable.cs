@@ -209,7 +209,7 @@ internal sealed class RegisterTable : Table<Register>
             relevantDataRow = relevantDataRow.Where(x => x.Path.Any(y => y.ToString().Contains(filterAndSort.MenuFilter)));
         }
 
-        if (filterAndSort.FilterOptions.HasFlag(FilterOptions.Modified))
+        if (filterAndSort.FilterOptions.HasFlag(FilterOptions.ModifiedOnly))
         {
             relevantDataRow = relevantDataRow.Where(x => x.Modified);
         }

@@ -25,7 +25,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.MenuCode,
-                Name = Resources.Shared.HeaderMenu,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderMenu,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
                 Access = AccessData.FactoryOnly,
                 ReadOnlyAccess = AccessData.FactoryOnly,
@@ -33,16 +33,16 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.RegisterID,
-                Name = Resources.Shared.HeaderParameterID,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderParameterID,
                 Access = AccessData.FactoryOnly,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
-                ColumnAttributes = ColumnAttributes.StopDataAccessBites | ColumnAttributes.Edit,
+                ColumnAttributes = ColumnAttributes.PrimaryIndex | ColumnAttributes.UniqueIndex,
                 ReadOnlyAccess = AccessData.FactoryReadOnly,
             },
             new Column
             {
                 Id = ParameterFieldId.ParameterName,
-                Name = Resources.Shared.HeaderParameterName,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderParameterName,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 ReadOnlyAccess = AccessData.EveryoneReadOnly,
@@ -50,25 +50,25 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.UserID,
-                Name = Resources.Shared.HeaderUserId,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderUserId,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 DisplayFilter = ColumnDisplayFilter.All, 
-                ColumnAttributes = ColumnAttributes.Edit,
+                ColumnAttributes = ColumnAttributes.UniqueIndex,
                 ReadOnlyAccess = AccessData.EveryoneReadOnly,
             },
             new Column
             {
                 Id = ParameterFieldId.CurrentValue,
-                Name = Resources.Shared.HeaderCurrentValue,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderCurrentValue,
                 Access = AccessData.Everyone,
                 DisplayFilter = ColumnDisplayFilter.All,
-                ColumnAttributes = ColumnAttributes.SaveDependentMotor,
+                ColumnAttributes = ColumnAttributes.ValueColumn,
                 ReadOnlyAccess = AccessData.EveryoneReadOnly,
             },
             new Column
             {
                 Id = ParameterFieldId.DefaultValue,
-                Name = Resources.Shared.HeaderDefaultValue,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderDefaultValue,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
                 ReadOnlyAccess = AccessData.FactoryReadOnly,
@@ -76,7 +76,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.MinimumValue,
-                Name = Resources.Shared.HeaderMinimumValue,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderMinimumValue,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 DisplayFilter = ColumnDisplayFilter.All, 
                 ReadOnlyAccess = AccessData.FactoryReadOnly,
@@ -84,7 +84,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.MaximumValue,
-                Name = Resources.Shared.HeaderMaxiumnValue,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderMaxiumnValue,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 DisplayFilter = ColumnDisplayFilter.All, 
                 ReadOnlyAccess = AccessData.FactoryReadOnly,
@@ -92,7 +92,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.Units,
-                Name = Resources.Shared.HeaderUnits,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderUnits,
                 Access = AccessData.FactoryWriteEveryoneRead,
                 DisplayFilter = ColumnDisplayFilter.All,
                 ReadOnlyAccess = AccessData.EveryoneReadOnly,
@@ -100,7 +100,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.Precision,
-                Name = Resources.Shared.HeaderPrecision,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderPrecision,
                 Access = AccessData.FactoryOnly,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
                 ReadOnlyAccess = AccessData.FactoryReadOnly,
@@ -108,7 +108,7 @@ internal static class ParameterFieldIdLists
             new Column
             {
                 Id = ParameterFieldId.Radix,
-                Name = Resources.Shared.HeaderPrecision,
+                Name = MagExplorer.Resources.Resources.Shared.HeaderPrecision,
                 Access = AccessData.FactoryOnly,
                 DisplayFilter = ColumnDisplayFilter.All & ~ColumnDisplayFilter.AHmi,
                 ReadOnlyAccess = AccessData.FactoryReadOnly,

@@ -87,7 +87,7 @@ internal static class ParReader
         var sw = Stopwatch.StartNew();
         try
         {
-            await using var zip = Utilities.Utilities.IArchive.FromZipFile(file,ZipArchiveMode.Read);
+            await using var zip = MagExplorer.Utilities.Utilities.IArchive.FromZipFile(file,ZipArchiveMode.Read);
             return await ReadFileAsync(zip, settings, exporters, token);
         }
         catch (InvalidDataException e)
@@ -184,7 +184,7 @@ internal static class ParReader
             var r = (SpecialRegisters)fr.RegisterID;
             return r switch
             {
-                SpecialRegisters.MotorTypeCode => fr switch
+                SpecialRegisters.Password => fr switch
                 {
                     SelectionRegister s => new PasswordSelectionParameter(s.Path)
                         {RegisterID = s.RegisterID, RegisterName = s.RegisterName, UserID = s.UserID, Selections = s.Selections, Value = s.Value, Default = s.Default, Attributes = s.RegisterAttributes},

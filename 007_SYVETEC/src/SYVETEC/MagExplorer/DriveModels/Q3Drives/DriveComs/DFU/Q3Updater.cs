@@ -62,7 +62,7 @@ internal sealed class Q3Updater : IDeviceFirmwareUpgrader
     {
         // Only the product series is compared here. Version rules need the live drive and are
         // checked in CanUpgradeAsync(IQ3Com).
-        bool compatible = this.firmwarePackage.Manifest.Product == ProductSeries.Q3;
+        bool compatible = this.firmwarePackage.Manifest.Product == ProductSeries.QUATTRO;
         return ValueTask.FromResult(compatible);
     }
 

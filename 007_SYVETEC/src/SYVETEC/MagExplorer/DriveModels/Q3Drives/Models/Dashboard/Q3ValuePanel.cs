@@ -12,7 +12,7 @@ internal record Q3ValuePanel(uint RegisterID, Register? Register = null) : IValu
 {
     internal Q3ValuePanel(SpecialRegisters sr) : this((uint)sr){}
 
-    public string Value => Register?.StringValue ?? Resources.Resources.Shared.PlaceholderText;
+    public string Value => Register?.StringValue ?? MagExplorer.Resources.Resources.Shared.PlaceholderText;
 
-    public string Name => Register?.RegisterName ?? Resources.Resources.Shared.PlaceholderText;
+    public string Name => Register?.RegisterName ?? MagExplorer.Resources.Resources.Shared.PlaceholderText;
 }

@@ -44,14 +44,14 @@ internal class CompareTableQ3(RegisterTable left, RegisterTable right, ISettings
         {
             // ModifiedOrDiff keeps a row meeting either test; other flag sets are applied one
             // after another, so Modified with Diff needs both.
-            case Table.FilterOptions.ModifiedOrDiff:
+            case Table.FilterOptions.ModifiedOrDifferent:
                 rows = rows.Where(FilterModifiedOrDiff);
                 break;
             case not Table.FilterOptions.NoFilter:
-                if (filterAndSort.FilterOptions.HasFlag(Table.FilterOptions.Modified))
+                if (filterAndSort.FilterOptions.HasFlag(Table.FilterOptions.ModifiedOnly))
                     rows = rows.Where(FilterModified);
 
-                if (filterAndSort.FilterOptions.HasFlag(Table.FilterOptions.Diff))
+                if (filterAndSort.FilterOptions.HasFlag(Table.FilterOptions.DifferencesOnly))
                     rows = rows.Where(FilterDataRowDiff);
                 break;
         }
@@ -143,7 +143,7 @@ internal class CompareTableQ3(RegisterTable left, RegisterTable right, ISettings
         {
             FilterSortTable.Left => rh.Left,
             FilterSortTable.Right => rh.Right,
-            _ => throw new InvalidOperationException(Resources.Resources.InternalErrors.InvalidSortTableInQ3CompareTable)
+            _ => throw new InvalidOperationException(MagExplorer.Resources.Resources.InternalErrors.InvalidSortTableInQ3CompareTable)
         };
 
         // The sort column is mapped to a data point index by its position in the header row.
@@ -155,7 +155,7 @@ internal class CompareTableQ3(RegisterTable left, RegisterTable right, ISettings
         {
             Table.SortOrder.Ascending => rows.OrderBy(GetDataPoint),
             Table.SortOrder.Descending => rows.OrderByDescending(GetDataPoint),
-            _ => throw new InvalidOperationException(Resources.Resources.InternalErrors.InvalidSortOrderInQ3CompareTable)
+            _ => throw new InvalidOperationException(MagExplorer.Resources.Resources.InternalErrors.InvalidSortOrderInQ3CompareTable)
         };
     }
 

@@ -57,15 +57,10 @@ internal record PasswordSelectionParameter(HashSet<Uri> Path) : SelectionParamet
                 case ParameterFieldId.MenuCode:
                     span[(int) ParameterFieldId.MenuCode] = new MultiUriDataPoint();
                     break;
-                case ParameterFieldId.AccessRights:
-                case ParameterFieldId.Unit:
-                case ParameterFieldId.DisplayLowerBound:
-                case ParameterFieldId.DisplayUpperBound:
-                case ParameterFieldId.StepSize:
-                case ParameterFieldId.DecimalPoints:
-                case ParameterFieldId.Decibel:
-                case ParameterFieldId.Significance:
-                case ParameterFieldId.Access:
+                case ParameterFieldId.Units:
+                case ParameterFieldId.MinimumValue:
+                case ParameterFieldId.MaximumValue:
+                case ParameterFieldId.Precision:
                 // Every field not handled above becomes an empty point, so a password parameter
                 // has no unit, bounds or access data points.
                 default:

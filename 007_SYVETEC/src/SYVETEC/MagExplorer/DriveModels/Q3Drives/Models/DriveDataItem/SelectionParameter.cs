@@ -112,7 +112,7 @@ internal partial record SelectionParameter : Register
         return Selections!.FirstOrDefault(x => x.ShowValueWithText && x.Text == value ||
                                                x.text == value) is { } selection
             ? WriteRegister(com, selection.Value, token)
-            : ValueTask.FromResult<string?>(string.Format(Resources.Resources.SharedErrors.InvalidValueForSelectionParameter0, value));
+            : ValueTask.FromResult<string?>(string.Format(MagExplorer.Resources.Resources.SharedErrors.InvalidValueForSelectionParameter0, value));
     }
 
     internal override bool IsValueValid(uint value, out string? errorString)
@@ -123,13 +123,13 @@ internal partial record SelectionParameter : Register
             return true;
         }
 
-        errorString = Resources.Resources.SharedErrors.ParameterValueInvalidSelection;
+        errorString = MagExplorer.Resources.Resources.SharedErrors.ParameterValueInvalidSelection;
         return false;
     }
 
     public override bool Validate()
     {
         // The parameter is valid only while its current value does not carry the Access attribute.
-        return !DataPoints[(int)ParameterFieldId.CurrentValue].Attributes.HasFlag(DataPoint.DataAttributes.Access);
+        return !DataPoints[(int)ParameterFieldId.CurrentValue].Attributes.HasFlag(DataPoint.DataAttributes.InvalidSelection);
     }
 }

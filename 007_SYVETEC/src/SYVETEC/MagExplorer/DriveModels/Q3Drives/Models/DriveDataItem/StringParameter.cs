@@ -66,6 +66,6 @@ internal record StringParameter : SelectionParameter
 
     internal override ValueTask<string?> TryWriteStringValue(IQ3Com com, string value, CancellationToken token)
     {
-        return ValueTask.FromResult<string?>(Resources.Resources.SharedErrors.ParameterDoesNotSupportWriting);
+        return ValueTask.FromResult<string?>(MagExplorer.Resources.Resources.SharedErrors.ParameterDoesNotSupportWriting);
     }
 }

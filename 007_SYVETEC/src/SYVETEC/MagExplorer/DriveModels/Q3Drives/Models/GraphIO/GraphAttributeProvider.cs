@@ -141,7 +141,7 @@ internal class GraphAttributeProvider : IGraphAttributeProvider
 			Response_Data_Log_Data_Attributes.DataLogDataTypeOneofCase.MBinaryInfo
 				=> GraphFileBitmapFieldData.New(rdlda.MDataFieldName.Value, rdlda.MBinaryInfo, index),
 			_
-			=> throw new UnexpectedResponseException(Resources.Shared.ReceivedAnUnrecognizedDataTypeFromTheDriveTryCheckingForUpdatesToMagExplorer)
+			=> throw new UnexpectedResponseException(MagExplorer.Resources.Resources.Shared.ReceivedAnUnrecognizedDataTypeFromTheDriveTryCheckingForUpdatesToMagExplorer)
 		};
 
 	#endregion

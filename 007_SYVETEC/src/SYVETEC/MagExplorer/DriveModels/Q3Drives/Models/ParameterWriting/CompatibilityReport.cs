@@ -120,8 +120,8 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             _writeCompatibilityOverviewGrid.DriveUnits = drive._parameters.GetForId(SpecialRegisters.UnitsSelection).StringValue;
             _writeCompatibilityOverviewGrid.FileDriveVersion = file.ParamMetadata.DriveInfo.Version.Version;
             _writeCompatibilityOverviewGrid.DriveDriveVersion = drive.ParamMetadata.DriveInfo.Version.Version;
-            _writeCompatibilityOverviewGrid.FileDriveType = Resources.Shared.Quattro3;
-            _writeCompatibilityOverviewGrid.DriveDriveType = Resources.Shared.Quattro3;
+            _writeCompatibilityOverviewGrid.FileDriveType = MagExplorer.Resources.Resources.Shared.Quattro3;
+            _writeCompatibilityOverviewGrid.DriveDriveType = MagExplorer.Resources.Resources.Shared.Quattro3;
         }
 
         ///<inheritdoc/>
@@ -309,7 +309,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
         }
 
         /// <inheritdoc/>
-        public bool CanBypass => activeUser.HasPermission(Permission.BypassWriteToDrive) && CheckBypassable();
+        public bool CanBypass => activeUser.HasPermission(Permission.ForceWriteParameters) && CheckBypassable();
 
         /// <inheritdoc/>
         public ValueTask<bool> VerifyChanges() => new(CanWrite && !Com.Disposed);

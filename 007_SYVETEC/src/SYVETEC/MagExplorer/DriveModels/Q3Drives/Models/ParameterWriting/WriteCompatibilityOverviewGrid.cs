@@ -31,7 +31,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
         /// <summary>
         /// Plain ordinal string equality; differing case or whitespace reads as not equivalent.
         /// </summary>
-        private static string GetDiffString(string a, string b) => a == b ? Resources.Shared.EquivalentString : Resources.Shared.NotEquivalent;
+        private static string GetDiffString(string a, string b) => a == b ? MagExplorer.Resources.Resources.Shared.EquivalentString : MagExplorer.Resources.Resources.Shared.NotEquivalent;
 
         /// <inheritdoc/>
         public string FileDriveType
@@ -107,9 +107,9 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
         {
             return
             [
-                new(Resources.Shared.DriveTypeString, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText),
-                new (Resources.Shared.Version, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText),
-                new(Resources.Shared.HeaderUnits, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText)
+                new(MagExplorer.Resources.Resources.Shared.DriveTypeString, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText),
+                new (MagExplorer.Resources.Resources.Shared.Version, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText),
+                new(MagExplorer.Resources.Resources.Shared.HeaderUnits, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText)
             ];
         }
 
@@ -121,10 +121,10 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
         {
             return
              [
-                new WriteCompatibilityOverviewItem(Resources.Shared.DriveTypeString, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText),
-                new (Resources.Shared.Version, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText),
-                new (Resources.Shared.HeaderUnits, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText, Resources.Shared.PlaceholderText),
-                new (Resources.Shared.FirmwareOEMBranchLabel, $"{fileVendorId}", $"{driveVendorId}" , Resources.Shared.NotEquivalent)
+                new WriteCompatibilityOverviewItem(MagExplorer.Resources.Resources.Shared.DriveTypeString, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText),
+                new (MagExplorer.Resources.Resources.Shared.Version, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText),
+                new (MagExplorer.Resources.Resources.Shared.HeaderUnits, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText, MagExplorer.Resources.Resources.Shared.PlaceholderText),
+                new (MagExplorer.Resources.Resources.Shared.FirmwareOEMBranchLabel, $"{fileVendorId}", $"{driveVendorId}" , MagExplorer.Resources.Resources.Shared.NotEquivalent)
              ];
         }
 
