@@ -13,7 +13,7 @@ internal static class Common
     /// <summary>
     /// Reports the current connection state only; it does not try to connect.
     /// </summary>
-    internal static bool EnsureConnected(IQ3Com com)
+    internal static bool EnsureConnected(this IQ3Com com)
     {
         return com.IsConnected;
     }

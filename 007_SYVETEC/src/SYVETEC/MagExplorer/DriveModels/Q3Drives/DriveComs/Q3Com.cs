@@ -54,7 +54,7 @@ internal class Q3Com : IQ3Com
 						(
 							new Request
 							{
-								DriveInfoReq = new()
+								RequestDriveInfo = new()
 							},
 							null,
 							cancellation

@@ -86,10 +86,10 @@ internal static class Q3ComExtensions
     /// Force bypasses the check; otherwise, missing serial info rejects the profile, and it is
     /// accepted only if at least one bus description starts with the drive prefix.
     /// </summary>
-    public static bool IsProfileValid(SerialProfile sp) => sp.Force || sp.SerialInfo != default &&
+    public static bool IsProfileValid(this SerialProfile sp) => sp.Force || sp.SerialInfo != default &&
         sp.SerialInfo.DEVPKEY_Device_BusDescription
                .Any(x => x.StartsWith(ComDescriptionPrefix, StringComparison.InvariantCultureIgnoreCase));
 
-    public static bool IsProfileValid(ComProfile profile) => profile is SerialProfile sp && IsProfileValid(sp);
+    public static bool IsProfileValid(this ComProfile profile) => profile is SerialProfile sp && IsProfileValid(sp);
     
 }

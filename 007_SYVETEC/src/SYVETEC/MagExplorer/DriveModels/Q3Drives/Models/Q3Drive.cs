@@ -196,4 +196,14 @@ public class Q3Drive : Drive
     }
 }
 
-internal readonly record struct Q3DriveInfo(Q3DriveVersion Version, Q3.DriveDataItem.ControlMode ControlMode, int FirmwareVendorId);
+internal readonly record struct Q3DriveInfo(Q3DriveVersion Version, Q3.DriveDataItem.ControlMode ControlMode, int FirmwareVendorId)
+{
+    /// <summary>
+    /// The identity a drive reports; its drive mode numbers are those of ControlMode.
+    /// </summary>
+    public Q3DriveInfo(com.syvetec.q3.serial_com.features.drive_information.Response_Drive_Info _driveType)
+        : this(new Q3DriveVersion(_driveType.MFwSupportMask, _driveType.MFwVersion?.Value ?? "Unknown Firmware Version"),
+               (Q3.DriveDataItem.ControlMode)_driveType.MDriveMode, (int)_driveType.MVendorId)
+    {
+    }
+}

@@ -60,6 +60,15 @@ internal static class DriveReader
     }
 
     /// <summary>
+    /// Asks the drive behind the profile for its identity over a connection of its own, as a
+    /// drive profile does to confirm its claim.
+    /// </summary>
+    public static Task<global::com.syvetec.q3.serial_com.features.drive_information.Response_Drive_Info> GetDriveProductInfo(
+        global::PluginManager.Coms.Profile.ComProfile profile, Models.Q3DriveProfile driveProfile, CancellationToken cancellation) =>
+        profile.RunQ3WriteRead<global::com.syvetec.q3.serial_com.features.drive_information.Request_Drive_Info,
+            global::com.syvetec.q3.serial_com.features.drive_information.Response_Drive_Info>(cancellation);
+
+    /// <summary>
     /// Units selection and date/time are always reported read-only whatever the drive says; every
     /// other id returns false.
     /// </summary>

@@ -8,6 +8,7 @@ using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using SYVETEC.MagExplorer.Resources;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Services;
+using SYVETEC.MagExplorer.Utilities.Utilities;
 using com.syvetec.q3.serial_com.features.write_parameter;
 using PluginManager.Coms.Profile;
 using System;
