@@ -107,9 +107,9 @@ public interface IArchive : IAsyncDisposable, IDisposable
     IReadOnlyCollection<IArchiveEntry> Entries { get; }
 
 
-    Task<T> ReadJsonArchiveAsync<T>(string name, JsonSerializerOptions options = null, CancellationToken token = default);
+    Task<T> ReadJsonArchiveAsync<T>(string name, JsonSerializerOptions options = null, CancellationToken cancellationToken = default);
 
-    Task<T> ReadJsonArchiveAsync<T>(string name, Func<ValueTask<T>> @default, JsonSerializerOptions options = null, CancellationToken token = default);
+    Task<T> ReadJsonArchiveAsync<T>(string name, Func<ValueTask<T>> @default, JsonSerializerOptions options = null, CancellationToken cancellationToken = default);
 
     ValueTask<byte[]> WriteJsonArchiveAsync<T>(string name, T value, CancellationToken token = default);
 

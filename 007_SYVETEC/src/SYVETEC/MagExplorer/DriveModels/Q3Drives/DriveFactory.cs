@@ -74,12 +74,12 @@ internal class DriveFactory : IDriveFactory, IPluginComponent
         logger.Info("Loading File {filename}", file.FullName);
 
         // The extension check is exact and case-sensitive, so ".PARAM" or any other extension
-        // throws IOException.
+        // throws UnrecognizedFileFormat, which tells the root factory to try the next factory.
         return file.Extension switch
         {
-            ".param" => DisposableReferenceHandle.New(await ParReader.ReadFileAsync(file, settings, fileExporters)),
-            ".trend" => DisposableReferenceHandle.New(await new GraphFileReader().ReadGraphFileFile(IArchive.FromZipFile(file, ZipArchiveMode.Read))),
-            _ => throw new IOException()
+            ".param" => DisposableReferenceHandle.New(await ParReader.ReadFileAsync(file, settings, fileExporters, CancellationToken.None)),
+            ".trend" => DisposableReferenceHandle.New(await new GraphFileReader().ReadGraphFileFile(IArchive.FromZipFile(file, ZipArchiveMode.Read), CancellationToken.None)),
+            _ => throw new UnrecognizedFileFormat()
         };
     }
 

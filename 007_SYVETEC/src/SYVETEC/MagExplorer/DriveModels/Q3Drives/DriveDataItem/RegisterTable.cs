@@ -183,7 +183,7 @@ internal sealed class RegisterTable : Table<Register>
 
     private IEnumerable<Register> GetDataRowsForDisplay()
     {
-        return Registers.Where(x => Q3ActiveUser.GetAccess(x.Access).HasFlag(GetRight));
+        return Registers.Where(x => Q3ActiveUser.GetAccess(x.Access).HasFlag(Read));
     }
 
     public override IReadOnlyList<DataRow> View(FilterAndSortInstructions filterAndSort = default)

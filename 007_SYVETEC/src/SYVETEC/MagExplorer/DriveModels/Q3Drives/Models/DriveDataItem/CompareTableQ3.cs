@@ -32,7 +32,7 @@ internal class CompareTableQ3(RegisterTable left, RegisterTable right, ISettings
         IReadOnlyList<DataRow> right) View(CompareInstructions ci)
     {
         var (filterAndSort, sortTable) = ci;
-        var rows = ComparisonItems;
+        IEnumerable<RowHolder> rows = ComparisonItems;
         // Empty or null text skips the search, so every row stays.
         if (filterAndSort.TextFilter != "" && filterAndSort.TextFilter is not null)
             rows = SearchUserVisibleDataPoints(rows, LeftTable.Q3ActiveUser, filterAndSort.TextFilter, _settings.AppConfig.FuzzyFilter);

@@ -18,9 +18,9 @@ internal record EmptyRegister : Register
 {
     private EmptyRegister()
         : base(
-            dataPoints: BuildDataPointList(),
-            accessData: AccessData.EveryoneReadOnly,
-            path: [])
+            DataPoints: BuildDataPointList(),
+            Access: AccessData.EveryoneReadOnly,
+            Path: [])
     { }
 
     /// <summary>

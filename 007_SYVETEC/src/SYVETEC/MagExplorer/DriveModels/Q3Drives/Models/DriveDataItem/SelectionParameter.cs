@@ -37,6 +37,29 @@ internal partial record SelectionParameter : Register
     }
 
     /// <summary>
+    /// Current and default value are selections; the other fields are those every parameter has.
+    /// </summary>
+    protected static IImmutableList<DataPoint> BuildDataPointList(DataPoint[] array, int size)
+    {
+        Span<DataPoint> dataPtrs = new(array, 0, size);
+        foreach (var fieldId in ParameterFieldIdLists.FieldIDs)
+        {
+            dataPtrs[(int)fieldId] = fieldId switch
+            {
+                ParameterFieldId.RegisterID => new UintDataPoint(),
+                ParameterFieldId.ParameterName => new StringDataPoint(),
+                ParameterFieldId.UserID => new HumanIdDataPoint(UserId.New),
+                ParameterFieldId.CurrentValue => new SelectionDataPoint(),
+                ParameterFieldId.DefaultValue => new SelectionDataPoint(),
+                ParameterFieldId.MenuCode => new MultiUriDataPoint(),
+                _ => DataPoint.EmptyPoint,
+            };
+        }
+
+        return dataPtrs.ToImmutableArray();
+    }
+
+    /// <summary>
     /// Reads the list from the current value data point, which must be a SelectionDataPoint or the
     /// cast throws.
     /// </summary>

@@ -51,7 +51,7 @@ internal record StringParameter : SelectionParameter
     private StringParameter PopulateFromProto(Response_Parameter_Info rpi, Response_String_Parameter_Info mStringInfo)
     {
         // Each call appends another entry, so populating twice leaves two selections.
-        Selections!.Add(new Selection.BasicSelection(rpi.MParameterCurrentValue, (string)mStringInfo.MStringValue));
+        Selections!.Add(new Selection.BasicSelection(rpi.MParameterCurrentValue, mStringInfo.MStringValue.Value));
         PopulateSelectionDataPoints(Selections);
         return this;
     }

@@ -20,7 +20,7 @@ internal class GraphDataProvider : IGraphDataProvider
             var i = 0U;
             while (i < count)
             {
-                var data = await com.WriteRead(new Request_Data_Log_Data { MDataLogFileIndex = fileIndex, MDataLogEntryIndex = i }, token).AllowContextSwitch();
+                var data = await com.WriteRead<Request_Data_Log_Data, Response_Data_Log_Data>(new Request_Data_Log_Data { MDataLogFileIndex = fileIndex, MDataLogEntryIndex = i }, token).AllowContextSwitch();
                 await responseChannel.WriteAsync(data, token).AllowContextSwitch();
                 i++;
             }

@@ -42,7 +42,7 @@ internal class GraphFileProvider(ComProfile profile) : IGraphFileProvider
 
     internal static async Task<Q3GraphFileSlot?> GetSlot(IQ3Com com, uint slotId, CancellationToken token)
     {
-        Response_Data_Log_Info rdli = await com.WriteRead(new Request_Data_Log_Info()
+        Response_Data_Log_Info rdli = await com.WriteRead<Request_Data_Log_Info, Response_Data_Log_Info>(new Request_Data_Log_Info()
         {
             MDataLogFileIndex = slotId
         }, token)

@@ -11,8 +11,8 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.GraphIO;
 internal class GraphFileReader : IGraphFileReader
 {
     /// <summary>
-    /// The manifest is read twice, once as graph metadata and once as file info, both from
-    /// MetadataFileName; FileInfo.json is not read here.
+    /// The graph metadata is read from MetadataFileName and the file info from FileInfo.json, as
+    /// GraphReader writes them.
     /// </summary>
     public async Task<Q3GraphFile> ReadGraphFileFile(IArchive zip, CancellationToken token)
     {
@@ -21,7 +21,7 @@ internal class GraphFileReader : IGraphFileReader
             cancellationToken: token
         );
         var info = await zip.ReadJsonArchiveAsync<FileMetadata>(
-            GraphReader.MetadataFileName,
+            "FileInfo.json",
             cancellationToken: token
         );
         var data = await ReadDataFile(zip, metadata, token);

@@ -60,7 +60,8 @@ internal readonly record struct Q3GraphFileSlot(
     )
     {
         // The whole read runs inside one drive communication task, so the archive is written while
-        // the connection is held.
+        // the connection is held. A struct's lambdas cannot capture this, so a copy goes in.
+        var slot = this;
         return await ComProfile.RunQ3ComTask<IDisposableReferenceHandle<IGraphFile>>(async (com, token) =>
             {
                 // An existing file is removed first because the archive is opened in Create mode.
@@ -73,7 +74,7 @@ internal readonly record struct Q3GraphFileSlot(
                 await using (zip)
                 {
                     var reader = new GraphReader(
-                        this,
+                        slot,
                         zip,
                         new GraphAttributeProvider(),
                         new GraphDataProvider()
@@ -98,6 +99,7 @@ internal readonly record struct Q3GraphFileSlot(
     /// </summary>
     public async Task ReadGraphFileNoOpenAsync(FileInfo file, TaskProgressReporterBuilder reporter, CancellationToken token)
     {
+        var slot = this;
         await ComProfile.RunQ3ComTask(async (com, token) =>
             {
                 if (file.Exists)
@@ -109,7 +111,7 @@ internal readonly record struct Q3GraphFileSlot(
                 await using (zip)
                 {
                     var reader = new GraphReader(
-                        this,
+                        slot,
                         zip,
                         new GraphAttributeProvider(),
                         new GraphDataProvider()
