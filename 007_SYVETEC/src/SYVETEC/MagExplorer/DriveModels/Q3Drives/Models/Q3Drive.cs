@@ -125,8 +125,8 @@ public class Q3Drive : Drive
     public override async Task SaveFileAsync(FileInfo file)
     {
         // Create File
-        await Task.Run(async () => await Q3.ParIO.ParWriter.SaveFileAsync(ParamMetadata, _fileMetadata, file, _menuTree, 
-            _parameters.Cast<Register>().AsParallel().OrderBy(x => x.RegisterID)));
+        await Task.Run(async () => await Q3Drives.ParIO.ParWriter.SaveFileAsync(ParamMetadata, _fileMetadata, file, _menuTree, 
+            _parameters.Cast<Register>().AsParallel().OrderBy(x => x.RegisterID), CancellationToken.None));
 
         // Registers are marked saved only when the table is not corrupt, so a corrupt table keeps
         // its unsaved state after the file is written.

@@ -208,7 +208,7 @@ internal static class ParReader
                 {
                     // Only menu nodes need polymorphism so Q3 menu nodes round-trip with a type
                     // discriminator.
-                    if (typeInfo.Type != typeof(MenuTree.MenuNode)) return;
+                    if (typeInfo.Type != typeof(PluginManager.Models.DriveModel.MenuTree.MenuNode)) return;
 
                     typeInfo.PolymorphismOptions = new JsonPolymorphismOptions()
                     {

@@ -89,7 +89,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             // Writable drive registers the file lacks also count as differences, but they are
             // never added to ParametersToWrite, so the file has no value for them to write.
             ParameterDiff.UnionWith(
-                drive._parameters
+                drive._parameters.OfType<Register>()
                 .Where(reg => !reg.Attributes.HasFlag(RegisterAttributes.ReadOnly) && !_FileParameters.Contains(reg.RegisterID))
                 .Select(reg => reg.RegisterID)
             );
@@ -345,9 +345,9 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             // Filters on the SetPoint data point's Invalid flag; with allowInvalids true the
             // filter is skipped entirely.
             return new HashSet<uint>(
-                _FileParameters
+                _FileParameters.OfType<Register>()
                 .Where(reg => Drive._parameters.Contains(reg.RegisterID))
-                .Where(reg => allowInvalids || !reg.DataPoints[(int)ParameterIndex.SetPoint].Attributes.HasFlag(DataPoint.DataAttributes.Invalid))
+                .Where(reg => allowInvalids || !reg.DataPoints[(int)ParameterFieldId.CurrentValue].Attributes.HasFlag(DataPoint.DataAttributes.Invalid))
                 .Select(reg => reg.RegisterID)
             );
         }

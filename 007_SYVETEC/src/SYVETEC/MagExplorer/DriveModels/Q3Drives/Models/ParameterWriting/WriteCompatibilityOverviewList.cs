@@ -68,8 +68,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
                 .CopyModifyingList(
                     0, old =>
                     {
-                        old.Value = value.ToString();
-                        return old;
+                        return old with { Value = value.ToString() };
                     });
         }
         internal uint OverMaximum
@@ -80,8 +79,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
                 .CopyModifyingList(
                     1, old =>
                     {
-                        old.Value = value.ToString();
-                        return old;
+                        return old with { Value = value.ToString() };
                     });
         }
 
@@ -93,8 +91,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
                 .CopyModifyingList(
                     2, old =>
                     {
-                        old.Value = value.ToString();
-                        return old;
+                        return old with { Value = value.ToString() };
                     });
         }
 
@@ -111,8 +108,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
                 .CopyModifyingList(
                     0, old =>
                     {
-                        old.Value = value.ToString();
-                        return old;
+                        return old with { Value = value.ToString() };
                     });
         }
         /// <summary>
@@ -127,8 +123,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
                 .CopyModifyingList(
                     1, old =>
                     {
-                        old.Value = value.ToString();
-                        return old;
+                        return old with { Value = value.ToString() };
                     });
         }
 
