@@ -55,7 +55,7 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
         var DriveProfile = ProfileList.FirstOrDefault(x => x.MatchesUri(uri));
         if (DriveProfile is not null) return DriveProfile;
         // A factory id is only used once no listed profile matches the URI; it bypasses claiming
-        // and needs SysAdmin, otherwise ComNotFound is thrown.
+        // and needs ForceComProfile, otherwise ComNotFound is thrown.
         if (DriveFactoryId.HasValue){
             var knownDriveFactoryId = DriveFactoryId.GetValueOrDefault();
             return await ForceClaim(uri, knownDriveFactoryId) ?? throw new ComNotFound();
@@ -66,8 +66,8 @@ internal class ProfileManager (IRootDriveFactory rootDriveFactory, IComProfileSe
     }
 
     private async Task<IDriveProfile?> ForceClaim (Uri uri, Guid DriveFactoryId){
-        // Both a SysAdmin user and a known factory id are required; either missing yields null.
-        if (user.HasPermission(Permission.SysAdmin))
+        // Both a ForceComProfile user and a known factory id are required; either missing yields null.
+        if (user.HasPermission(Permission.ForceComProfile))
             if (rootDriveFactory.DriveFactoryForId(DriveFactoryId) is { } factory){
                 var fixableUri = uri;
                 var serialComProfile = await Com.FromUri(fixableUri, comProfileService, true);
