@@ -2,7 +2,7 @@ using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker;
 using Spectre.Console;
 using Spectre.Console.Cli;
-using SYVETEC.MagExplorer.MEQ3.Core.Logging;
+using MEQ3.Core.Logging;
 
 namespace SYVETEC.MagExplorer.Mage.Commands;
 

@@ -17,7 +17,7 @@ internal static class AnsiConsoleExtension
         AnsiConsole.MarkupLineInterpolated($"[red]{Message}[/]");
     }
 
-    internal static async Task MonitorTask(ProgressContext ctx, SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.TaskProgressReporterBuilder Reporter, Task task, List<IWarning> warnings)
+    internal static async Task MonitorTask(this ProgressContext ctx, SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.TaskProgressReporterBuilder Reporter, Task task, List<IWarning> warnings)
     {
         var tasks = new Dictionary<Guid, ProgressTask>();
 

@@ -1,6 +1,7 @@
 using SYVETEC.MagExplorer.PluginManager.Models.FirmwareModel;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Security;
+using SYVETEC.MagExplorer.Mage.Utilities;
 using Spectre.Console;
 using Spectre.Console.Cli;
 using Spectre.Console.Json;

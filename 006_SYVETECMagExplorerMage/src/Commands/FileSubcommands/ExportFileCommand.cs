@@ -52,9 +52,9 @@ public class ExportFileCommand : RootAsyncCommand<ExportFileCommand.Settings>
 
     public class Settings : FileCommandSettings
     {
-        [CommandArgument(argument: 0, template: "<InputFile>")]
+        [CommandArgument(position: 0, template: "<InputFile>")]
         public required FileInfo Input { get; init; }
-        [CommandArgument(argument: 1, template: "<OutputFile>")]
+        [CommandArgument(position: 1, template: "<OutputFile>")]
         public required FileInfo Output { get; init; }
 
         [CommandOption("--loglevel", IsHidden = true)]

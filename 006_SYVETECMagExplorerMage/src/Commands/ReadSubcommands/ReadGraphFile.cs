@@ -88,7 +88,7 @@ internal class ReadGraphFile : RootAsyncCommand<ReadGraphFile.Settings>
 
     private async static Task<IGraphFileSlot> ReadGraphSlots(IDriveProfile profile, Settings settings)
     {
-        var gfp = await profile.DriveFactory.GetDeviceGraphFileProvider(profile.Profile);
+        var gfp = await profile.DriveFactory.GetDeviceGraphFileProvider(profile.Profile, CancellationToken.None);
 
         if(gfp is not null)
         {

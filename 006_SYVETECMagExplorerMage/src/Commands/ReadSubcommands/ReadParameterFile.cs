@@ -36,7 +36,7 @@ public sealed class ReadParameterFile : RootAsyncCommand<ReadParameterFile.Setti
     /// </summary>
     public sealed class Settings : ReadSettings
     {
-        [LocalizedDescription(nameof(Resources.Output.ReadWrite_opt_ComProfile))]
+        [LocalizedDescription(nameof(Resources.CommandDescriptions.ReadWrite_opt_ComProfile))]
         [CommandOption("--com")]
         [DefaultUriValue("com://autodetect")]
         public override Uri ComProfile { get; init; }
@@ -127,7 +127,7 @@ public sealed class ReadParameterFile : RootAsyncCommand<ReadParameterFile.Setti
 
         // The load is started before the progress display so the display can follow it from the
         // beginning.
-        var readTask = Task.Run(async () => await profile.DriveFactory.LoadFromProfile(profile.Profile, ReadReporter));
+        var readTask = Task.Run(async () => await profile.DriveFactory.LoadFromProfile(profile.Profile, ReadReporter, CancellationToken.None));
 
         await AnsiConsole.Progress()
             .AutoClear(false)

@@ -67,31 +67,31 @@ public partial class SettingsKeysConverter : TypeConverter
     private SettingsKeys? ConvertFromString(ITypeDescriptorContext context, CultureInfo culture, string value)
     {
         // Matching is tried in order: the exact member name, then the cleaned string, then the
-        // Description text, then the base converter; UNKNOWN is rejected at every step so it can
+        // Description text, then the base converter; None is rejected at every step so it can
         // never be chosen by name.
-        if(Enum.TryParse<SettingsKeys>(value, true, out var res) && res != SettingsKeys.UNKNOWN)
+        if(Enum.TryParse<SettingsKeys>(value, true, out var res) && res != SettingsKeys.None)
         {
             return res;
         }
 
-        if(Enum.TryParse<SettingsKeys>(this.CleanString(value), true, out res) && res != SettingsKeys.UNKNOWN)
+        if(Enum.TryParse<SettingsKeys>(this.CleanString(value), true, out res) && res != SettingsKeys.None)
         {
             return res;
         }
 
         // A key with no Description attribute is never yielded, and when nothing matches,
         // FirstOrDefault gives a default tuple whose Key is the enum's zero value, which the
-        // UNKNOWN test below relies on.
+        // None test below relies on.
         res = GetValueDescriptionPairs().FirstOrDefault(item => item.Description.Equals(value, StringComparison.InvariantCultureIgnoreCase)).Key;
 
-        if(res != SettingsKeys.UNKNOWN)
+        if(res != SettingsKeys.None)
         {
             return res;
         }
 
         var val = base.ConvertFrom(context, culture, value)!;
 
-        if(val is SettingsKeys conv && conv != SettingsKeys.UNKNOWN)
+        if(val is SettingsKeys conv && conv != SettingsKeys.None)
         {
             return conv;
         }
@@ -99,6 +99,11 @@ public partial class SettingsKeysConverter : TypeConverter
         throw this.GetConvertFromException(value);
 
     }
+
+    /// <summary>
+    /// Keeps only letters and digits, so "--license", "li_cense" and "License" read alike.
+    /// </summary>
+    private string CleanString(string value) => string.Concat(value.Where(char.IsLetterOrDigit));
 
     private static IEnumerable<(SettingsKeys Key, string Description)> GetValueDescriptionPairs()
     {

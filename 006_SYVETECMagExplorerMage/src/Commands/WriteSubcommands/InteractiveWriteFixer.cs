@@ -1,4 +1,5 @@
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
+using TableDataPoint = SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using Spectre.Console;
 
 namespace SYVETEC.MagExplorer.Mage.Commands.WriteSubcommands;
@@ -37,7 +38,7 @@ readonly ref struct InteractiveWriteFixer
         // header that has one.
         var pendingCol = Header.Columns
             .Select((column, index) => (column, index))
-            .First(item => item.column.ColumnAttributes.HasFlag(ColumnAttributes.PendingReg))
+            .First(item => item.column.ColumnAttributes.HasFlag(ColumnAttributes.ValueColumn))
             .index;
         var pendingDp = DataRow.DataPoints[pendingCol];
 

@@ -101,7 +101,7 @@ public class WriteFirmwareFile : RootAsyncCommand<WriteFirmwareFile.WriteFirmwar
         string? upgradeWarning = null;
         // Only users with advanced device actions and no profile take the already-in-DFU check;
         // everyone else gets the normal upgrade check, even without a profile.
-        if (profile != null || !ActiveUser.HasPermission(Permission.AdvancedDeviceActions))
+        if (profile != null || !ActiveUser.HasPermission(Permission.WriteFirmwareSkipSetup))
             upgradeWarning = await upgrader.CanUpgradeAsync();
         else
             upgradeWarning = await upgrader.CanUpgradeAlreadyDFUAsync();

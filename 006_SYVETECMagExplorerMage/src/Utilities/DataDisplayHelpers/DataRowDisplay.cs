@@ -4,6 +4,7 @@ using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using Spectre.Console;
 using System.Collections.Immutable;
+using Table = Spectre.Console.Table;
 
 namespace SYVETEC.MagExplorer.Mage.Utilities.DataDisplayHelpers;
 
@@ -52,14 +53,14 @@ internal static class DataRowDisplay
     }
 
     /// <summary>
-    /// A column is shown only if the user has View access and its filter includes ViewAllFilter.
+    /// A column is shown only if the user has Read access and its filter includes TUI.
     /// The original header index is kept for cell lookup.
     /// </summary>
     private static IReadOnlyList<IndexedColumn> GetDisplayColumns(HeaderRow header, IActiveUser activeUser)
     {
         return header.Columns.Select((column, index) => (column, index))
-                .Where(x => activeUser.GetAccess(x.column.Access).HasFlag(AccessFlags.View)
-                         && x.column.DisplayFilter.HasFlag(ColumnDisplayFilter.ViewAllFilter))
+                .Where(x => activeUser.GetAccess(x.column.Access).HasFlag(AccessFlags.Read)
+                         && x.column.DisplayFilter.HasFlag(ColumnDisplayFilter.TUI))
                 .Select(x => new IndexedColumn(x.column.Name, x.index))
                 .ToImmutableArray();
     }

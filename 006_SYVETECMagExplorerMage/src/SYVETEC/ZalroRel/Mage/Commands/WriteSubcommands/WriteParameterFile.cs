@@ -202,7 +202,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
             return;
         }
 
-        DataDisplayHelpers.DataRowDisplay.PrintDataRow(this.ActiveUser, header, badRow, driveRow);
+        Utilities.DataDisplayHelpers.DataRowDisplay.PrintDataRow(this.ActiveUser, header, badRow, driveRow);
 
         // With --no-interactive the bad row is only shown, never changed.
         if (settings.NoInteractivity)
@@ -211,13 +211,13 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
         }
 
         InteractiveWriteFixer.Result result;
-        // Prompts again for as long as the fixer answers Retry. Any other result ends the loop for
-        // this row.
+        // Prompts again for as long as the user's answer is not taken. Any other result ends the
+        // loop for this row.
         do
         {
             result = InteractiveWriteFixer.TryFixRow(badRow, header);
         }
-        while (result == InteractiveWriteFixer.Result.Retry);
+        while (result == InteractiveWriteFixer.Result.UserFail);
     }
 
     private async Task WriteToDrive(IWriteCompatibilityReport report, WriteFileSettings settings)
