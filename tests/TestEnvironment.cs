@@ -5,8 +5,8 @@ namespace MagExplorer.Tests;
 internal static class TestEnvironment
 {
     /// <summary>
-    /// Points the user's application folders at a fresh temporary folder before any test runs, so
-    /// the settings the tests save never reach the real ones.
+    /// Points the user's folders (home, application data, announced serial devices) at a fresh
+    /// temporary folder before any test runs, so nothing the tests write reaches the real ones.
     /// </summary>
     [ModuleInitializer]
     internal static void Initialize()
@@ -14,6 +14,8 @@ internal static class TestEnvironment
         string home = Directory.CreateTempSubdirectory("magexplorer-tests").FullName;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, "config"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(home, "data"));
+        Environment.SetEnvironmentVariable("HOME", home);
+        Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(home, "pnp-devices"));
     }
 
     public static string DataFile(string name) => Path.Combine(AppContext.BaseDirectory, "data", name);

@@ -312,7 +312,7 @@ namespace SYVETEC.MagExplorer.Resources.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Parameter Count:.
+        ///   Looks up a localized string similar to Parameter Count: {0}.
         /// </summary>
         public static string ParameterCount {
             get {
@@ -330,7 +330,7 @@ namespace SYVETEC.MagExplorer.Resources.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Filtered Count: .
+        ///   Looks up a localized string similar to Parameter Count: {0}/{1}.
         /// </summary>
         public static string ParameterToTotalCount {
             get {

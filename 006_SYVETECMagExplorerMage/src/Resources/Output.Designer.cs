@@ -87,7 +87,7 @@ internal class Output {
     }
     
     /// <summary>
-    ///   Looks up a localized string similar to The data source was written.
+    ///   Looks up a localized string similar to The data source was written to {0}.
     /// </summary>
     internal static string FileWritten {
         get {
@@ -105,8 +105,7 @@ internal class Output {
     }
 
     /// <summary>
-    ///   Looks up a localized string similar to You are about to update the pending registers of the device from the file &quot;{0}&quot;.
-    ///Are you sure you want to continue?.
+    ///   Looks up a localized string similar to The output file already exists. Do you want to overwrite it?.
     /// </summary>
     internal static string OverwriteFileQuestion {
         get {
