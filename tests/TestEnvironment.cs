@@ -1,5 +1,9 @@
 using System.Runtime.CompilerServices;
 
+// The jobs share the settings files, the console and the announced devices, so tests run one at a
+// time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MagExplorer.Tests;
 
 internal static class TestEnvironment
@@ -12,8 +16,8 @@ internal static class TestEnvironment
     internal static void Initialize()
     {
         string home = Directory.CreateTempSubdirectory("magexplorer-tests").FullName;
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, "config"));
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(home, "data"));
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(home, "config")).FullName);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(home, "data")).FullName);
         Environment.SetEnvironmentVariable("HOME", home);
         Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(home, "pnp-devices"));
     }
