@@ -62,6 +62,7 @@ public abstract class ComService<T> : ComService where T : ComServiceSubscriptio
         // Unsubscribed count change.
         instance.OnDispose += Unsubscribe;
         instance.ParentService = this;
+        subscriptions.Add(instance.SubscriptionKey, new(instance));
 
         await SubscriptionAdded(instance);
 
