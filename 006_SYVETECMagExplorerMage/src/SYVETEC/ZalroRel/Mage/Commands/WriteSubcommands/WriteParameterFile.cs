@@ -100,7 +100,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
         Drive? drive;
         try
         {
-            var maybeLoadedFile = await driveFactory.LoadFromFile(fi);
+            var maybeLoadedFile = (await driveFactory.LoadFromFile(fi)).GetItem();
             // The type pattern rejects both a null result and a loaded object that is not a Drive.
             if (maybeLoadedFile is not Drive loadedDrive)
             {

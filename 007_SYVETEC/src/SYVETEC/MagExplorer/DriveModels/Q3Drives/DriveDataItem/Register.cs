@@ -419,7 +419,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.DriveDataItem
         /// Returns null on success, or the formatted error text on failure. GuidNotFound throws
         /// FileDriveMismatch.
         /// </summary>
-        protected async ValueTask<string?> WriteRegister(IQ3Com com, uint WriteValue, CancellationToken token)
+        protected internal async ValueTask<string?> WriteRegister(IQ3Com com, uint WriteValue, CancellationToken token)
         {
             Response_Write_Parameter parameter = await com.WriteRead<Request_Write_Parameter, Response_Write_Parameter>(
                 new Request_Write_Parameter { MParameterGuid = RegisterID, MWriteParameterValue = WriteValue },

@@ -115,7 +115,10 @@ internal class Q3SlimDrive : SlimDrive
 		if (register is null)
 			return string.Format(Resources.Q3Drives.WriteReadError, value, id);
 
-		return await register.TryWriteStringValue(Q3, value, cancellation);
+		// A raw value goes to the drive as it is, and the drive checks it.
+		return rawValue
+			? await register.WriteRegister(Q3, uint.Parse(value, System.Globalization.CultureInfo.InvariantCulture), cancellation)
+			: await register.TryWriteStringValue(Q3, value, cancellation);
 	}
 
 	private static void ParseParameterId(Uri parameterPath, out uint parameterId)
