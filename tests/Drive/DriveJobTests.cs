@@ -1,0 +1,80 @@
+namespace MagExplorer.Tests.Drive;
+
+/// <summary>
+/// The drive jobs of `mage`, each run from its start against the stand-in drive.
+/// </summary>
+[Collection(nameof(DriveSession))]
+public class DriveJobTests
+{
+    [Fact]
+    public async Task M1ReadParameterPrintsTheDrivesValue()
+    {
+        using var session = new DriveSession();
+
+        Assert.Equal(0, await session.Mage("read", "par", "--id", "5", "--com", "com://COM7"));
+        Assert.Contains("Value: 12.5", session.Console.Output);
+
+        Assert.Equal(0, await session.Mage("read", "par", "--id", "9"));
+        Assert.Contains("Value: Reverse", session.Console.Output);
+
+        // An id the drive lacks gives the error message, not a crash.
+        Assert.Equal(0, await session.Mage("read", "par", "--id", "99"));
+        Assert.Contains("Generic error", session.Console.Output);
+    }
+
+    [Fact]
+    public async Task M2ReadAllWritesAParameterFileThatExportOpens()
+    {
+        using var session = new DriveSession();
+
+        Assert.Equal(0, await session.Mage("read", "all", session.PathOf("drive.param")));
+        Assert.Equal(0, await session.Mage("file", "export", session.PathOf("drive.param"), session.PathOf("drive.csv")));
+
+        string csv = File.ReadAllText(session.PathOf("drive.csv"));
+        Assert.Contains("Rated current", csv);
+        Assert.Contains("0312.07", csv);
+    }
+
+    [Fact]
+    public async Task M3ReadGraphWritesTheChosenSlot()
+    {
+        using var session = new DriveSession();
+
+        Assert.Equal(0, await session.Mage("read", "graph", session.PathOf("slot3.trend"), "--slot-id", "3", "--no-interactivity"));
+        Assert.True(new FileInfo(session.PathOf("slot3.trend")).Length > 0);
+
+        // Without a slot the user picks one from the drive's logs.
+        Assert.Equal(0, await session.Mage([ConsoleKey.DownArrow, ConsoleKey.Enter], "read", "graph", session.PathOf("picked.trend")));
+        Assert.Contains("Undervoltage", session.Console.Output);
+        Assert.True(new FileInfo(session.PathOf("picked.trend")).Length > 0);
+    }
+
+    [Fact]
+    public async Task M4WriteParameterChangesTheDrive()
+    {
+        using var session = new DriveSession();
+
+        Assert.Equal(0, await session.Mage("write", "par", "30", "--id", "5"));
+        Assert.Equal(300, session.Drive.Value(5));
+
+        Assert.Equal(0, await session.Mage("write", "par", "250", "--id", "5", "--raw"));
+        Assert.Equal(250, session.Drive.Value(5));
+
+        // The drive refuses a raw value past the maximum, and mage reports it.
+        Assert.Equal(0, await session.Mage("write", "par", "900", "--id", "5", "--raw"));
+        Assert.Contains("out of range", session.Console.Output);
+        Assert.Equal(250, session.Drive.Value(5));
+    }
+
+    [Fact]
+    public async Task M5WriteAllPutsTheFilesValuesOnTheDrive()
+    {
+        using var session = new DriveSession();
+        Assert.Equal(0, await session.Mage("read", "all", session.PathOf("drive.param")));
+        Assert.Equal(0, await session.Mage("write", "par", "40", "--id", "5"));
+        Assert.Equal(400, session.Drive.Value(5));
+
+        Assert.Equal(0, await session.Mage("write", "all", session.PathOf("drive.param"), "--no-interactive"));
+        Assert.Equal(125, session.Drive.Value(5));
+    }
+}

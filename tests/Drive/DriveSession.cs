@@ -1,0 +1,69 @@
+using Q3DriveStandIn;
+using Spectre.Console;
+using Spectre.Console.Testing;
+using SYVETEC.MagExplorer.Utilities.Services;
+
+namespace MagExplorer.Tests.Drive;
+
+/// <summary>
+/// The drive tests share the process-wide working folder, device folder and console, so they run
+/// one at a time in this collection.
+/// </summary>
+[CollectionDefinition(nameof(DriveSession), DisableParallelization = true)]
+public class DriveSessionCollection;
+
+/// <summary>
+/// A stand-in drive on COM7 in a fresh folder that is the working folder while the test runs, and
+/// a way to run `mage` on it from its start.
+/// </summary>
+internal sealed class DriveSession : IDisposable
+{
+    public const string Port = "COM7";
+
+    private readonly string previousDirectory = Environment.CurrentDirectory;
+    private readonly string? previousDevices = Environment.GetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES");
+
+    public string Folder { get; } = Directory.CreateTempSubdirectory("magexplorer-drive").FullName;
+
+    public StandInDrive Drive { get; }
+
+    public TestConsole Console { get; private set; } = new();
+
+    public DriveSession()
+    {
+        Environment.CurrentDirectory = Folder;
+        Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(Folder, "devices"));
+        Drive = StandInDrive.Start(Port, Folder);
+    }
+
+    public string PathOf(string name) => Path.Combine(Folder, name);
+
+    /// <summary>
+    /// Runs mage with the arguments on a fresh test console; keys are what an interactive user
+    /// would press.
+    /// </summary>
+    public async Task<int> Mage(params string[] args) => await Mage([], args);
+
+    public async Task<int> Mage(ConsoleKey[] keys, params string[] args)
+    {
+        Console = new TestConsole();
+        Console.Profile.Width = 200;
+        if (keys.Length > 0)
+        {
+            Console.Interactive();
+            foreach (ConsoleKey key in keys)
+                Console.Input.PushKey(key);
+        }
+        AnsiConsole.Console = Console;
+        await using Settings settings = await Settings.LoadAsync();
+        return await SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args);
+    }
+
+    public void Dispose()
+    {
+        Drive.Dispose();
+        Environment.CurrentDirectory = previousDirectory;
+        Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", previousDevices);
+        Directory.Delete(Folder, true);
+    }
+}
