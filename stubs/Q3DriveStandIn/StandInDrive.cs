@@ -101,14 +101,30 @@ public sealed class StandInDrive : IDisposable
         pty.Dispose();
     }
 
-    private void Announce() => File.WriteAllText(deviceFile, JsonSerializer.Serialize(new Dictionary<string, string>
+    /// <summary>
+    /// The device file appears whole in one step (a hard link to a finished file), so the device
+    /// folder sees it arrive once and never half written.
+    /// </summary>
+    private void Announce()
     {
-        ["Name"] = $"USB Serial Device ({PortName})",
-        ["PNPDeviceID"] = @"USB\VID_1CBE&PID_0002\Q3" + PortName,
-        ["Manufacturer"] = "Jaltadex",
-        ["Description"] = "USB Serial Device",
-        ["DEVPKEY_Device_BusReportedDeviceDesc"] = BusDescription,
-    }));
+        string draft = deviceFile + ".draft";
+        File.WriteAllText(draft, JsonSerializer.Serialize(new Dictionary<string, string>
+        {
+            ["Name"] = $"USB Serial Device ({PortName})",
+            ["PNPDeviceID"] = @"USB\VID_1CBE&PID_0002\Q3" + PortName,
+            ["Manufacturer"] = "Jaltadex",
+            ["Description"] = "USB Serial Device",
+            ["DEVPKEY_Device_BusReportedDeviceDesc"] = BusDescription,
+        }));
+        File.Delete(deviceFile);
+        if (HardLink(draft, deviceFile) != 0)
+            throw new IOException("link " + deviceFile + ": " + System.Runtime.InteropServices.Marshal.GetLastPInvokeError());
+        File.Delete(draft);
+    }
+
+    [System.Runtime.InteropServices.DllImport("libc", EntryPoint = "link", SetLastError = true)]
+    private static extern int HardLink([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPUTF8Str)] string oldPath,
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPUTF8Str)] string newPath);
 
     private void Serve()
     {
@@ -187,7 +203,10 @@ public sealed class StandInDrive : IDisposable
         }
     }
 
-    /// <summary>What the drive does once its answer is on the line: the reboots.</summary>
+    /// <summary>
+    /// What the drive does once its answer is on the line: the supervisor reboots into its update
+    /// mode; a DSP that has its new image restarts behind the supervisor, which stays on the bus.
+    /// </summary>
     private void AfterAnswer(Request request)
     {
         if (request.SubtypeCase == Request.SubtypeOneofCase.RequestSupervisorUpdate)
@@ -197,7 +216,6 @@ public sealed class StandInDrive : IDisposable
         {
             images.Clear();
             progress.Clear();
-            Task.Run(() => Reboot(TimeSpan.FromSeconds(1)));
         }
     }
 
@@ -451,15 +469,22 @@ public sealed class StandInDrive : IDisposable
         };
     }
 
-    /// <summary>The drive leaves the bus for a while and comes back.</summary>
-    private void Reboot(TimeSpan downTime)
+    /// <summary>Off the bus the port goes too, so nothing opens it until the drive is back.</summary>
+    private void GoOffline()
     {
         offline = true;
         File.Delete(deviceFile);
-        Thread.Sleep(downTime);
+        File.Delete(link);
+    }
+
+    private void ComeBack()
+    {
+        if (stop.IsCancellationRequested)
+            return;
+        pty.DiscardInput();
+        File.CreateSymbolicLink(link, pty.SlavePath);
         offline = false;
-        if (!stop.IsCancellationRequested)
-            Announce();
+        Announce();
     }
 
     /// <summary>
@@ -468,14 +493,11 @@ public sealed class StandInDrive : IDisposable
     /// </summary>
     private void RebootToUpdateMode()
     {
-        offline = true;
-        File.Delete(deviceFile);
+        GoOffline();
         File.WriteAllText(updateModeFile, PortName);
         while (File.Exists(updateModeFile) && !stop.IsCancellationRequested)
             Thread.Sleep(100);
         SupervisorUpdates++;
-        offline = false;
-        if (!stop.IsCancellationRequested)
-            Announce();
+        ComeBack();
     }
 }

@@ -77,4 +77,51 @@ public class DriveJobTests
         Assert.Equal(0, await session.Mage("write", "all", session.PathOf("drive.param"), "--no-interactive"));
         Assert.Equal(125, session.Drive.Value(5));
     }
+
+    [Fact]
+    public async Task M6WriteFirmwareGoesThroughTheDriveAndTheFlashTool()
+    {
+        using var session = new DriveSession();
+        string previousTool = Environment.GetEnvironmentVariable("LMFLASH");
+        Environment.SetEnvironmentVariable("LMFLASH", Path.Combine(AppContext.BaseDirectory, "lmflash"));
+        try
+        {
+            string image = string.Concat(Enumerable.Repeat("motor side image ", 40));
+            string dsp = Package(session.PathOf("dsp.cff"), image, """{ "$type": "Q3DSPMethod", "DSP_Firmware_Update_ID": 0, "DSP_CPU_ID": 0 }""");
+            await session.Succeeds("file", "sign", TestEnvironment.DataFile("syvetec.dfu.pri"), dsp);
+            await session.Succeeds("write", "firmware", dsp);
+            // The image and its CRC went over in chunks.
+            Assert.Equal(image.Length + 4, session.Drive.FirmwareBytes);
+
+            string lm = Package(session.PathOf("lm.cff"), "supervisor image", """{ "$type": "LMFlash", "Verify": true, "Offset": 16384 }""");
+            await session.Succeeds("file", "sign", TestEnvironment.DataFile("syvetec.dfu.pri"), lm);
+            await session.Succeeds("write", "firmware", lm);
+            Assert.Equal(1, session.Drive.SupervisorUpdates);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LMFLASH", previousTool);
+        }
+    }
+
+    /// <summary>An unsigned firmware package: a manifest and one firmware file.</summary>
+    private static string Package(string path, string image, string flashMethod)
+    {
+        using var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create);
+        using (var writer = new StreamWriter(zip.CreateEntry("manifest.json").Open()))
+            writer.Write($$"""
+                {
+                  "Manifest_Version": 0, "File_Info": "test", "Date": "2024-12-01",
+                  "Product_Series": "QUATTRO", "Product_Version": "0313.00", "Allow_Downgrade": true,
+                  "Firmware_Files": [ {
+                    "File_Name": "image.bin",
+                    "File_Security": { "Hash_Type": "SHA512", "Hash": "", "Enc": 0 },
+                    "Flash_Method": {{flashMethod}}
+                  } ]
+                }
+                """);
+        using (var writer = new StreamWriter(zip.CreateEntry("image.bin").Open()))
+            writer.Write(image);
+        return path;
+    }
 }

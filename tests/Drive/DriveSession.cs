@@ -59,6 +59,13 @@ internal sealed class DriveSession : IDisposable
         return await SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args);
     }
 
+    /// <summary>Runs mage and fails with what it printed unless it ends with 0.</summary>
+    public async Task Succeeds(params string[] args)
+    {
+        int code = await Mage(args);
+        Assert.True(code == 0, $"mage {string.Join(' ', args)} ended with {code}:\n{Console.Output}");
+    }
+
     public void Dispose()
     {
         Drive.Dispose();

@@ -30,7 +30,7 @@ internal class Q3DSPUpdateMethod
     public Q3DSPUpdateMethod(FirmwarePackage.UnloadedFirmwareFile unloadedFile, TaskProgressReporter baseReporter)
     {
         firmwareFile = unloadedFile;
-        reporter = baseReporter.MakeSubtask(String.Format(Resources.DriveComs.UpdatingCPUMethodCpuIdCoreMethodUpdateId, Method.cpuId, Method.updateId));
+        reporter = baseReporter.MakeSubtask(String.Format(Resources.DriveComs.UpdatingCPUMethodCpuIdCoreMethodUpdateId, unloadedFile.FileMetadata.FilePath, Method.cpuId, Method.updateId));
         logger = NLog.LogManager.GetCurrentClassLogger();
     }
 
