@@ -192,7 +192,7 @@ internal class ReadGraphFile : RootAsyncCommand<ReadGraphFile.Settings>
         [DefaultUriValue("com://autodetect")]
         public override Uri ComProfile { get; init; }
 
-        public Settings(FileInfo saveFile, Uri comProfile, NLogLevel logLevel, bool beepOnFinish, bool noInteractivity, int SlotId) : base(comProfile, logLevel, beepOnFinish, noInteractivity)
+        public Settings(FileInfo saveFile, Uri comProfile, NLogLevel logLevel, bool beepOnFinish, bool noInteractivity, int? SlotId) : base(comProfile, logLevel, beepOnFinish, noInteractivity)
         {
             this.SaveFile = saveFile;
             this.SlotId = SlotId;

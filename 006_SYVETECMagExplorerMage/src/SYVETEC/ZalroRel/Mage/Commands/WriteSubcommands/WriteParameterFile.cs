@@ -181,7 +181,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
             return;
         }
 
-        AnsiConsole.MarkupLine(string.Format(Output.FileWriteInvalidCount, report.FileParameters.InvalidCount));
+        AnsiConsole.MarkupLine(string.Format(Output.FileWriteInvalidCount, report.FileParameters.Count, report.FileParameters.Count - report.FileParameters.InvalidCount));
 
         var header = report.FileParameters.HeaderRow;
         // Only rows whose own Validate fails are reported. With no invalid rows the loop body

@@ -174,7 +174,7 @@ internal record NumericParameter : Register
             return true;
         }
 
-        errorString = MagExplorer.Resources.Resources.SharedErrors.InvalidParameterPath;
+        errorString = MagExplorer.Resources.Resources.SharedErrors.ParameterValueOutOfRange;
         return false;
     }
 
