@@ -138,8 +138,9 @@ internal class AppCommand(IServiceProvider services, IActiveUser ActiveUser)
         });
 
         // This must be set before Start, because the apartment state cannot change once the thread
-        // is running.
-        thread.SetApartmentState(ApartmentState.STA);
+        // is running. Only Windows has apartments; elsewhere setting one throws.
+        if (OperatingSystem.IsWindows())
+            thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
 
         return await tcs.Task;

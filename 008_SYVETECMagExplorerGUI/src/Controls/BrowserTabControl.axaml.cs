@@ -6,7 +6,7 @@ using Avalonia.Markup.Xaml;
 
 namespace SYVETEC.MagExplorer.GUI.Controls;
 
-public class BrowserTabControl : TabControl
+public partial class BrowserTabControl : TabControl
 {
     public BrowserTabControl()
     {

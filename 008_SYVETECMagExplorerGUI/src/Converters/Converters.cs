@@ -35,14 +35,14 @@ internal static class Converters
 
     /// <summary>
     /// A point counts as invalid when any blocking flag is set, or when its text equals the shared
-    /// data-error text even without the DataError flag. A null point is never invalid.
+    /// data-error text even without the Invalid flag. A null point is never invalid.
     /// </summary>
     public static FuncValueConverter<DataPoint, bool> InvalidDataPointConverter { get; } = new( value =>
         value is not null &&
-        (value.Attributes.HasFlag(DataPoint.DataAttributes.Locked) ||
-        value.Attributes.HasFlag(DataPoint.DataAttributes.ReadOnly) ||
-        value.Attributes.HasFlag(DataPoint.DataAttributes.Computer) ||
-        value.Attributes.HasFlag(DataPoint.DataAttributes.DataError) ||
+        (value.Attributes.HasFlag(DataPoint.DataAttributes.OverMax) ||
+        value.Attributes.HasFlag(DataPoint.DataAttributes.UnderMin) ||
+        value.Attributes.HasFlag(DataPoint.DataAttributes.InvalidSelection) ||
+        value.Attributes.HasFlag(DataPoint.DataAttributes.Invalid) ||
         value.Text == SharedErrors.DataError)
     );
 

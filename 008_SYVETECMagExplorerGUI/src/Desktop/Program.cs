@@ -1,7 +1,6 @@
 using Avalonia;
 using Avalonia.Logging;
-using SYVETEC.MagExplorer.GUI.Configuration;
-using SYVETEC.MagExplorer.GUI.Features.Shared.Services;
+using SYVETEC.MagExplorer.Utilities.Services;
 using SYVETEC.MagExplorer.GUI.Services;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel;
 using SYVETEC.MagExplorer.PluginManager.Services;
@@ -41,7 +40,7 @@ internal class Program
         {
             ILogConfig.LoadLoggerConsoleConfig(settings);
 
-            Logger logger = LogManager.GetCurrentClassLogger();
+            NLog.Logger logger = LogManager.GetCurrentClassLogger();
             logger.Info("Application start: MagExplorer GUI");
             // Logs exceptions that escape every handler; the process still terminates afterwards.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;

@@ -1,6 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel.IGraphFile;
+using static SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel.IGraphFile;
 using SYVETEC.MagExplorer.Resources;
 using SYVETEC.MagExplorer.Utilities;
 using LiveChartsCore;

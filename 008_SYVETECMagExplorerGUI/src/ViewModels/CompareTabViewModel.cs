@@ -1,3 +1,4 @@
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Models.TreeDataGrid;
 using Avalonia.Controls.Templates;
@@ -63,7 +64,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
             }
         }
         /// <summary>
-        /// Any selection that matches neither known string falls back to ShowAll, so adding an
+        /// Any selection that matches neither known string falls back to NoFilter, so adding an
         /// entry to Filter without a branch here shows everything.
         /// </summary>
         private Table.FilterOptions FilterOptions
@@ -74,17 +75,17 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
                 // those strings changes the mapping as long as Filter uses the same strings.
                 if (SelectedFilter.Equals(GUIStrings.DifferencesOnly, StringComparison.InvariantCulture))
                 {
-                    return Table.FilterOptions.ShowDifferences;
+                    return Table.FilterOptions.DifferencesOnly;
                 }
                 else if (SelectedFilter.Equals(GUIStrings.DifferencesOrModified, StringComparison.InvariantCulture))
                 {
                     // This widens "differences" to also include rows whose values or attributes
                     // differ.
-                    return Table.FilterOptions.ShowDifferences | Table.FilterOptions.ShowDifferentValues | Table.FilterOptions.ShowDifferenceAttributes;
+                    return Table.FilterOptions.ModifiedOrDifferent;
                 }
                 else
                 {
-                    return Table.FilterOptions.ShowAll;
+                    return Table.FilterOptions.NoFilter;
                 }
             }
         }
@@ -239,7 +240,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
                     // The text filter and the difference options are applied to both sides
                     // together, so rows stay paired across the two grids.
                     Table.FilterAndSortInstructions filterAndSortInstructions = new(null, 0, "", FilterString, FilterOptions);
-                    (var leftDataRows, var rightDataRows) = compareTable.View(new(filterAndSortInstructions, FilterSortTable.ShowBoth));
+                    (var leftDataRows, var rightDataRows) = compareTable.View(new(filterAndSortInstructions, FilterSortTable.Left));
                     LeftDataGridSource = new(leftDataRows);
                     RightDataGridSource = new(rightDataRows);
                 }
@@ -257,12 +258,12 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 
         public bool IsColumnVisible(IDataColumn column)
         {
-            return (column.DisplayFilter.HasFlag(ColumnDisplayFilter.Show)) && (ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.ReadAccess));
+            return (column.DisplayFilter.HasFlag(ColumnDisplayFilter.GUI)) && (ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.Read));
         }
 
         public bool IsColumnEditable(IDataColumn column)
         {
-            return (column.DisplayFilter.HasFlag(ColumnDisplayFilter.Show)) && (ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.WriteAccess));
+            return (column.DisplayFilter.HasFlag(ColumnDisplayFilter.GUI)) && (ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.Write));
         }
 
         [RelayCommand]

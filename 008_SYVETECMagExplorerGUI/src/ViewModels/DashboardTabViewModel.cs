@@ -34,7 +34,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 
         public bool CanUpgradeFirmware => DriveProfile.DriveFactory.CanUpgradeFirmware();
 
-        public bool SkipVerificationPermission => _activeUser.HasPermission(Permission.SkipFirmwareVerification);
+        public bool SkipVerificationPermission => _activeUser.HasPermission(Permission.SkipFirmwareFileVerification);
 
         public event DisplayParametersHandler? DisplayParametersEvent;
 

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Platform.Storage;
-using SYVETEC.MagExplorer.Core.Services.UserManagement;
 using SYVETEC.MagExplorer.GUI.Services;
 using SYVETEC.MagExplorer.GUI.Views;
 using SYVETEC.MagExplorer.GUI.Views.Dialogs;
@@ -73,7 +72,7 @@ internal partial class MainWindowViewModel : ViewModelBase
         GUIStrings.Unknown;
 
     public bool WriteFirmwareSkipSetupPermission =>
-        _activeUser.HasPermission(Permission.WriteFirmwareSkipSetupVerification);
+        _activeUser.HasPermission(Permission.WriteFirmwareSkipSetup);
     
     public IEnumerable<ISoftwareLicense> Licenses => _libraryAttributionService.GetLicenseAttributions();
     

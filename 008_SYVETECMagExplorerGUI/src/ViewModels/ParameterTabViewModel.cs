@@ -21,6 +21,7 @@ using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable;
 using SYVETEC.MagExplorer.PluginManager.ServiceContracts;
 using SYVETEC.MagExplorer.Utilities.Contracts;
 using SYVETEC.MagExplorer.Utilities.Services;
+using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -126,10 +127,10 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 		}
 		private void UpdateDataGrid()
 		{
-			// Showing only modified parameters maps to the table's SumsOnly filter. Menu code,
+			// Showing only modified parameters maps to the table's ModifiedOnly filter. Menu code,
 			// text filter and this option are applied together, sorted ascending with no sort
 			// column.
-			Table.FilterOptions filterOptions = ShowOnlyModifiedParams ? Table.FilterOptions.SumsOnly : Table.FilterOptions.All;
+			Table.FilterOptions filterOptions = ShowOnlyModifiedParams ? Table.FilterOptions.ModifiedOnly : Table.FilterOptions.NoFilter;
 			var view = _drive.Parameters.View(new Table.FilterAndSortInstructions(null, Table.SortOrder.Ascending, 
 				SelectedNode?.MenuCode ?? "", FilterString, filterOptions));
 
@@ -147,7 +148,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			{
 				var column = _drive.Parameters.HeaderRow.Columns[index];
 				var bindingString = $"DataPoints[{index}]";
-				// A column is shown only if it carries the Advanced display filter and the user
+				// A column is shown only if it carries the GUI display filter and the user
 				// has Read access. Write access on top of that adds an editor template.
 				if (IsColumnVisible(column))
 				{
@@ -179,7 +180,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				});
 			}
 
-			return new TemplateColumn<DataRow>(columnName, cellDataTemplate: new FuncDataTemplate<DataRow>((_, _) =>
+			return new TemplateColumn<DataRow>(columnName, cellTemplate: new FuncDataTemplate<DataRow>((_, _) =>
 			{
 				// Cell visibility and the Edit, Invalid and Unsaved style classes are each bound
 				// to the data point through converters, so access rights and change state restyle
@@ -191,16 +192,16 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 					{
 						Converter = Converters.Converters.ReadAccessConverter
 					}
-				}
-				.BindClass("Edit", new Binding(bindingString + ".AccessFlags")
+				};
+				cellDataTemplate.BindClass("Edit", new Binding(bindingString + ".AccessFlags")
 				{
 					Converter = Converters.Converters.WriteAccessConverter
-				}, this)
-				.BindClass("Invalid", new Binding(bindingString)
+				}, this);
+				cellDataTemplate.BindClass("Invalid", new Binding(bindingString)
 				{
 					Converter = Converters.Converters.InvalidDataPointConverter
-				}, this)
-				.BindClass("Unsaved", new Binding(bindingString + ".Attributes")
+				}, this);
+				cellDataTemplate.BindClass("Unsaved", new Binding(bindingString + ".Attributes")
 				{
 					Converter = Converters.Converters.UnsavedDataPointConverter
 				}, this);
@@ -209,7 +210,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				{
 					Content = cellDataTemplate
 				};
-			}), cellEditorDataTemplate: cellEditorTemplate, options: new TemplateColumnOptions<DataRow>()
+			}), cellEditingTemplate: cellEditorTemplate, options: new TemplateColumnOptions<DataRow>()
 			{
 				BeginEditGestures = BeginEditGestures.Tap
 					| BeginEditGestures.DoubleTap
@@ -273,7 +274,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			}
 			catch (Exception ex)
 			{
-				await ShowMessageBoxAsync(GUIStrings.Error, ex.Message);
+				await ShowMessageBoxAsync(GUIStrings.Error, ex.Message, Icon.Error);
 				logger.Error(ex);
 			}
 		}
@@ -317,13 +318,13 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 
 		public bool IsColumnVisible(IDataColumn column)
 		{
-			return column.DisplayFilter.HasFlag(ColumnDisplayFilter.Advanced)
-				&& ActiveUser.GetAccess(column.Access).HasFlag(UserManagement.AccessFlags.Read);
+			return column.DisplayFilter.HasFlag(ColumnDisplayFilter.GUI)
+				&& ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.Read);
 		}
 		public bool IsColumnEditable(IDataColumn column)
 		{
-			return column.DisplayFilter.HasFlag(ColumnDisplayFilter.Advanced)
-				&& ActiveUser.GetAccess(column.Access).HasFlag(UserManagement.AccessFlags.Write);
+			return column.DisplayFilter.HasFlag(ColumnDisplayFilter.GUI)
+				&& ActiveUser.GetAccess(column.Access).HasFlag(AccessFlags.Write);
 		}
 
 		public override async ValueTask<bool> CanClose()
@@ -382,7 +383,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			// refused before any compare starts.
 			if (FileInfo == null)
 			{
-				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.MustSaveFile);
+				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.MustSaveFile, Icon.Error);
 				return;
 			}
 
@@ -427,7 +428,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			}
 			else
 			{
-				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.NoOtherTabs);
+				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.NoOtherTabs, Icon.Error);
 			}
 		}
 
@@ -448,7 +449,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			}
 			else
 			{
-				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.UnableTabCompare);
+				await ShowMessageBoxAsync(GUIStrings.Error, GUIStrings.UnableTabCompare, Icon.Error);
 			}
 		}
 
@@ -491,7 +492,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			}
 			catch (Exception ex)
 			{
-				await ShowMessageBoxAsync(GUIStrings.Error, ex.Message);
+				await ShowMessageBoxAsync(GUIStrings.Error, ex.Message, Icon.Error);
 				logger.Error(ex);
 			}
 			return (header, driveHandle);
@@ -542,7 +543,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				}
 				catch (Exception ex)
 				{
-					await ShowMessageBoxAsync(GUIStrings.Error, ex.Message);
+					await ShowMessageBoxAsync(GUIStrings.Error, ex.Message, Icon.Error);
 					logger.Error(ex);
 				}
 			}

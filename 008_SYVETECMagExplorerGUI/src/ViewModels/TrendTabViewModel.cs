@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Avalonia.Controls;
-using SYVETEC.MagExplorer.GUI.Models.TrendChannel;
+using static SYVETEC.MagExplorer.GUI.Models.TrendChannel;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -17,7 +17,7 @@ using NLog;
 
 namespace SYVETEC.MagExplorer.GUI.ViewModels;
 
-internal class TrendTabViewModel : ViewModelBase
+internal partial class TrendTabViewModel : ViewModelBase
 {
     private readonly ObservableCollection<AnalogChannel> _analogChannels = [];
 
@@ -221,7 +221,7 @@ internal class TrendTabViewModel : ViewModelBase
     /// </summary>
     private async void ChannelSelected(object? sender, PropertyChangedEventArgs e)
     {
-        if (sender is TrendChannel trendChannel)
+        if (sender is Models.TrendChannel trendChannel)
         {
             // The picker is disabled once four channels are selected. The four entries in each
             // colour dictionary depend on this cap, because a fifth activation would find no free
@@ -266,7 +266,7 @@ internal class TrendTabViewModel : ViewModelBase
     {
         var series = new LineSeries<double>
         {
-            Name = channel.YAxis.Name, Values = dataPoints, LineSmoothness = 0, GeometrySize = 5, Fill = null,
+            Name = channel.YAxis.Name, Values = dataPoints.ToArray(), LineSmoothness = 0, GeometrySize = 5, Fill = null,
             ScalesYAt = AnalogYAxes.Count, IsVisible = false
         };
 
@@ -282,7 +282,7 @@ internal class TrendTabViewModel : ViewModelBase
         var series = new LineSeries<ulong>
         {
             Name = channel.YAxis.Name,
-            Values = dataPoints,
+            Values = dataPoints.ToArray(),
             LineSmoothness = 0,
             GeometrySize = 5,
             Fill = null,
@@ -304,7 +304,7 @@ internal class TrendTabViewModel : ViewModelBase
         // free, the key is the default SKColor.
         var newColor = _analogColors.FirstOrDefault(pair => pair.Value == false).Key;
 
-        var newSeries = channel.Series as ILineSeries<LiveChartsCore.SkiaSharpView.Drawing.SkiaSharpDrawingContext>;
+        var newSeries = channel.Series as ILineSeries;
 
         // The channel starts as non-primary and is promoted below only when it is the single
         // selected analog channel.
@@ -396,7 +396,7 @@ internal class TrendTabViewModel : ViewModelBase
         var series = new StepLineSeries<byte>
         {
             Name = channel.DataSet.DataSetName,
-            Values = dataSet,
+            Values = dataSet.ToArray(),
             Fill = null,
             GeometrySize = 0,
             Mapping = (data, index) => new Coordinate(index, data)
@@ -411,8 +411,7 @@ internal class TrendTabViewModel : ViewModelBase
     {
         var newColor = _digitalColors.FirstOrDefault(pair => pair.Value == false).Key;
 
-        if (channel.Series.First() is IStepLineSeries<LiveChartsCore.SkiaSharpView.Drawing.SkiaSharpDrawingContext>
-            newSeries)
+        if (channel.Series.First() is IStepLineSeries newSeries)
         {
             newSeries.GeometryStroke = new SolidColorPaint(newColor, 2);
             newSeries.GeometryFill = new SolidColorPaint(newColor, 2);

@@ -1,4 +1,3 @@
-using SYVETEC.MagExplorer.GUI.IViewModels;
 using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.ParameterWriting;

@@ -16,7 +16,7 @@ namespace SYVETEC.MagExplorer.GUI.Views
 
         /// <summary>
         /// Raised by each ConnectedDrivePanel in the drive list; the panel's Tag carries the
-        /// drive's DriveInfo.Id, which is what identifies the drive to the view model.
+        /// drive profile's UniqueIdentifier, which is what identifies the drive to the view model.
         /// </summary>
         public void DriveSelected(object sender, RoutedEventArgs e)
         {

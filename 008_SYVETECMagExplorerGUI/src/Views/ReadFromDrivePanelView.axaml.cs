@@ -30,7 +30,7 @@ public partial class ReadFromDrivePanelView : UserControl
         {
             if (DataContext is ReadFromDrivePanelViewModel readFromDrivePanelViewModel)
             {
-                // Tag is bound to Drive.Id in the item template, so this passes that id, or null
+                // Tag is bound to Profile.UniqueIdentifier in the item template, so this passes that id, or null
                 // when the Tag is unset.
                 await readFromDrivePanelViewModel.SelectDriveAsync(connectedDrivePanel.Tag?.ToString());
             }

@@ -8,7 +8,7 @@ using System;
 
 namespace SYVETEC.MagExplorer.GUI.Views;
 
-public class WriteToDrivePanelView : UserControl
+public partial class WriteToDrivePanelView : UserControl
 {
 
 
@@ -40,7 +40,7 @@ public class WriteToDrivePanelView : UserControl
 		{
 			if (DataContext is WriteToDrivePanelViewModel vm)
 			{
-				// Tag carries the drive's DevicePath from the template binding; a missing Tag
+				// Tag carries the profile's UniqueIdentifier from the template binding; a missing Tag
 				// passes null.
 				await vm.SelectDriveAsync(sndr.Tag?.ToString());
 			}
