@@ -1,7 +1,12 @@
 using System;
+using System.Linq;
+using Avalonia.Controls;
 using Avalonia;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Markup.Xaml;
+using Avalonia.Threading;
+using MEQ3.Core.Contracts.Services;
+using MEQ3.Core.Services.ApplicationEvents.GuiEvents;
 using Microsoft.Extensions.DependencyInjection;
 using SYVETEC.MagExplorer.GUI.ViewModels;
 using SYVETEC.MagExplorer.GUI.Views;
@@ -39,10 +44,28 @@ internal partial class App : Application
         if (_services is not null && ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
         {
             var viewModel = ActivatorUtilities.CreateInstance<MainWindowViewModel>(_services);
-            desktop.MainWindow = new MainWindow { DataContext = viewModel };
+            var mainWindow = new MainWindow { DataContext = viewModel };
+            desktop.MainWindow = mainWindow;
+
+            // A second start of the program hands its files, or its wish for a window, to this one.
+            var events = _services.GetRequiredService<IEventPropagationService>();
+            events.RegisterEvent<OpenFileEvent>(e => Dispatcher.UIThread.InvokeAsync(async () =>
+            {
+                await viewModel.OpenFileAsync(e.Files.Select(file => file.FullName));
+                BringUp(mainWindow);
+            }));
+            events.RegisterEvent<NewWindowEvent>(e => Dispatcher.UIThread.InvokeAsync(() => BringUp(mainWindow)).GetTask());
+
             MainWindowLoaded?.Invoke(viewModel);
         }
 
         base.OnFrameworkInitializationCompleted();
+    }
+
+    private static void BringUp(MainWindow window)
+    {
+        if (window.WindowState == WindowState.Minimized)
+            window.WindowState = WindowState.Normal;
+        window.Activate();
     }
 }

@@ -27,8 +27,8 @@ namespace SYVETEC.MagExplorer.GUI.Models
         public SKColor Color { get; set; }
 
         /// <summary>
-        /// The analog series and axis are left null here, so they must be assigned before the
-        /// channel is charted.
+        /// The analog series and axis are left null here; the trend tab assigns both when it adds
+        /// the channel.
         /// </summary>
         public class AnalogChannel : TrendChannel
         {

@@ -266,7 +266,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
                             var options = new FilePickerSaveOptions()
                             {
                                 Title = GUIStrings.SaveTrendFile,
-                                DefaultExtension = "*.trend",
+                                DefaultExtension = "trend",
                                 FileTypeChoices = [FilesService.TrendFiles],
                                 ShowOverwritePrompt = true,
                             };

@@ -247,7 +247,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				var fileSaveOptions = new FilePickerSaveOptions()
 				{
 					Title = GUIStrings.SaveParameterFile,
-					DefaultExtension = "*.param",
+					DefaultExtension = "param",
 					FileTypeChoices = [FilesService.ParameterFiles],
 					ShowOverwritePrompt = true
 				};
@@ -555,9 +555,10 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			{
 				if (disposing)
 				{
-					// Only the reference handle is released here. Panel event handlers are not
-					// detached.
+					// The reference handle is released here, and the write panel releases the one
+					// it took. Panel event handlers are not detached.
 					DriveHandle.Release();
+					WriteToDriveViewModel.Dispose();
 				}
 
 				isDisposed = true;

@@ -264,6 +264,7 @@ internal partial class TrendTabViewModel : ViewModelBase
 
     private void AddAnalogChannel(AnalogChannel channel, IEnumerable<double> dataPoints)
     {
+        channel.YAxis = new Axis { Name = channel.DataSet.DataSetName, IsVisible = false };
         var series = new LineSeries<double>
         {
             Name = channel.YAxis.Name, Values = dataPoints.ToArray(), LineSmoothness = 0, GeometrySize = 5, Fill = null,
@@ -279,6 +280,7 @@ internal partial class TrendTabViewModel : ViewModelBase
 
     private void AddAnalogChannel(AnalogChannel channel, IEnumerable<ulong> dataPoints)
     {
+        channel.YAxis = new Axis { Name = channel.DataSet.DataSetName, IsVisible = false };
         var series = new LineSeries<ulong>
         {
             Name = channel.YAxis.Name,
