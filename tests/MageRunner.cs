@@ -8,14 +8,23 @@ namespace MagExplorer.Tests;
 /// </summary>
 internal static class MageRunner
 {
-    public static async Task<(int ExitCode, string Output)> RunAsync(TestConsole console, params string[] args)
+    /// <summary>
+    /// One console for every run: the command host keeps the console it first reports an error
+    /// on, so a console per run would lose later errors.
+    /// </summary>
+    private static readonly TestConsole console = new TestConsole().Width(250);
+
+    /// <param name="input">keys an interactive user would give; none runs non-interactively</param>
+    public static async Task<(int ExitCode, string Output)> RunAsync(Action<TestConsoleInput>? input, params string[] args)
     {
+        console.Profile.Capabilities.Interactive = input is not null;
+        input?.Invoke(console.Input);
         Spectre.Console.AnsiConsole.Console = console;
-        Settings settings = await Settings.LoadAsync();
+        int start = console.Output.Length;
+        await using Settings settings = await Settings.LoadAsync();
         int exitCode = await SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args);
-        return (exitCode, console.Output);
+        return (exitCode, console.Output[start..]);
     }
 
-    public static Task<(int ExitCode, string Output)> RunAsync(params string[] args) =>
-        RunAsync(new TestConsole().Width(250), args);
+    public static Task<(int ExitCode, string Output)> RunAsync(params string[] args) => RunAsync(null, args);
 }

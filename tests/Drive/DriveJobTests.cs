@@ -12,14 +12,14 @@ public class DriveJobTests
         using var session = new DriveSession();
 
         Assert.Equal(0, await session.Mage("read", "par", "--id", "5", "--com", "com://COM7"));
-        Assert.Contains("Value: 12.5", session.Console.Output);
+        Assert.Contains("Value: 12.5", session.Output);
 
         Assert.Equal(0, await session.Mage("read", "par", "--id", "9"));
-        Assert.Contains("Value: Reverse", session.Console.Output);
+        Assert.Contains("Value: Reverse", session.Output);
 
         // An id the drive lacks gives the error message, not a crash.
         Assert.Equal(0, await session.Mage("read", "par", "--id", "99"));
-        Assert.Contains("Generic error", session.Console.Output);
+        Assert.Contains("Generic error", session.Output);
     }
 
     [Fact]
@@ -45,7 +45,7 @@ public class DriveJobTests
 
         // Without a slot the user picks one from the drive's logs.
         Assert.Equal(0, await session.Mage([ConsoleKey.DownArrow, ConsoleKey.Enter], "read", "graph", session.PathOf("picked.trend")));
-        Assert.Contains("Undervoltage", session.Console.Output);
+        Assert.Contains("Undervoltage", session.Output);
         Assert.True(new FileInfo(session.PathOf("picked.trend")).Length > 0);
     }
 
@@ -62,7 +62,7 @@ public class DriveJobTests
 
         // The drive refuses a raw value past the maximum, and mage reports it.
         Assert.Equal(0, await session.Mage("write", "par", "900", "--id", "5", "--raw"));
-        Assert.Contains("out of range", session.Console.Output);
+        Assert.Contains("out of range", session.Output);
         Assert.Equal(250, session.Drive.Value(5));
     }
 

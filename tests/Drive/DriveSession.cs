@@ -1,7 +1,4 @@
 using Q3DriveStandIn;
-using Spectre.Console;
-using Spectre.Console.Testing;
-using SYVETEC.MagExplorer.Utilities.Services;
 
 namespace MagExplorer.Tests.Drive;
 
@@ -27,7 +24,8 @@ internal sealed class DriveSession : IDisposable
 
     public StandInDrive Drive { get; }
 
-    public TestConsole Console { get; private set; } = new();
+    /// <summary>What the last run of mage printed.</summary>
+    public string Output { get; private set; } = "";
 
     public DriveSession()
     {
@@ -46,24 +44,19 @@ internal sealed class DriveSession : IDisposable
 
     public async Task<int> Mage(ConsoleKey[] keys, params string[] args)
     {
-        Console = new TestConsole();
-        Console.Profile.Width = 200;
-        if (keys.Length > 0)
+        (int exitCode, Output) = await MageRunner.RunAsync(keys.Length == 0 ? null : input =>
         {
-            Console.Interactive();
             foreach (ConsoleKey key in keys)
-                Console.Input.PushKey(key);
-        }
-        AnsiConsole.Console = Console;
-        await using Settings settings = await Settings.LoadAsync();
-        return await SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args);
+                input.PushKey(key);
+        }, args);
+        return exitCode;
     }
 
     /// <summary>Runs mage and fails with what it printed unless it ends with 0.</summary>
     public async Task Succeeds(params string[] args)
     {
         int code = await Mage(args);
-        Assert.True(code == 0, $"mage {string.Join(' ', args)} ended with {code}:\n{Console.Output}");
+        Assert.True(code == 0, $"mage {string.Join(' ', args)} ended with {code}:\n{Output}");
     }
 
     public void Dispose()

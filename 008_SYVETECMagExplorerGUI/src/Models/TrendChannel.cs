@@ -1,6 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel.IGraphFile;
+using static SYVETEC.MagExplorer.PluginManager.Models.DriveModel.DriveModel.IGraphFile;
 using SYVETEC.MagExplorer.Resources;
 using SYVETEC.MagExplorer.Utilities;
 using LiveChartsCore;
@@ -27,8 +27,8 @@ namespace SYVETEC.MagExplorer.GUI.Models
         public SKColor Color { get; set; }
 
         /// <summary>
-        /// The analog series and axis are left null here, so they must be assigned before the
-        /// channel is charted.
+        /// The analog series and axis are left null here; the trend tab assigns both when it adds
+        /// the channel.
         /// </summary>
         public class AnalogChannel : TrendChannel
         {
