@@ -1,5 +1,7 @@
 using Avalonia.Controls;
 using Avalonia.Input;
+using Avalonia.Interactivity;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using SYVETEC.MagExplorer.GUI.ViewModels;
 using NLog;
 
@@ -14,6 +16,17 @@ internal partial class ParameterTabView : UserControl
         InitializeComponent();
     }
 
+    /// <summary>
+    /// The value typed into a data point's editor is given to the point as a new value when the
+    /// editor loses focus; a value the point refuses leaves it unchanged.
+    /// </summary>
+    private void ValueEditor_LostFocus(object? sender, RoutedEventArgs e)
+    {
+        if (sender is TextBox { DataContext: DataPoint point, Text: { } text })
+        {
+            point.SetNew(text);
+        }
+    }
 
     /// <summary>
     /// Bound as the control's KeyDown in the markup, so keys bubbling up from the search box or the
