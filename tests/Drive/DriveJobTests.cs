@@ -105,7 +105,7 @@ public class DriveJobTests
     }
 
     /// <summary>An unsigned firmware package: a manifest and one firmware file.</summary>
-    private static string Package(string path, string image, string flashMethod)
+    internal static string Package(string path, string image, string flashMethod)
     {
         using var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create);
         using (var writer = new StreamWriter(zip.CreateEntry("manifest.json").Open()))

@@ -27,10 +27,15 @@ internal sealed class DriveSession : IDisposable
     /// <summary>What the last run of mage printed.</summary>
     public string Output { get; private set; } = "";
 
-    public DriveSession()
+    /// <summary>
+    /// With sharedDevices the drive announces itself in the process-wide device folder, where the
+    /// desktop program's watcher, started once for all tests, looks.
+    /// </summary>
+    public DriveSession(bool sharedDevices = false)
     {
         Environment.CurrentDirectory = Folder;
-        Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(Folder, "devices"));
+        if (!sharedDevices)
+            Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(Folder, "devices"));
         Drive = StandInDrive.Start(Port, Folder);
     }
 

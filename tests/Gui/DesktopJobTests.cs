@@ -1,0 +1,157 @@
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input;
+using Avalonia.Interactivity;
+using Avalonia.VisualTree;
+using MagExplorer.Tests.Drive;
+using MEQ3.Core.Contracts.Services;
+using MEQ3.Core.IPC;
+using MEQ3.Core.IPC.GUI;
+using Microsoft.Extensions.DependencyInjection;
+using SYVETEC.MagExplorer.GUI.ViewModels;
+using SYVETEC.MagExplorer.GUI.Views;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
+using SYVETEC.MagExplorer.PluginManager.Models.SlimDriveModel;
+
+namespace MagExplorer.Tests.Gui;
+
+/// <summary>
+/// The desktop jobs G2-G9, each from the main window App opens, against the stand-in drive where a
+/// drive is needed. File pickers are answered with the paths queued; message boxes fail a job
+/// unless it answers them.
+/// </summary>
+[Collection(nameof(DriveSession))]
+public class DesktopJobTests
+{
+    static FilePicker Picker => GuiApp.Picker;
+
+    /// <summary>
+    /// A parameter file and a trend log read from the stand-in drive by mage, which runs off the
+    /// program's thread.
+    /// </summary>
+    static Task<(string param, string trend)> ReadDriveFilesAsync() => Task.Run(async () =>
+    {
+        string param = Q3Files.TempPath("drive.param"), trend = Q3Files.TempPath("log.trend");
+        using var reader = new DriveSession();
+        await reader.Succeeds("read", "all", param);
+        await reader.Succeeds("read", "graph", trend, "--slot-id", "3", "--no-interactivity");
+        return (param, trend);
+    });
+
+    /// <summary>Types a value into the editor the parameter tab shows for a data point.</summary>
+    static void Edit(DataPoint point, string text)
+    {
+        var grid = GuiApp.Window.GetVisualDescendants().OfType<ParameterTabView>().Single().FindControl<TreeDataGrid>("parameterGrid")!;
+        var editor = (TextBox)grid.DataTemplates.First(t => t.Match(point)).Build(point)!;
+        editor.DataContext = point;
+        editor.Text = text;
+        editor.RaiseEvent(new RoutedEventArgs(InputElement.LostFocusEvent));
+    }
+
+    static NumericDataPoint RatedCurrent(ParameterTabViewModel tab) =>
+        tab.DataRows.Items.SelectMany(row => row.DataPoints).OfType<NumericDataPoint>().First(p => p.Text == "12.5");
+
+    [AvaloniaFact]
+    public async Task G2FilesOpenSaveSaveAsAndExport()
+    {
+        var (param, trend) = await ReadDriveFilesAsync();
+        var main = GuiApp.OpenMainWindow();
+
+        Picker.Answers.Enqueue(param);
+        await GuiApp.Run(main.OpenFileCommand.ExecuteAsync(null));
+        var tab = Assert.IsType<ParameterTabViewModel>(main.ActiveTab);
+        File.SetLastWriteTimeUtc(param, DateTime.UnixEpoch);
+        await GuiApp.Run(main.SaveMenuItemSelectedCommand.ExecuteAsync(null));
+        Assert.NotEqual(DateTime.UnixEpoch, File.GetLastWriteTimeUtc(param));
+
+        string copy = Path.ChangeExtension(param, ".copy.param");
+        Picker.Answers.Enqueue(copy);
+        await GuiApp.Run(main.SaveAsCommand.ExecuteAsync(null));
+        Assert.Equal(Path.GetFileName(copy), tab.Header);
+        Assert.True(File.Exists(copy));
+
+        foreach (string export in new[] { Path.ChangeExtension(param, ".csv"), Path.ChangeExtension(param, ".html") })
+        {
+            Picker.Answers.Enqueue(export);
+            await GuiApp.Run(main.ExportCommand.ExecuteAsync(null));
+            Assert.Contains("Rated current", File.ReadAllText(export));
+        }
+
+        Picker.Answers.Enqueue(trend);
+        await GuiApp.Run(main.OpenFileCommand.ExecuteAsync(null));
+        Assert.IsType<TrendTabViewModel>(main.ActiveTab);
+    }
+
+    [AvaloniaFact]
+    public async Task G3TheDriveIsListedAndAClickOpensItsDashboard()
+    {
+        var main = GuiApp.OpenMainWindow();
+        using var session = await GuiApp.StartDrive(main);
+        var connect = (DriveDiscoveryTabViewModel)main.Tabs[0];
+
+        connect.SelectDrive(connect.DriveProfiles[0].Profile.UniqueIdentifier);
+        await GuiApp.Until(() => main.ActiveTab is DashboardTabViewModel);
+        Assert.Equal("Q3", main.ActiveTab!.Header);
+    }
+
+    [AvaloniaFact]
+    public async Task G4DashboardLiveValuesReadsAndSends()
+    {
+        var main = GuiApp.OpenMainWindow();
+        using var session = await GuiApp.StartDrive(main);
+        string image = string.Concat(Enumerable.Repeat("motor side image ", 40));
+        string firmware = DriveJobTests.Package(session.PathOf("dsp.cff"), image, """{ "$type": "Q3DSPMethod", "DSP_Firmware_Update_ID": 0, "DSP_CPU_ID": 0 }""");
+        await Task.Run(() => session.Succeeds("file", "sign", TestEnvironment.DataFile("syvetec.dfu.pri"), firmware));
+        var connect = (DriveDiscoveryTabViewModel)main.Tabs[0];
+        connect.SelectDrive(connect.DriveProfiles[0].Profile.UniqueIdentifier);
+        await GuiApp.Until(() => main.ActiveTab is DashboardTabViewModel);
+        var dashboard = (DashboardTabViewModel)main.ActiveTab!;
+
+        // Live values
+        await GuiApp.Until(() => dashboard.DashboardPanels.OfType<IValuePanel>().Any(p => p.Name == "Rated current" && p.Value == "12.5"));
+
+        // Read parameters: a parameter tab of the drive's values; edited and saved as a file to send.
+        await GuiApp.Run(dashboard.ReadParametersCommand.ExecuteAsync(null));
+        await GuiApp.Until(() => main.ActiveTab is ParameterTabViewModel);
+        var read = (ParameterTabViewModel)main.ActiveTab!;
+        Assert.True(RatedCurrent(read).SetNew("20"));
+        string param = session.PathOf("changed.param");
+        Picker.Answers.Enqueue(param);
+        await GuiApp.Run(read.SaveAsButtonPressedCommand.ExecuteAsync(null));
+
+        // Read a trend slot
+        main.ActiveTab = dashboard;
+        await GuiApp.Run(dashboard.ReadTrendFileCommand.ExecuteAsync(null));
+        Assert.True(dashboard.IsTrendFileSelectorVisible);
+        dashboard.SelectedGraphFile = dashboard.TrendFileList[0];
+        Picker.Answers.Enqueue(session.PathOf("slot.trend"));
+        await GuiApp.Run(dashboard.OpenTrendFileCommand.ExecuteAsync(null));
+        Assert.IsType<TrendTabViewModel>(main.ActiveTab);
+
+        // Send a parameter file: its tab compares it with the drive, and continuing writes it.
+        Picker.Answers.Enqueue(param);
+        await GuiApp.Run(dashboard.WriteParameterFileCommand.ExecuteAsync(null));
+        var sent = Assert.IsType<ParameterTabViewModel>(main.ActiveTab);
+        await GuiApp.Until(() => sent.WriteToDriveViewModel.ComparisonVisible);
+        sent.WriteToDriveViewModel.ComparisonViewModel.ContinueCommand.Execute(null);
+        await GuiApp.Until(() => session.Drive.Value(5) == 200);
+        await GuiApp.Until(() => sent.WriteToDriveViewModel.ProgressPanel.ButtonText == SYVETEC.MagExplorer.GUI.GUIStrings.Done);
+        sent.WriteToDriveViewModel.ProgressPanelClick();
+        Assert.True(dashboard.ButtonsEnabled);
+
+        // Send firmware, with the flash tool the upgrade looks for
+        main.ActiveTab = dashboard;
+        Picker.Answers.Enqueue(firmware);
+        Environment.SetEnvironmentVariable("LMFLASH", Path.Combine(AppContext.BaseDirectory, "lmflash"));
+        try
+        {
+            await GuiApp.Run(dashboard.WriteFirmwareFileCommand.ExecuteAsync(false));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LMFLASH", null);
+        }
+        Assert.True(dashboard.ProgressPanel.IsButtonEnabled);
+        Assert.Equal(image.Length + 4, session.Drive.FirmwareBytes);
+    }
+}
