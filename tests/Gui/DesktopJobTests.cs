@@ -154,4 +154,101 @@ public class DesktopJobTests
         Assert.True(dashboard.ProgressPanel.IsButtonEnabled);
         Assert.Equal(image.Length + 4, session.Drive.FirmwareBytes);
     }
+    [AvaloniaFact]
+    public async Task G5ParameterTabFilterEditSendAndCompare()
+    {
+        var (param, _) = await ReadDriveFilesAsync();
+        string other = Path.ChangeExtension(param, ".other.param");
+        File.Copy(param, other);
+        var main = GuiApp.OpenMainWindow();
+        using var session = await GuiApp.StartDrive(main);
+        await GuiApp.Run(main.OpenFileAsync([other, param]));
+        var tab = (ParameterTabViewModel)main.ActiveTab!;
+        int all = tab.DataRows.Items.Count();
+
+        tab.FilterString = "Rated";
+        Assert.Equal(2, tab.DataRows.Items.Count());
+        tab.FilterString = "";
+        tab.SelectedNode = tab.MenuNodes[0].Submenus[0];
+        Assert.InRange(tab.DataRows.Items.Count(), 1, all - 1);
+        tab.SelectedNode = tab.MenuNodes[0];
+
+        Edit(RatedCurrent(tab), "20");
+        tab.ShowOnlyModifiedParams = true;
+        Assert.Contains(tab.DataRows.Items, row => row.DataPoints.Any(p => p.Text == "20.0"));
+        tab.ShowOnlyModifiedParams = false;
+
+        await GuiApp.Run(tab.WriteToDriveCommand.ExecuteAsync(null));
+        var write = tab.WriteToDriveViewModel;
+        Assert.True(write.ComparisonVisible);
+        Assert.NotEmpty(write.ComparisonViewModel.OverviewGrid);
+        Assert.True(write.ComparisonViewModel.ContinueEnabled || write.ComparisonViewModel.ShowForceWriteButton);
+        write.ComparisonViewModel.ForceWriteAllCommand.Execute(null);
+        await GuiApp.Until(() => session.Drive.Value(5) == 200);
+        await GuiApp.Until(() => write.ProgressPanel.ButtonText == SYVETEC.MagExplorer.GUI.GUIStrings.Done);
+        write.ProgressPanelClick();
+        await GuiApp.Run(tab.SaveButtonPressedCommand.ExecuteAsync(null));
+
+        foreach (string type in new[] { "Drive", "Tab", "File" })
+        {
+            main.ActiveTab = tab;
+            if (type == "File")
+                Picker.Answers.Enqueue(other);
+            await GuiApp.Run(tab.CompareCommand.ExecuteAsync(type));
+            await GuiApp.Until(() => main.ActiveTab is CompareTabViewModel);
+        }
+    }
+
+    [AvaloniaFact]
+    public async Task G6CompareTabFilterSearchAndSave()
+    {
+        var (left, _) = await ReadDriveFilesAsync();
+        string right = Path.ChangeExtension(left, ".right.param");
+        File.Copy(left, right);
+        var main = GuiApp.OpenMainWindow();
+        await GuiApp.Run(main.OpenFileAsync(left));
+        var tab = (ParameterTabViewModel)main.ActiveTab!;
+        Assert.True(RatedCurrent(tab).SetNew("20"));
+
+        Picker.Answers.Enqueue(right);
+        await GuiApp.Run(tab.CompareCommand.ExecuteAsync("File"));
+        var compare = Assert.IsType<CompareTabViewModel>(main.ActiveTab);
+        Assert.Single(compare.LeftDataGridSource.Items);
+        compare.SelectedFilter = SYVETEC.MagExplorer.GUI.GUIStrings.All;
+        Assert.InRange(compare.LeftDataGridSource.Items.Count(), 2, 100);
+        Assert.Equal(compare.LeftDataGridSource.Items.Count(), compare.RightDataGridSource.Items.Count());
+        compare.FilterString = "Rated";
+        Assert.Equal(2, compare.RightDataGridSource.Items.Count());
+
+        File.SetLastWriteTimeUtc(left, DateTime.UnixEpoch);
+        await GuiApp.Run(compare.SaveButtonPressedCommand.ExecuteAsync(null));
+        Assert.NotEqual(DateTime.UnixEpoch, File.GetLastWriteTimeUtc(left));
+    }
+
+    [AvaloniaFact]
+    public async Task G7TrendChannelsMakeCharts()
+    {
+        var (_, trend) = await ReadDriveFilesAsync();
+        var main = GuiApp.OpenMainWindow();
+        await GuiApp.Run(main.OpenFileAsync(trend));
+        var tab = Assert.IsType<TrendTabViewModel>(main.ActiveTab);
+
+        tab.AnalogChannels[0].IsSelected = true;
+        tab.AnalogChannels[1].IsSelected = true;
+        tab.DigitalChannels[0].IsSelected = true;
+        Assert.All(tab.AnalogChannels.Take(2), channel => Assert.Contains(channel.Series, tab.AnalogSeries));
+        Assert.Single(tab.DigitalCharts);
+    }
+
+    [AvaloniaFact]
+    public async Task G9ASecondInstancesFilesOpenInTheRunningWindow()
+    {
+        FileInfo file = await Q3Files.WriteParamFileAsync();
+        var main = GuiApp.OpenMainWindow();
+        var events = GuiApp.Provider.GetRequiredService<IEventPropagationService>();
+
+        IPCRequest request = new() { GuiRequest = new GuiRequest { OpenFile = new GuiOpenFile { FilePath = { file.FullName } } } };
+        await events.SendEvent(request, new MemoryStream());
+        await GuiApp.Until(() => main.ActiveTab is ParameterTabViewModel { Header: "drive.param" });
+    }
 }

@@ -73,6 +73,7 @@ public static class GuiApp
             tab.Dispose();
         }
         main.ActiveTab = main.Tabs[0];
+        Picker.Answers.Clear();
         return main;
     }
 
