@@ -251,4 +251,26 @@ public class DesktopJobTests
         await events.SendEvent(request, new MemoryStream());
         await GuiApp.Until(() => main.ActiveTab is ParameterTabViewModel { Header: "drive.param" });
     }
+    [AvaloniaFact]
+    public async Task G8AboutUserModeAndExitPromptingForUnsavedWork()
+    {
+        FileInfo file = await Q3Files.WriteParamFileAsync();
+        var main = GuiApp.OpenMainWindow();
+        ((MainWindow)GuiApp.Window).About_Click(null!, null!);
+        Assert.NotEmpty(main.Licenses);
+
+        // A licence key is refused: the user keeps no permission.
+        var userMode = main.UserModeCommand.ExecuteAsync(null);
+        await GuiApp.Answer("OkButton", "AAAA-BBBB-CCCC");
+        await GuiApp.Run(userMode);
+        Assert.False(main.WriteFirmwareSkipSetupPermission);
+
+        await GuiApp.Run(main.OpenFileAsync(file.FullName));
+        var tab = (ParameterTabViewModel)main.ActiveTab!;
+        Assert.True(tab.DataRows.Items.SelectMany(row => row.DataPoints).OfType<SelectionDataPoint>().First().SetNew("Off"));
+        var quit = main.QuitCommand.ExecuteAsync(null);
+        await GuiApp.Answer("Cancel");
+        await GuiApp.Run(quit);
+        Assert.Contains(tab, main.Tabs);
+    }
 }

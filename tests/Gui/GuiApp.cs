@@ -128,7 +128,7 @@ public static class GuiApp
         Window.WindowClosedEvent.AddClassHandler(typeof(Window), (window, _) => Dialogs.Remove((Window)window));
     }
 
-    static Window? MessageBox() => Dialogs.FirstOrDefault(w => w is not MainWindow && w.IsVisible);
+    static Window? MessageBox() => Dialogs.LastOrDefault(w => w is not MainWindow && w is not AboutView && w.IsVisible);
 
     /// <summary>Waits for a dialog with the named button, types the text if given, and clicks the button.</summary>
     internal static async Task Answer(string button, string? text = null)
