@@ -20,7 +20,7 @@ namespace MagExplorer.Tests;
 internal static class Q3Files
 {
     public static string TempPath(string name) =>
-        Path.Combine(Directory.CreateTempSubdirectory("magexplorer").FullName, name);
+        Path.Combine(Directory.CreateDirectory(Path.Combine(TestEnvironment.Home, Path.GetRandomFileName())).FullName, name);
 
     /// <summary>
     /// Register 5 "Speed" (numeric, 1500 rpm of 0..3000) and register 7 "Mode" (selection 2 of

@@ -15,12 +15,18 @@ internal static class TestEnvironment
     [ModuleInitializer]
     internal static void Initialize()
     {
-        string home = Directory.CreateTempSubdirectory("magexplorer-tests").FullName;
+        string home = Home;
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => Directory.Delete(home, true);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(home, "config")).FullName);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(home, "data")).FullName);
         Environment.SetEnvironmentVariable("HOME", home);
         Environment.SetEnvironmentVariable("MAGEXPLORER_PNP_DEVICES", Path.Combine(home, "pnp-devices"));
     }
+
+    /// <summary>
+    /// Everything the tests write goes below this folder, which goes when the test run ends.
+    /// </summary>
+    public static string Home { get; } = Directory.CreateTempSubdirectory("magexplorer-tests").FullName;
 
     public static string DataFile(string name) => Path.Combine(AppContext.BaseDirectory, "data", name);
 }
