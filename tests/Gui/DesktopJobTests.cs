@@ -252,12 +252,14 @@ public class DesktopJobTests
         await GuiApp.Until(() => main.ActiveTab is ParameterTabViewModel { Header: "drive.param" });
     }
     [AvaloniaFact]
-    public async Task G8AboutUserModeAndExitPromptingForUnsavedWork()
+    public async Task G8AboutManualUserModeAndExitPromptingForUnsavedWork()
     {
         FileInfo file = await Q3Files.WriteParamFileAsync();
         var main = GuiApp.OpenMainWindow();
         ((MainWindow)GuiApp.Window).About_Click(null!, null!);
         Assert.NotEmpty(main.Licenses);
+        // The manual opens through the system's opener.
+        main.ShowUserManualCommand.Execute(null);
 
         // A licence key is refused: the user keeps no permission.
         var userMode = main.UserModeCommand.ExecuteAsync(null);
