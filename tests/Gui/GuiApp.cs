@@ -44,7 +44,8 @@ public static class GuiApp
     /// </summary>
     public static AppBuilder BuildAvaloniaApp() =>
         AppBuilder.Configure(() => new App(Services()))
-            .UseHeadless(new AvaloniaHeadlessPlatformOptions())
+            .UseSkia()
+            .UseHeadless(new AvaloniaHeadlessPlatformOptions { UseHeadlessDrawing = false })
             .AfterPlatformServicesSetup(builder => typeof(AppBuilder)
                 .GetField("_lifetime", BindingFlags.NonPublic | BindingFlags.Instance)!
                 .SetValue(builder, new ClassicDesktopStyleApplicationLifetime { ShutdownMode = ShutdownMode.OnExplicitShutdown }));
