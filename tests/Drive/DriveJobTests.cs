@@ -64,6 +64,10 @@ public class DriveJobTests
         Assert.Equal(0, await session.Mage("write", "par", "900", "--id", "5", "--raw"));
         Assert.Contains("out of range", session.Output);
         Assert.Equal(250, session.Drive.Value(5));
+
+        // An id the drive lacks gives the filled message and writes nothing.
+        Assert.Equal(0, await session.Mage("write", "par", "30", "--id", "99"));
+        Assert.Contains("Write Failed 30 Error after writing 0 parameters. Error reading response for 99.", session.Output);
     }
 
     [Fact]
@@ -74,8 +78,39 @@ public class DriveJobTests
         Assert.Equal(0, await session.Mage("write", "par", "40", "--id", "5"));
         Assert.Equal(400, session.Drive.Value(5));
 
+        // Rated speed 5000 is past the drive's 3600: the row is listed and skipped, the valid change
+        // is written.
+        SetFileValue(session.PathOf("drive.param"), 6, 5000);
         Assert.Equal(0, await session.Mage("write", "all", session.PathOf("drive.param"), "--no-interactive"));
         Assert.Equal(125, session.Drive.Value(5));
+        Assert.Contains("12 entr(ies) for writing attempted, number of valid entries: 11", session.Output);
+        Assert.Matches(@"File\s+│\s+Rated speed\s+│\s+P-6\s+│\s+5000", session.Output);
+        Assert.Matches(@"Drive\s+│\s+Rated speed\s+│\s+P-6\s+│\s+1750", session.Output);
+        Assert.Equal(1750, session.Drive.Value(6));
+
+        // Interactively the user gives the row a new value, and that value is written.
+        Assert.Equal(0, await session.Mage([ConsoleKey.D3, ConsoleKey.D0, ConsoleKey.D0, ConsoleKey.D0, ConsoleKey.Enter], "write", "all", session.PathOf("drive.param")));
+        Assert.Equal(3000, session.Drive.Value(6));
+    }
+
+    /// <summary>
+    /// Sets a register's value in a .param file past any check, with the entry's SHA-512 that the
+    /// reader verifies.
+    /// </summary>
+    private static void SetFileValue(string path, uint id, long value)
+    {
+        using var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Update);
+        var entry = zip.GetEntry("Registers.json")!;
+        System.Text.Json.Nodes.JsonNode json;
+        using (var stream = entry.Open())
+            json = System.Text.Json.Nodes.JsonNode.Parse(stream)!;
+        json["Registers"]!.AsArray().First(register => (uint)register!["RegisterID"]! == id)!["Value"] = value;
+        byte[] data = System.Text.Encoding.UTF8.GetBytes(json.ToJsonString());
+        entry.Delete();
+        entry = zip.CreateEntry("Registers.json");
+        using (var stream = entry.Open())
+            stream.Write(data);
+        entry.Comment = Convert.ToBase64String(System.Security.Cryptography.SHA512.HashData(data));
     }
 
     [Fact]

@@ -22,6 +22,6 @@ public class DebugHelper : IDebugHelper
    {
       // Only serial profiles whose SerialInfo is not its default value are listed, so profiles
       // without port data are skipped.
-      return profileService.ProfileList.OfType<SerialProfile>().Where(x => x.SerialInfo != default).Select(x => x.SerialInfo);
+      return profileService.ProfileList.Select(x => x.Profile).OfType<SerialProfile>().Where(x => x.SerialInfo != default).Select(x => x.SerialInfo);
    }
 }

@@ -28,8 +28,7 @@ internal static class DataRowDisplay
 
         // Add Rows
         table.AddRow(RowDataEnumerable(fileDataRow, displayColumns).Prepend(Output.DataSourceFile).ToArray());
-        // This row uses the same source label as the file row above it.
-        table.AddRow(RowDataEnumerable(dataRow, displayColumns).Prepend(Output.DataSourceFile).ToArray());
+        table.AddRow(RowDataEnumerable(dataRow, displayColumns).Prepend(Output.DataSourceDrive).ToArray());
 
         // Write the Table
         AnsiConsole.Write(table);

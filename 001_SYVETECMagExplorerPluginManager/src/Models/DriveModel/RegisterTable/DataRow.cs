@@ -96,7 +96,7 @@ public abstract record DataRow : AccessItem, IComparable<DataRow>
 
         if (other is not DataRow validationSource)
         {
-            return this with { DataPoints = DataPoints.Select(x => x with { }).ToImmutableArray() };
+            return Forwarding(this with { DataPoints = DataPoints.Select(x => x with { }).ToImmutableArray() });
         }
 
         IEnumerable<DataPoint> ValidatedDataPoints()
@@ -107,7 +107,21 @@ public abstract record DataRow : AccessItem, IComparable<DataRow>
             }
         }
 
-        return this with { DataPoints = ValidatedDataPoints().ToImmutableArray() };
+        return Forwarding(this with { DataPoints = ValidatedDataPoints().ToImmutableArray() });
+    }
+
+    /// <summary>
+    /// A with-copy runs no constructor and carries this row's listeners, so the copy drops them and
+    /// forwards its own points' changes, as a constructed row does.
+    /// </summary>
+    private static DataRow Forwarding(DataRow copy)
+    {
+        copy.DataChangeNotifier = null;
+        foreach (var dp in copy.DataPoints)
+        {
+            dp.ChangeNotifier += copy.NotifyDataChanged;
+        }
+        return copy;
     }
     /// <summary>
     /// Implementation of equalityContract property

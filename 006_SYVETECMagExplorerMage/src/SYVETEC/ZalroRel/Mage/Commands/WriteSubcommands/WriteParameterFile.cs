@@ -176,7 +176,7 @@ public class WriteParameterFile : RootAsyncCommand<WriteParameterFile.WriteFileS
 
     private void AnalyzeCompatibilityReport(IWriteCompatibilityReport report, WriteFileSettings settings)
     {
-        if (report.CanWrite)
+        if (report.FileParameters.InvalidCount == 0)
         {
             return;
         }

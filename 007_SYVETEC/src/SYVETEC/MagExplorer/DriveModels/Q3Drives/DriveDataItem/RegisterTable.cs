@@ -425,7 +425,7 @@ internal sealed class RegisterTable : Table<Register>
         }
         else
         {
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, dataRow));
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, dataRow, dataRow));
         }
     }
 
@@ -445,9 +445,9 @@ internal sealed class RegisterTable : Table<Register>
 
     public override Register? TryGetByIdentifier(object identifier)
     {
-        if (identifier is uint idCast)
+        if (identifier is ulong idCast)
         {
-            return GetForId(idCast);
+            return TryGetById(idCast);
         }
         return null;
     }

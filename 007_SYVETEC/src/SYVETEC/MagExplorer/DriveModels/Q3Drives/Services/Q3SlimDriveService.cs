@@ -113,7 +113,7 @@ internal class Q3SlimDrive : SlimDrive
 		// not interrupt the lookup or the write once they have started.
 		var register = await DriveDataItem.Register.FromDrive(Q3, id, parameterPath.Segments.SkipLast(1).ToImmutableList(), cancellation);
 		if (register is null)
-			return string.Format(Resources.Q3Drives.WriteReadError, value, id);
+			return string.Format(Resources.Q3Drives.WriteReadError, 0, value, id);
 
 		// A raw value goes to the drive as it is, and the drive checks it.
 		return rawValue
