@@ -3,11 +3,13 @@ using System.Linq;
 using Avalonia.Controls;
 using Avalonia;
 using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.Threading;
 using MEQ3.Core.Contracts.Services;
 using MEQ3.Core.Services.ApplicationEvents.GuiEvents;
 using Microsoft.Extensions.DependencyInjection;
+using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using SYVETEC.MagExplorer.GUI.ViewModels;
 using SYVETEC.MagExplorer.GUI.Views;
 
@@ -60,6 +62,18 @@ internal partial class App : Application
         }
 
         base.OnFrameworkInitializationCompleted();
+    }
+
+    /// <summary>
+    /// The value typed into a data point's editor is given to the point as a new value when the
+    /// editor loses focus; a value the point refuses leaves it unchanged.
+    /// </summary>
+    private void ValueEditor_LostFocus(object? sender, RoutedEventArgs e)
+    {
+        if (sender is TextBox { DataContext: DataPoint point, Text: { } text })
+        {
+            point.SetNew(text);
+        }
     }
 
     private static void BringUp(MainWindow window)

@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.Controls.Templates;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using Avalonia.Interactivity;
@@ -38,13 +39,21 @@ public class DesktopJobTests
         return (param, trend);
     });
 
-    /// <summary>Types a value into the editor the parameter tab shows for a data point.</summary>
-    static void Edit(DataPoint point, string text)
+    /// <summary>
+    /// Gives a data point a value through the editor its grid shows for it: typed into a text box,
+    /// or picked from a list.
+    /// </summary>
+    static void Edit<TView>(string gridName, DataPoint point, string text) where TView : Control
     {
-        var grid = GuiApp.Window.GetVisualDescendants().OfType<ParameterTabView>().Single().FindControl<TreeDataGrid>("parameterGrid")!;
-        var editor = (TextBox)grid.DataTemplates.First(t => t.Match(point)).Build(point)!;
+        var grid = GuiApp.Window.GetVisualDescendants().OfType<TView>().Single().FindControl<TreeDataGrid>(gridName)!;
+        var editor = grid.FindDataTemplate(point)!.Build(point)!;
         editor.DataContext = point;
-        editor.Text = text;
+        if (editor is ComboBox list)
+        {
+            list.SelectedItem = list.Items.OfType<Selection>().Single(selection => selection.Text == text);
+            return;
+        }
+        ((TextBox)editor).Text = text;
         editor.RaiseEvent(new RoutedEventArgs(InputElement.LostFocusEvent));
     }
 
@@ -173,7 +182,7 @@ public class DesktopJobTests
         Assert.InRange(tab.DataRows.Items.Count(), 1, all - 1);
         tab.SelectedNode = tab.MenuNodes[0];
 
-        Edit(RatedCurrent(tab), "20");
+        Edit<ParameterTabView>("parameterGrid", RatedCurrent(tab), "20");
         tab.ShowOnlyModifiedParams = true;
         Assert.Contains(tab.DataRows.Items, row => row.DataPoints.Any(p => p.Text == "20.0"));
         tab.ShowOnlyModifiedParams = false;
@@ -219,10 +228,18 @@ public class DesktopJobTests
         Assert.Equal(compare.LeftDataGridSource.Items.Count(), compare.RightDataGridSource.Items.Count());
         compare.FilterString = "Rated";
         Assert.Equal(2, compare.RightDataGridSource.Items.Count());
+        compare.FilterString = "";
 
-        File.SetLastWriteTimeUtc(left, DateTime.UnixEpoch);
+        // Left-hand values change through the same editors as in the parameter tab, and are saved.
+        await GuiApp.Until(() => GuiApp.Window.GetVisualDescendants().OfType<CompareTabView>().Any());
+        DataPoint LeftValue(string parameter) => compare.LeftDataGridSource.Items.Single(row => row.DataPoints.Any(p => p.Text == parameter)).DataPoints[4];
+        Edit<CompareTabView>("leftCompareGrid", LeftValue("Rated speed"), "3000");
+        Edit<CompareTabView>("leftCompareGrid", LeftValue("Direction"), "Forward");
         await GuiApp.Run(compare.SaveButtonPressedCommand.ExecuteAsync(null));
-        Assert.NotEqual(DateTime.UnixEpoch, File.GetLastWriteTimeUtc(left));
+        string csv = Path.ChangeExtension(left, ".csv");
+        Assert.Equal(0, (await MageRunner.RunAsync("file", "export", left, csv)).ExitCode);
+        Assert.Contains("Rated speed,P-6,3000,", File.ReadAllText(csv));
+        Assert.Contains("Direction,P-9,Forward,", File.ReadAllText(csv));
     }
 
     [AvaloniaFact]

@@ -1,7 +1,5 @@
 using Avalonia.Controls;
 using Avalonia.Input;
-using Avalonia.Interactivity;
-using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using SYVETEC.MagExplorer.GUI.ViewModels;
 using NLog;
 
@@ -14,18 +12,6 @@ internal partial class ParameterTabView : UserControl
     public ParameterTabView()
     {
         InitializeComponent();
-    }
-
-    /// <summary>
-    /// The value typed into a data point's editor is given to the point as a new value when the
-    /// editor loses focus; a value the point refuses leaves it unchanged.
-    /// </summary>
-    private void ValueEditor_LostFocus(object? sender, RoutedEventArgs e)
-    {
-        if (sender is TextBox { DataContext: DataPoint point, Text: { } text })
-        {
-            point.SetNew(text);
-        }
     }
 
     /// <summary>
