@@ -1,8 +1,3 @@
-using MEQ3.Core.Contracts.Services;
-using MEQ3.Core.IPC;
-using MEQ3.Core.IPC.GUI;
-using MEQ3.Core.Services;
-using MEQ3.Core.Services.ApplicationEvents.GuiEvents;
 using Microsoft.Extensions.DependencyInjection;
 using PluginManager.Coms.Profile;
 
@@ -69,28 +64,5 @@ public class CoreTests
 
         var scheme = await Assert.ThrowsAsync<AutodetectCommunicationFailure>(() => profiles.FromUri(new Uri("tcp://autodetect")).AsTask());
         Assert.Equal(SharedErrors.AutoDetectFailedByBadScheme, scheme.Message);
-    }
-
-    [Fact]
-    public async Task SecondInstanceFilesReachTheOpenFileHandlerAndAreAcknowledged()
-    {
-        using ServiceProvider provider = CoreServices();
-        IEventPropagationService events = provider.GetRequiredService<IEventPropagationService>();
-        string file = Q3Files.TempPath("open.param");
-        File.WriteAllText(file, "");
-        FileInfo[]? opened = null;
-        events.RegisterEvent<OpenFileEvent>(e =>
-        {
-            opened = e.Files;
-            return Task.CompletedTask;
-        });
-
-        IPCRequest request = new() { GuiRequest = new GuiRequest { OpenFile = new GuiOpenFile { FilePath = { file, "/no/such/file" } } } };
-        MemoryStream responses = new();
-        await events.SendEvent(request, responses);
-
-        Assert.Equal(file, Assert.Single(opened!).FullName);
-        responses.Position = 0;
-        Assert.Equal(IPCResponse.ResponseOneofCase.Acknowledgement, IPCResponse.Parser.ParseDelimitedFrom(responses).ResponseCase);
     }
 }

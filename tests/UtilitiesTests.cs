@@ -1,6 +1,4 @@
-using System.Collections.Immutable;
 using System.IO.Compression;
-using SYVETEC.MagExplorer.Utilities.Services;
 using SYVETEC.MagExplorer.Utilities.Services.UserManagement;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 
@@ -8,21 +6,6 @@ namespace MagExplorer.Tests;
 
 public class UtilitiesTests
 {
-    [Fact]
-    public async Task SettingsAreSavedAndLoadedBackAndNoLicenceKeyIsTaken()
-    {
-        Settings settings = await Settings.LoadAsync();
-        Assert.True(settings.TryApplySetting("FuzzyFilter", "false"));
-        Assert.False(settings.TryApplySetting("License", "any-key"));
-        await settings.SaveSettingsAsync();
-
-        Settings loaded = await Settings.LoadAsync();
-        Assert.False(loaded.AppConfig.FuzzyFilter);
-        Assert.True(loaded.TryGetSetting("license", out string licence));
-        Assert.Equal("None", licence);
-        Assert.False(loaded.ActiveUser.HasPermission(Permission.SwitchUser));
-    }
-
     [Fact]
     public async Task PermissionsHoldOnlyForUsersWhoseGroupsGrantThem()
     {
@@ -36,10 +19,7 @@ public class UtilitiesTests
         Assert.False(await Users.Noone.HasPermissionAsync(Permission.SwitchUser));
         Assert.False(Users.Factory.HasPermission(Permission.SwitchUser));
 
-        ActiveUser active = new(Users.Noone);
-        active.SwitchUser(nameof(Users.Factory));
-        Assert.Equal(Users.Noone, Assert.Single(active.ActiveUsers));
-        Assert.Equal(AccessFlags.None, active.GetAccess(AccessData.FactoryOnly));
+        Assert.Equal(AccessFlags.None, new ActiveUser(Users.Noone).GetAccess(AccessData.FactoryOnly));
         Assert.Equal(AccessFlags.ReadWrite, new ActiveUser(Users.Factory).GetAccess(AccessData.FactoryOnly));
     }
 

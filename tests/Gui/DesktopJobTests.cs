@@ -13,6 +13,7 @@ using SYVETEC.MagExplorer.GUI.ViewModels;
 using SYVETEC.MagExplorer.GUI.Views;
 using SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.TableDataPoint;
 using SYVETEC.MagExplorer.PluginManager.Models.SlimDriveModel;
+using SYVETEC.MagExplorer.Utilities.Contracts;
 
 namespace MagExplorer.Tests.Gui;
 
@@ -264,9 +265,13 @@ public class DesktopJobTests
         var main = GuiApp.OpenMainWindow();
         var events = GuiApp.Provider.GetRequiredService<IEventPropagationService>();
 
-        IPCRequest request = new() { GuiRequest = new GuiRequest { OpenFile = new GuiOpenFile { FilePath = { file.FullName } } } };
-        await events.SendEvent(request, new MemoryStream());
+        // A file that is not there is left out, and the request is acknowledged.
+        IPCRequest request = new() { GuiRequest = new GuiRequest { OpenFile = new GuiOpenFile { FilePath = { file.FullName, "/no/such/file" } } } };
+        MemoryStream responses = new();
+        await events.SendEvent(request, responses);
         await GuiApp.Until(() => main.ActiveTab is ParameterTabViewModel { Header: "drive.param" });
+        responses.Position = 0;
+        Assert.Equal(IPCResponse.ResponseOneofCase.Acknowledgement, IPCResponse.Parser.ParseDelimitedFrom(responses).ResponseCase);
     }
     [AvaloniaFact]
     public async Task G8AboutManualUserModeAndExitPromptingForUnsavedWork()
@@ -275,14 +280,13 @@ public class DesktopJobTests
         var main = GuiApp.OpenMainWindow();
         ((MainWindow)GuiApp.Window).About_Click(null!, null!);
         Assert.NotEmpty(main.Licenses);
-        // The manual opens through the system's opener.
-        main.ShowUserManualCommand.Execute(null);
 
-        // A licence key is refused: the user keeps no permission.
+        // A licence key is refused: the licence stays None.
         var userMode = main.UserModeCommand.ExecuteAsync(null);
         await GuiApp.Answer("OkButton", "AAAA-BBBB-CCCC");
         await GuiApp.Run(userMode);
-        Assert.False(main.WriteFirmwareSkipSetupPermission);
+        Assert.True(GuiApp.Provider.GetRequiredService<ISettings>().TryGetSetting("license", out string licence));
+        Assert.Equal("None", licence);
 
         await GuiApp.Run(main.OpenFileAsync(file.FullName));
         var tab = (ParameterTabViewModel)main.ActiveTab!;

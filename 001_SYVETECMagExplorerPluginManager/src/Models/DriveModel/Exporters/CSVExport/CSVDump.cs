@@ -44,8 +44,11 @@ internal class CSVDump : IFileExporter
 
     public async Task DumpCSV(Drive file, FileInfo outputFile)
     {
-        // Create truncates an existing file, so no bytes of a longer earlier export remain.
-        await using var outStream = outputFile.Create();
+        // OpenWrite does not truncate, so an existing longer file would keep trailing bytes past
+        // the new content without this delete.
+        if (outputFile.Exists) outputFile.Delete();
+
+        await using var outStream = outputFile.OpenWrite();
         await using var sw = new StreamWriter(outStream);
 
         // Header, metadata and parameters must be written in this order; every row is laid out

@@ -23,12 +23,12 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
             /// <summary>
             /// Bit 0x01 is unused; Table counts each of these flags separately.
             /// </summary>
-            None = 0,
             Unsaved = 0x02,
             Invalid = 0x04,
             OverMax = 0x08,
             UnderMin = 0x10,
             InvalidSelection = 0x20,
+            None = 0,
         }
 
         protected DataAttributes _attributes;

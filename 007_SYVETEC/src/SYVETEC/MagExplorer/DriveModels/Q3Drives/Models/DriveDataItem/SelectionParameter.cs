@@ -152,7 +152,8 @@ internal partial record SelectionParameter : Register
 
     public override bool Validate()
     {
-        // The parameter is valid only while its current value does not carry the Access attribute.
+        // The parameter is valid only while its current value does not carry the InvalidSelection
+        // attribute.
         return !DataPoints[(int)ParameterFieldId.CurrentValue].Attributes.HasFlag(DataPoint.DataAttributes.InvalidSelection);
     }
 }
