@@ -1,3 +1,5 @@
+using SYVETEC.MagExplorer.Utilities.Utilities;
+
 namespace MagExplorer.Tests.Drive;
 
 /// <summary>
@@ -80,7 +82,7 @@ public class DriveJobTests
 
         // Rated speed 5000 is past the drive's 3600: the row is listed and skipped, the valid change
         // is written.
-        SetFileValue(session.PathOf("drive.param"), 6, 5000);
+        await SetFileValue(session.PathOf("drive.param"), 6, 5000);
         Assert.Equal(0, await session.Mage("write", "all", session.PathOf("drive.param"), "--no-interactive"));
         Assert.Equal(125, session.Drive.Value(5));
         Assert.Contains("12 entr(ies) for writing attempted, number of valid entries: 11", session.Output);
@@ -94,23 +96,15 @@ public class DriveJobTests
     }
 
     /// <summary>
-    /// Sets a register's value in a .param file past any check, with the entry's SHA-512 that the
-    /// reader verifies.
+    /// Sets a register's value in a .param file past any check, through the archive that records
+    /// each entry's hash.
     /// </summary>
-    private static void SetFileValue(string path, uint id, long value)
+    private static async Task SetFileValue(string path, uint id, long value)
     {
-        using var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Update);
-        var entry = zip.GetEntry("Registers.json")!;
-        System.Text.Json.Nodes.JsonNode json;
-        using (var stream = entry.Open())
-            json = System.Text.Json.Nodes.JsonNode.Parse(stream)!;
+        await using var archive = IArchive.FromZipFile(new FileInfo(path), System.IO.Compression.ZipArchiveMode.Update);
+        var json = await archive.ReadJsonArchiveAsync<System.Text.Json.Nodes.JsonNode>("Registers.json");
         json["Registers"]!.AsArray().First(register => (uint)register!["RegisterID"]! == id)!["Value"] = value;
-        byte[] data = System.Text.Encoding.UTF8.GetBytes(json.ToJsonString());
-        entry.Delete();
-        entry = zip.CreateEntry("Registers.json");
-        using (var stream = entry.Open())
-            stream.Write(data);
-        entry.Comment = Convert.ToBase64String(System.Security.Cryptography.SHA512.HashData(data));
+        await archive.WriteJsonArchiveAsync("Registers.json", json);
     }
 
     [Fact]
