@@ -319,11 +319,12 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile.PortWatchers
         /// </summary>
         private async ValueTask RemoveSerialObject(ManagementBaseObject mbo)
         {
-            if (FromManagementObject(mbo) is not SerialInfo si)
-                return;
+            string deviceID;
+            using (mbo)
+                deviceID = mbo.TryGetPropertyValue("PnPDeviceID") ?? string.Empty;
 
             var original = this.ConnectedComports;
-            SerialInfo existingSi = original.FirstOrDefault(x => x.DeviceID == si.DeviceID);
+            SerialInfo existingSi = original.FirstOrDefault(x => x.DeviceID == deviceID);
 
             if (existingSi != default(SerialInfo))
             {
@@ -333,7 +334,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile.PortWatchers
 
             await this.ProfileService.RemoveProfile(
                 driveProfile => driveProfile.Profile is SerialProfile sp
-                && sp.SerialInfo.DeviceID == si.DeviceID);
+                && sp.SerialInfo.DeviceID == deviceID);
         }
 
         /// <summary>
@@ -490,7 +491,7 @@ namespace SYVETEC.MagExplorer.PluginManager.Coms.Profile.PortWatchers
         {
             try
             {
-                return mob.GetPropertyValue(propertyName).ToString();
+                return mob.GetPropertyValue(propertyName)?.ToString();
             }
             catch (ManagementException)
             {
