@@ -27,7 +27,7 @@ internal readonly record struct UriQueryProfileData(Dictionary<string, string> Q
         get
         {
             string ParityString = QueryDict.GetValueOrDefault("parity") ?? "None";
-            if (Enum.TryParse(ParityString, out Parity value))
+            if (Enum.TryParse(ParityString, true, out Parity value))
                 return value;
             return null;
         }
@@ -56,7 +56,7 @@ internal readonly record struct UriQueryProfileData(Dictionary<string, string> Q
             string StopBitsString = QueryDict.GetValueOrDefault("stop-bits") ?? "One";
             // Enum.TryParse also accepts numeric strings, so "2" matches here; "1.5" falls through
             // to the numeric step.
-            if (Enum.TryParse(StopBitsString, out StopBits stopBits))
+            if (Enum.TryParse(StopBitsString, true, out StopBits stopBits))
                 return stopBits;
 
             // Parsing uses the current culture, so a decimal comma or point may be needed
