@@ -86,7 +86,7 @@ internal class CSVDump : IFileExporter
                                                  ? metadataItem.Key: metadataItem.ValueColumn == c.ColumnId
                                                  ? metadataItem.Value : "");
 
-        return output.WriteLineAsync(string.Join(',', columnValue));
+        return output.WriteLineAsync(string.Join(',', columnValue.Select(v => CsvField(v))));
     }
     
     private async Task WriteParameters(TextWriter output, Drive drive)
@@ -103,7 +103,14 @@ internal class CSVDump : IFileExporter
     {
         var parRow = RowFromParameter(drive, parameter);
 
-        return output.WriteLineAsync(string.Join(',', parRow));
+        return output.WriteLineAsync(string.Join(',', parRow.Select(v => CsvField(v))));
+    }
+
+    private static string CsvField(object value)
+    {
+        var text = value?.ToString() ?? "";
+        if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return text;
+        return "\"" + text.Replace("\"", "\"\"") + "\"";
     }
 
     private IEnumerable<string> RowFromParameter(Drive drive, DataRow parameter)
@@ -125,7 +132,7 @@ internal class CSVDump : IFileExporter
     private Task WriteTableHeader(TextWriter output, Drive drive)
     {
         var headerTuple = String.Join(',', drive.Header.Columns.Where(c => c.IsColumnVisible(activeUser, ColumnDisplayFilter.GUI))
-                                                                .Select(c => c.Name));
+                                                                .Select(c => CsvField(c.Name)));
 
         return output.WriteLineAsync(headerTuple);
     }
