@@ -92,10 +92,10 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
                 if (_activeUser != null)
                 {
                     _activeUser.OnUpdate -= User_OnUserChanged;
+                    _activeUser = null;
                 }
 
-                // Null clears nothing further: _activeUser keeps the previous reference and
-                // AccessFlags stay as they were, although the old subscription was removed.
+                // Null leaves _activeUser cleared, and AccessFlags stay as they were.
                 if (value != null)
                 {
                     IActiveUser user = value;
