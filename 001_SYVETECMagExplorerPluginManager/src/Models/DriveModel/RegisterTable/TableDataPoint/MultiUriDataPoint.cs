@@ -29,14 +29,14 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
         public virtual bool Equals(MultiUriDataPoint? mudp) => mudp is not null && _value.SetEquals(mudp._value);
 
         /// <summary>
-        /// The hash combines each element hash in set enumeration order.
+        /// The hash combines each element hash regardless of set enumeration order.
         /// </summary>
         public override int GetHashCode()
         {
-            var hc = new HashCode();
+            int hc = 0;
             foreach (var uri in _value)
-                hc.Add(uri.GetHashCode());
-            return hc.ToHashCode();
+                hc ^= uri.GetHashCode();
+            return hc;
         }
 
 
@@ -108,8 +108,8 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
             // Only the lowest path of each set is compared.
             var thisValueOrdered = _value.Order(comparer);
             var otherValueOrdered = other._value.Order(comparer);
-            var thisFirfst = thisValueOrdered.First();
-            var otherFirst = otherValueOrdered.First();
+            var thisFirfst = thisValueOrdered.FirstOrDefault();
+            var otherFirst = otherValueOrdered.FirstOrDefault();
             // Arguments are swapped so the order runs opposite to the path comparison.
             return comparer.Compare(otherFirst, thisFirfst); //Intentional swap thisFirst with otherFirst
         }
