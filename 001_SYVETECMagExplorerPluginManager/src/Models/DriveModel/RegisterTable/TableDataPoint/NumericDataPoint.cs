@@ -193,12 +193,16 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
             if(other is null) return -1;
             var (localDecimal, localFraction) = this.GetDecimalComponents();
             var (otherDecimal, otherFraction) = other.GetDecimalComponents();
+            // The sign is taken from Value because the fraction carries none and "-0.5" splits to 0.
+            var localNegative = Value < 0;
+            var otherNegative = other.Value < 0;
+            if(localNegative != otherNegative) return localNegative ? 1 : -1;
             // Larger values sort first, giving descending order.
             if(localDecimal > otherDecimal) return -1;
             if(otherDecimal > localDecimal) return 1;
             // Fractions are compared as whole numbers, so "1.5" and "1.05" compare by 5 against 5.
-            if(localFraction > otherFraction) return -1;
-            if(otherFraction > localFraction) return 1;
+            if(localFraction > otherFraction) return localNegative ? 1 : -1;
+            if(otherFraction > localFraction) return localNegative ? -1 : 1;
             return 0;
 
         }
