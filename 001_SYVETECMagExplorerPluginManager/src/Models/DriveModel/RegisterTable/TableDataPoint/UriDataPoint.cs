@@ -75,10 +75,10 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
 			var uri = Value;
 			var uri2 = udp.Value;
 
-			// Segments is defined only for absolute URIs and throws InvalidOperationException for
-			// a relative one, which the validator accepts.
-			string[] segments = uri.Segments;
-			string[] segments2 = uri2.Segments;
+			// Segments is defined only for absolute URIs, so relative ones, which the validator
+			// accepts, are split by GetSegments instead.
+			string[] segments = GetSegments(uri);
+			string[] segments2 = GetSegments(uri2);
 
 			for (int i = 0; i < Math.Min(segments.Length, segments2.Length); i++)
 			{
@@ -97,6 +97,33 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
 			// When one list of segments is a prefix of the other, the shorter one sorts first,
 			// e.g. "par:/a/" comes before "par:/a/b".
 			return segments.Length - segments2.Length;
+		}
+
+		/// <summary>
+		/// Returns the path segments of an absolute or relative URI.
+		/// </summary>
+		private static string[] GetSegments(Uri uri)
+		{
+			if (uri.IsAbsoluteUri)
+			{
+				return uri.Segments;
+			}
+			var segments = new List<string>();
+			string path = uri.OriginalString;
+			int start = 0;
+			for (int i = 0; i < path.Length; i++)
+			{
+				if (path[i] == '/')
+				{
+					segments.Add(path.Substring(start, i + 1 - start));
+					start = i + 1;
+				}
+			}
+			if (start < path.Length)
+			{
+				segments.Add(path.Substring(start));
+			}
+			return segments.ToArray();
 		}
 
 		/// <inheritdoc/>
