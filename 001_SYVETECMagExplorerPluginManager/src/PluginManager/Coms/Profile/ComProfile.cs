@@ -64,7 +64,18 @@ public abstract record ComProfile : IDisposable
     private readonly ComProfile? OriginalProfile;
     private bool disposed;
     private readonly SemaphoreSlim connectionLocker;
-    private ComWrapper? activeConnection;
+    private ComWrapper? activeConnectionValue;
+    private ComWrapper? activeConnection
+    {
+        get => OriginalProfile is null ? activeConnectionValue : OriginalProfile.activeConnection;
+        set
+        {
+            if (OriginalProfile is null)
+                activeConnectionValue = value;
+            else
+                OriginalProfile.activeConnection = value;
+        }
+    }
     private readonly ComTaskManager taskManager;
 
     public bool Disposed
@@ -307,6 +318,9 @@ public abstract record ComProfile : IDisposable
     {
         GC.SuppressFinalize(this);
         Disposed = true;
+        var connection = activeConnection;
+        if (connection is not null)
+            _ = connection.DisposeAsync().AsTask();
     }
 
     #endregion
@@ -326,7 +340,8 @@ public abstract record ComProfile : IDisposable
 
             try
             {
-                activeConnection = null;
+                if (ReferenceEquals(activeConnection, connection))
+                    activeConnection = null;
             }
             finally
             {
