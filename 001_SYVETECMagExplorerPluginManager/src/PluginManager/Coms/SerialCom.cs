@@ -17,6 +17,7 @@ public class SerialCom : ComWrapper
     private readonly Profile.SerialProfileConfig ProfileConfig;
     private readonly NLog.Logger? ComLogger;
     private StreamRecorder? StreamRecorder;
+    private Stream? RecordedStream;
 
     /// <inheritdoc />
     public override event EventHandler? OnDisconnect;
@@ -171,8 +172,8 @@ public class SerialCom : ComWrapper
     {
         get
         {
-            // With logging on, every caller shares one recorder wrapped around the first base
-            // stream seen; it is created only once.
+            // With logging on, every caller shares one recorder wrapped around the current base
+            // stream; it is created again only when the base stream changes.
             if (ComLogger is not null)
             {
                 var stream = Port?.BaseStream;
@@ -182,7 +183,12 @@ public class SerialCom : ComWrapper
                     // two recorders.
                     lock (ComLogger)
                     {
-                        StreamRecorder ??= new(stream);
+                        if (!ReferenceEquals(RecordedStream, stream))
+                        {
+                            StreamRecorder?.FlushDataLog();
+                            StreamRecorder = new(stream);
+                            RecordedStream = stream;
+                        }
                     }
 
                     return StreamRecorder;
