@@ -90,12 +90,19 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Services
 
 		private static async IAsyncEnumerable<FirmwareFileMetadata> UpdateFiles(ImmutableArray<FirmwareFileMetadata> files, IPrivateKey key, IArchive zip, bool skipDecryption)
 		{
+			List<ReadOnlyMemory<byte>> loaded = new();
 			foreach(var file in files)
 			{
 				// A manifest entry with no matching archive entry aborts the whole update with
 				// FileNotFoundException.
-				ReadOnlyMemory<byte> data = await LoadFile(zip.GetEntry(file.FilePath) ?? throw new FileNotFoundException(file.FilePath),
-					file.FileSecurity, skipDecryption).AllowContextSwitch();
+				loaded.Add(await LoadFile(zip.GetEntry(file.FilePath) ?? throw new FileNotFoundException(file.FilePath),
+					file.FileSecurity, skipDecryption).AllowContextSwitch());
+			}
+
+			for (int i = 0; i < files.Length; i++)
+			{
+				var file = files[i];
+				ReadOnlyMemory<byte> data = loaded[i];
 
 				FirmwareFileSecurity fileSecurity = await WriteFile(data, zip, file, key, file.FileSecurity.HashType).AllowContextSwitch();
 				yield return file with
