@@ -177,6 +177,7 @@ file class NonIntegratedTaskProgressReporter : InnerTaskProgressReporter {
     }
 
     public override void Finish() {
+        if (IsFinished) return;
         base.Finish();
         // Each finished non-integrated subtask counts as one unit of the parent's progress.
         Parent.Increment();
