@@ -118,6 +118,12 @@ public class StreamRecorder : Stream
         FlushDataLog();
     }
 
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing) dataStream.Dispose();
+        base.Dispose(disposing);
+    }
+
     /// <summary>
     /// Direction says which prefix the buffer was started with; None marks a buffer that is never
     /// logged.
