@@ -33,7 +33,7 @@ public class ApplicationControlClient : IApplicationControlClient
         var request = new IPCRequest { GuiRequest = new GuiRequest { NewWindow = new RequestNewGuiWindow() } };
         // The acknowledgement itself is discarded, but a timeout or broken reply still faults the
         // returned task.
-        return SendRequestSingleResponse<Acknowleged>(request).ContinueWith(_ => { });
+        return SendRequestSingleResponse<Acknowleged>(request).ContinueWith(t => t.GetAwaiter().GetResult());
     }
 
     public Task SendOpenFile(IEnumerable<string> file)
@@ -41,7 +41,7 @@ public class ApplicationControlClient : IApplicationControlClient
         // Every path goes into the repeated FilePath field of one request, so an empty sequence
         // still sends a request with no paths.
         var request = new IPCRequest { GuiRequest = new GuiRequest { OpenFile = new GuiOpenFile { FilePath = { file } } } };
-        return SendRequestSingleResponse<Acknowleged>(request).ContinueWith(_ => { });
+        return SendRequestSingleResponse<Acknowleged>(request).ContinueWith(t => t.GetAwaiter().GetResult());
     }
 
     private async Task<R> SendRequestSingleResponse<R>(IPCRequest request) where R : IMessage
