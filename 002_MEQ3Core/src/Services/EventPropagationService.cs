@@ -72,7 +72,7 @@ namespace MEQ3.Core.Services
             if (iae is T tIae)
             {
                if (Events is var evH && evH != null)
-                  return evH(tIae).ContinueWith(_ => true);
+                  return Task.WhenAll(Array.ConvertAll(evH.GetInvocationList(), d => ((ApplicationEventHandler<T>)d)(tIae))).ContinueWith(_ => true);
                return Task.FromResult(true);
             }
             return Task.FromResult(false);
