@@ -55,7 +55,7 @@ sealed class RsaPrivateKey([NotNull]RSA key) : IPrivateKey
     public byte[] SignData(ReadOnlySpan<byte> data) => SignData(data, HashAlgorithmName.SHA512);
     public byte[] SignData(ReadOnlySpan<byte> data, HashAlgorithmName han) => key.SignData(data, han, RSASignaturePadding.Pss);
     public byte[] SignData(Stream data, HashAlgorithmName han) => key.SignData(data, han, RSASignaturePadding.Pss);
-    public byte[] SignData(Stream data) => SignData(data, HashAlgorithmName.SHA3_512);
+    public byte[] SignData(Stream data) => SignData(data, HashAlgorithmName.SHA512);
 }
 
 
@@ -65,5 +65,5 @@ sealed class EcdsaPrivateKey([NotNull] ECDsa key) : IPrivateKey
     public byte[] SignData(ReadOnlySpan<byte> data) => SignData(data, HashAlgorithmName.SHA512);
     public byte[] SignData(ReadOnlySpan<byte> data, HashAlgorithmName han) => key.SignData(data, han);
     public byte[] SignData(Stream data, HashAlgorithmName han) => key.SignData(data, han);
-    public byte[] SignData(Stream data) => SignData(data, HashAlgorithmName.SHA3_512);
+    public byte[] SignData(Stream data) => SignData(data, HashAlgorithmName.SHA512);
 }
