@@ -106,7 +106,7 @@ public class WeakEventPropagator<T> : IEventPropagator<T> where T : Delegate
             if (item.TryGetTarget(out var d))
                 action.Invoke(d);
             else
-                listeners = listeners.Remove(item);
+                lock (_listenersLock) { listeners = listeners.Remove(item); }
         }
     }
 
