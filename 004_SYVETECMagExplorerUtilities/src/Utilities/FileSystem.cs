@@ -29,13 +29,17 @@ public static class FileSystem
     public static async Task<Memory<char>> ReadTextIntoMemoryAsync(this FileInfo file)
     {
         using var stream = file.OpenRead();
-        // The buffer is sized by the byte count. Multibyte or BOM-prefixed text decodes to fewer
-        // chars, so the check throws for it.
+        // The buffer is sized by the byte count, an upper bound on the decoded chars; the result
+        // is sliced to the chars actually decoded.
         var memory = new Memory<char>(new char[file.Length]);
-        // A single ReadAsync may return fewer chars than requested, which also fails this check.
-        if (await new StreamReader(stream).ReadAsync(memory).AllowContextSwitch() != file.Length)
+        using var reader = new StreamReader(stream);
+        // A single ReadAsync may return fewer chars than requested, so read until the end.
+        int read = 0, count;
+        while ((count = await reader.ReadAsync(memory.Slice(read)).AllowContextSwitch()) > 0)
+            read += count;
+        if (reader.Peek() >= 0)
             throw new IOException(Resources.Resources.InternalErrors.BufferReadFailed2);
-        return memory;
+        return memory.Slice(0, read);
     }
 
     public static Task<Memory<byte>> ReadIntoMemoryAsync(this Stream stream, int length) => stream.ReadIntoMemoryAsync((long)length);
