@@ -52,7 +52,7 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
             var hand = CollectionChangedHandler(value);
             // Keyed by the caller's delegate, so remove can find the wrapper that was actually
             // attached to the source.
-            propertyChangeHandlers[value] = hand;
+            propertyChangeHandlers[value] = propertyChangeHandlers.TryGetValue(value, out var prev) ? prev + hand : hand;
             ((INotifyPropertyChanged)oc).PropertyChanged += hand;
         }
         remove
@@ -60,7 +60,10 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
             if (value == null) return;
             if (propertyChangeHandlers.TryGetValue(value, out var hand))
             {
-                ((INotifyPropertyChanged)oc).PropertyChanged -= hand;
+                var last = (PropertyChangedEventHandler)hand.GetInvocationList()[^1];
+                ((INotifyPropertyChanged)oc).PropertyChanged -= last;
+                var rest = hand - last;
+                if (rest == null) propertyChangeHandlers.Remove(value); else propertyChangeHandlers[value] = rest;
             }
         }
     }
@@ -76,7 +79,7 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
         {
             if (value == null) return;
             var hand = CollectionChangedHandler(value);
-            changeHandlers[value] = hand;
+            changeHandlers[value] = changeHandlers.TryGetValue(value, out var prev) ? prev + hand : hand;
             oc.CollectionChanged += hand;
         }
         remove
@@ -84,7 +87,10 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
             if (value == null) return;
             if (changeHandlers.TryGetValue(value, out var hand))
             {
-                oc.CollectionChanged -= hand;
+                var last = (NotifyCollectionChangedEventHandler)hand.GetInvocationList()[^1];
+                oc.CollectionChanged -= last;
+                var rest = hand - last;
+                if (rest == null) changeHandlers.Remove(value); else changeHandlers[value] = rest;
             }
         }
     }
