@@ -125,7 +125,7 @@ internal class ZipArchiveWrapper : IArchive
         // of sitting beside a duplicate. ToList is needed because deleting changes the collection
         // being enumerated.
         if (_path.Mode != ZipArchiveMode.Create)
-            foreach (ZipArchiveEntry toDeleteEntry in (from x in _path.Entries where x.Name == name select x).ToList())
+            foreach (ZipArchiveEntry toDeleteEntry in (from x in _path.Entries where x.FullName == name select x).ToList())
                 toDeleteEntry.Delete();
         return new ZipArchiveEntryWrapper(_path.CreateEntry(name));
     }
@@ -143,7 +143,7 @@ internal class ZipArchiveWrapper : IArchive
         // In Create mode existing entries cannot be read, so a new entry is always created.
         if (_path.Mode != ZipArchiveMode.Create)
         {
-            if ((from x in _path.Entries where x.Name == name select x).Any())
+            if ((from x in _path.Entries where x.FullName == name select x).Any())
                 return GetEntry(name)!;
         }
         return CreateEntry(name);
