@@ -20,7 +20,7 @@ public class DriveJobTests
         Assert.Contains("Value: Reverse", session.Output);
 
         // An id the drive lacks gives the error message, not a crash.
-        Assert.Equal(0, await session.Mage("read", "par", "--id", "99"));
+        Assert.Equal(1, await session.Mage("read", "par", "--id", "99"));
         Assert.Contains("Generic error", session.Output);
     }
 

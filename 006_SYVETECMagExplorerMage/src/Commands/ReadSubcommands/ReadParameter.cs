@@ -72,6 +72,10 @@ public class ReadParameter : RootAsyncCommand<ReadParameter.Settings>
 
             return 1;
         }
+        catch(ReadFailedException)
+        {
+            return 1;
+        }
         catch(Exception ex)
         {
             AnsiConsole.Console.WriteExceptionOrMessage(ex);
@@ -85,7 +89,7 @@ public class ReadParameter : RootAsyncCommand<ReadParameter.Settings>
     private static async Task ReadValue(SlimDrive drive, Uri Path)
     {
         // Only a DataRow result counts as a value; any other result, null included, prints the
-        // generic error, yet the command still returns 0.
+        // generic error and the command returns 1.
         if(await drive.ReadRegisterFromDrive(Path!) is DataRow val)
         {
             AnsiConsole.MarkupLine("[green]Value:[/] " + val.StringValue);
@@ -93,7 +97,12 @@ public class ReadParameter : RootAsyncCommand<ReadParameter.Settings>
         else
         {
             AnsiConsole.MarkupLine("[red]" + ErrorOutput.GenericError + "[/]");
+            throw new ReadFailedException();
         }
+    }
+
+    private sealed class ReadFailedException : Exception
+    {
     }
     public class Settings : ReadSettings
     {
