@@ -118,7 +118,8 @@ public class WriteFirmwareFile : RootAsyncCommand<WriteFirmwareFile.WriteFirmwar
         // it.
         var writeReporter = new TaskProgressReporterBuilder();
         // The upgrade starts before the progress display so the display can follow it as it runs.
-        var upgradeTask = profile == null ? Task.Run(async () => await upgrader.UpgradeAlreadyDFUAsync(writeReporter))
+        var upgradeTask = profile == null && ActiveUser.HasPermission(Permission.WriteFirmwareSkipSetup)
+                                          ? Task.Run(async () => await upgrader.UpgradeAlreadyDFUAsync(writeReporter))
                                           : Task.Run(async () => await upgrader.UpgradeAsync(writeReporter));
 
         // Warnings are collected during the display and printed afterwards so they do not break
