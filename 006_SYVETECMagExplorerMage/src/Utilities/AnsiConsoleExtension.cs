@@ -23,11 +23,14 @@ internal static class AnsiConsoleExtension
 
         var key = new object();
         // Warning reports are collected into the caller's list and never drawn as progress bars.
-        // The list is added to without the lock.
+        // The list is added to under the lock.
         EventHandler<SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.ProgressReport> onProgressChanged = (object? sender, SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.ProgressReport report) => {
             if (report is SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.WarningReport warnReport)
             {
-                warnings.Add(warnReport.Warning);
+                lock (key)
+                {
+                    warnings.Add(warnReport.Warning);
+                }
                 return;
             }
 
