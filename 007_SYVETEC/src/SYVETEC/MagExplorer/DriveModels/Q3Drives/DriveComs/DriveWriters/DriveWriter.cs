@@ -78,7 +78,7 @@ internal static class DriveWriter
             if (sendEndTransaction)
             {
                 Request_Write_Transaction_End finRequest = new() { MEndReason = endReason };
-                await com.WriteRead<Request_Write_Transaction_End, Response_Write_Transaction_End>(finRequest, cancellation);
+                await com.WriteRead<Request_Write_Transaction_End, Response_Write_Transaction_End>(finRequest, endReason == Transaction_End_Reason.UserCanceled ? CancellationToken.None : cancellation);
             }
 
             rootReporter.Finish();
