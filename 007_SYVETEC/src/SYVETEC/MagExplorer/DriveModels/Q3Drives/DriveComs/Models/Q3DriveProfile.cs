@@ -91,7 +91,7 @@ internal class Q3DriveProfile : IDriveProfile
         return await DriveReader.GetDriveProductInfo(cp, this, token);
     }
 
-    public bool MatchesUri(Uri uri) => Profile is SerialProfile sp && uri.Host == sp.PortName;
+    public bool MatchesUri(Uri uri) => Profile is SerialProfile sp && string.Equals(uri.Host, sp.PortName, StringComparison.OrdinalIgnoreCase);
 
     public void Dispose()
     {
