@@ -62,7 +62,21 @@ internal class RebootWatcher(IComProfileService comProfileService)
         var tcs = new TaskCompletionSource<ComProfile>();
         var profile = com.Profile;
 
-        async void Reboot(object sender, EventArgs e) => await RebootPrivate(sender);
+        async void Reboot(object sender, EventArgs e)
+        {
+            try
+            {
+                await RebootPrivate(sender);
+            }
+            catch (OperationCanceledException)
+            {
+                tcs.TrySetCanceled();
+            }
+            catch (Exception ex)
+            {
+                tcs.TrySetException(ex);
+            }
+        }
 
         sc.OnDisconnect += Reboot;
 
@@ -114,7 +128,7 @@ internal class RebootWatcher(IComProfileService comProfileService)
                 if (!tcs.Task.IsCompleted)
                 {
                     // internal USB cycle verifier will stall forever if not completed manuallay.
-                    tcs.SetResult(await usbCycle);
+                    tcs.TrySetResult(await usbCycle);
                 }
             }
             finally
@@ -187,11 +201,15 @@ internal class RebootWatcher(IComProfileService comProfileService)
         }
 
         oc.ProfileList.CollectionChanged += OnProfilesCollectionEvent;
+        var stream = ch.Reader.ReadAllAsync();
         ct.Register(() =>
         {
             oc.ProfileList.CollectionChanged -= OnProfilesCollectionEvent;
             ch.Writer.TryComplete();
+            // drop the cached stream so a later watch starts a fresh one
+            if (ReferenceEquals(FoundDevices, stream))
+                FoundDevices = null;
         });
-        return ch.Reader.ReadAllAsync();
+        return stream;
     }
 }
