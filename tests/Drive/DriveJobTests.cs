@@ -67,6 +67,11 @@ public class DriveJobTests
         Assert.Contains("out of range", session.Output);
         Assert.Equal(250, session.Drive.Value(5));
 
+        // A value past 32 bits is refused, not cut to its lower bits (4294967596 would write 300).
+        Assert.Equal(0, await session.Mage("write", "par", "429496759.6", "--id", "5"));
+        Assert.Contains("a double or integer is expected", session.Output);
+        Assert.Equal(250, session.Drive.Value(5));
+
         // An id the drive lacks gives the filled message and writes nothing.
         Assert.Equal(0, await session.Mage("write", "par", "30", "--id", "99"));
         Assert.Contains("Write Failed 30 Error after writing 0 parameters. Error reading response for 99.", session.Output);

@@ -120,8 +120,7 @@ internal record NumericParameter : Register
     {
         Max = info.MParameterMaximumValue;
         Min = info.MParameterMinimumValue;
-        // A missing unit string becomes empty text here, while the signed branch reads its units
-        // directly.
+        // A missing unit string becomes empty text here, as in the signed branch.
         Units = info.MParameterUnits?.Value ?? "";
         Precision = info.MParameterPrecision;
         Radix = (uint)info.MRadix;
@@ -132,7 +131,7 @@ internal record NumericParameter : Register
     {
         Max = info.MParameterMaximumValue;
         Min = info.MParameterMinimumValue;
-        Units = info.MParameterUnits.Value;
+        Units = info.MParameterUnits?.Value ?? "";
         Precision = info.MParameterPrecision;
         // Signed parameters carry no radix field and are always shown in base 10.
         Radix = 10;
@@ -147,6 +146,8 @@ internal record NumericParameter : Register
         {
             // The parsed long is cut to its lower 32 bits; for example -5 becomes 4294967291, and
             // a signed range check reads it back as -5.
+            if (res > uint.MaxValue || res < int.MinValue)
+                return ValueTask.FromResult(MagExplorer.Resources.Resources.SharedErrors.InvalidValueForNumericRegister);
             if (!IsValueValid((uint)res, out var val))
                 return ValueTask.FromResult(val);
 
@@ -167,8 +168,8 @@ internal record NumericParameter : Register
             return true;
         }
 
-        // With a positive minimum, the unsigned value is compared directly against the range.
-        if (Min > 0 && value <= Max && value >= Min)
+        // With a minimum of zero or above, the unsigned value is compared directly against the range.
+        if (Min >= 0 && value <= Max && value >= Min)
         {
             errorString = null;
             return true;
