@@ -107,7 +107,7 @@ internal partial record SelectionParameter : Register
             }
         }
 
-        PopulateSelectionDataPoints(Selections!);
+        Selections = Selections!;
 
         return this;
     }
