@@ -77,10 +77,13 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             // fills ParameterDiff and ParametersToWrite.
             _FileParameters = file._parameters.Copy(drive._parameters, DataRowWithCompareChangedHandler);
             File = file;
-            // Subscribed after the copy, so the invalid count is seeded once below and then kept
+            // Subscribed after the copy, so the counts are seeded once below and then kept
             // current by the handler on later changes.
             FileParameters.CollectionChanged += MergeParameters_CollectionChanged;
             ParametersInvalidValueCount = FileParameters.InvalidCount;
+            _writeCompatibilityOverviewList.OverMaximum = FileParameters.OverMaxCount;
+            _writeCompatibilityOverviewList.UnderMinimum = FileParameters.UnderMinCount;
+            _writeCompatibilityOverviewList.InvalidSelection = FileParameters.InvalidSelectionCount;
             foreach (DataRow row in FileParameters.Where(x => !x.Validate()))
             {
                 logger.Warn($"{row} is invalid");
@@ -114,10 +117,10 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             // subscription is removed in Dispose.
             activeUser.OnUpdate += ActiveUser_OnUpdate;
 
-            // GetForId is called on both tables without checking Contains, unlike
+            // GetForId is called on each table only after checking Contains, like
             // CheckParameterEquivalance.
-            _writeCompatibilityOverviewGrid.FileUnits = file._parameters.GetForId(SpecialRegisters.UnitsSelection).StringValue;
-            _writeCompatibilityOverviewGrid.DriveUnits = drive._parameters.GetForId(SpecialRegisters.UnitsSelection).StringValue;
+            _writeCompatibilityOverviewGrid.FileUnits = file._parameters.Contains(SpecialRegisters.UnitsSelection) ? file._parameters.GetForId(SpecialRegisters.UnitsSelection).StringValue : string.Empty;
+            _writeCompatibilityOverviewGrid.DriveUnits = drive._parameters.Contains(SpecialRegisters.UnitsSelection) ? drive._parameters.GetForId(SpecialRegisters.UnitsSelection).StringValue : string.Empty;
             _writeCompatibilityOverviewGrid.FileDriveVersion = file.ParamMetadata.DriveInfo.Version.Version;
             _writeCompatibilityOverviewGrid.DriveDriveVersion = drive.ParamMetadata.DriveInfo.Version.Version;
             _writeCompatibilityOverviewGrid.FileDriveType = MagExplorer.Resources.Resources.Shared.Quattro3;
