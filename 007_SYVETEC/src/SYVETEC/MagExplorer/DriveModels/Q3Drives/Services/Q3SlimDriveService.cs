@@ -90,18 +90,19 @@ internal class Q3SlimDrive : SlimDrive
 	}
     
 	/// <summary>
-	/// The linked source is never disposed; the returned token cancels when either the caller's
-	/// token or the service token cancels.
+	/// The caller disposes the linked source; its token cancels when either the caller's token or
+	/// the service token cancels.
 	/// </summary>
-	private CancellationToken MergeToken(CancellationToken token)
-		=> CancellationTokenSource.CreateLinkedTokenSource(token, ServiceToken).Token;
+	private CancellationTokenSource MergeToken(CancellationToken token)
+		=> CancellationTokenSource.CreateLinkedTokenSource(token, ServiceToken);
     
 	public override async ValueTask<PluginManager.Models.DriveModel.RegisterTable.DataRow> ReadRegisterFromDrive(Uri parameterPath, CancellationToken cancellation = default)
 	{
 		ParseParameterId(parameterPath, out var parameterId);
+		using var merged = MergeToken(cancellation);
 		// The final path segment is the parameter id, and every segment before it is passed along
 		// as the parameter's location.
-		return await DriveDataItem.Register.FromDrive(Q3, parameterId, parameterPath.Segments.SkipLast(1).ToImmutableList(), MergeToken(cancellation));
+		return await DriveDataItem.Register.FromDrive(Q3, parameterId, parameterPath.Segments.SkipLast(1).ToImmutableList(), merged.Token);
 	}
 
 	public override async Task<string> WriteRegisterToDrive(Uri parameterPath, string value, bool rawValue, CancellationToken cancellation = default)
@@ -144,7 +145,8 @@ internal class Q3SlimDrive : SlimDrive
     public override async Task<string> ReadFirmwareVersion(Uri parameterPath, CancellationToken cancellation = default)
 	{
         ServiceToken.ThrowIfCancellationRequested();
-        var version = await ReadFirmwareVersion(Q3, MergeToken(cancellation));
+        using var merged = MergeToken(cancellation);
+        var version = await ReadFirmwareVersion(Q3, merged.Token);
 		return version.ToString();
     }
 }
