@@ -31,8 +31,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
         private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// The left handle is kept but never released in Dispose; only the right handle is released
-        /// there.
+        /// The left handle is kept and released in Dispose together with the right handle.
         /// </summary>
         private readonly IDisposableReferenceHandle<Drive> _leftDriveHandle;
         private readonly Drive _leftDrive;
@@ -303,6 +302,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
             {
                 if (disposing)
                 {
+                    _leftDriveHandle.Release();
                     _rightDriveHandle.Release();
                 }
                 isDisposed = true;
