@@ -240,6 +240,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
             }
             catch (Exception e)
             {
+                ButtonsEnabled = true;
                 logger.Error(e);
                 await ShowMessageBoxAsync(GUIStrings.Error, e.Message, MsBox.Avalonia.Enums.Icon.Error);
             }
