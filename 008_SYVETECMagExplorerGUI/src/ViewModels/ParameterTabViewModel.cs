@@ -100,6 +100,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 		public event ButtonEventHandler? DriveAccessComplete;
 
 		private bool isDisposed = false;
+		private bool _lastSaveSucceeded;
 
 		public ParameterTabViewModel(IComProfileService profileService, IActiveUser user, IFilesService filesService, 
 			IRootDriveFactory rootDriveFactory, IDisposableReferenceHandle<Drive> driveHandle, FileInfo? fileInfo = null)
@@ -271,6 +272,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				// As keeps the tab bound to its previous file, or to none.
 				_fileInfo = fileInfo;
 				Header = _fileInfo.Name;
+				_lastSaveSucceeded = true;
 			}
 			catch (Exception ex)
 			{
@@ -351,9 +353,14 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 					var result = await messageBox.ShowWindowDialogAsync(window);
 					if (result == ButtonResult.Yes)
 					{
-						// If the user chooses Yes but then cancels the Save As picker, the tab
-						// still closes without saving.
+						// If the user chooses Yes but then cancels the Save As picker, or the
+						// save fails, the tab stays open.
+						_lastSaveSucceeded = false;
 						await SaveButtonPressedAsync();
+						if (!_lastSaveSucceeded)
+						{
+							return false;
+						}
 					}
 					else if (result == ButtonResult.Cancel)
 					{
