@@ -72,6 +72,7 @@ internal partial class ReadFromDrivePanelViewModel : ViewModelBase, IDisposable
             {
                 await ShowMessageBoxAsync(GUIStrings.Error, e.Message, Icon.Error);
                 logger.Error(e);
+                SelectorVisible = true;
             }
             finally
             {
