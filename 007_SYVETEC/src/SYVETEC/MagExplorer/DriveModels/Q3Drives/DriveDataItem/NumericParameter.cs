@@ -97,11 +97,11 @@ internal record NumericParameter : Register
     /// These indexes must match the field ID positions used when building the list, for example 8
     /// for MaximumValue.
     /// </summary>
-    internal long Max { get => DataPoints[8].LongValue; set => DataPoints[8].LongValue = value; }
-    internal long Min { get => DataPoints[7].LongValue; set => DataPoints[7].LongValue = value; }
-    internal string Units { get => DataPoints[5].Text; set => DataPoints[5].Text = value; }
-    internal uint Precision { get => DataPoints[9].UIntValue; set => DataPoints[9].UIntValue = value; }
-    internal uint Radix { get => DataPoints[10].UIntValue; set => DataPoints[10].UIntValue = value; }
+    internal long Max { get => DataPoints[(int)ParameterFieldId.MaximumValue].LongValue; set => DataPoints[(int)ParameterFieldId.MaximumValue].LongValue = value; }
+    internal long Min { get => DataPoints[(int)ParameterFieldId.MinimumValue].LongValue; set => DataPoints[(int)ParameterFieldId.MinimumValue].LongValue = value; }
+    internal string Units { get => DataPoints[(int)ParameterFieldId.Units].Text; set => DataPoints[(int)ParameterFieldId.Units].Text = value; }
+    internal uint Precision { get => DataPoints[(int)ParameterFieldId.Precision].UIntValue; set => DataPoints[(int)ParameterFieldId.Precision].UIntValue = value; }
+    internal uint Radix { get => DataPoints[(int)ParameterFieldId.Radix].UIntValue; set => DataPoints[(int)ParameterFieldId.Radix].UIntValue = value; }
 
 
     protected override ValueTask<Register> PopulateFromProto(IQ3Com com, Response_Parameter_Info register,
@@ -180,11 +180,11 @@ internal record NumericParameter : Register
     }
 
     /// <summary>
-    /// Checks the current value, at index 4, against the range.
+    /// Checks the current value against the range.
     /// </summary>
     public override bool Validate()
     {
-        var valueToWrite = DataPoints[4].UIntValue;
+        var valueToWrite = DataPoints[(int)ParameterFieldId.CurrentValue].UIntValue;
         return IsValueValid(valueToWrite, out _);
     }
 }

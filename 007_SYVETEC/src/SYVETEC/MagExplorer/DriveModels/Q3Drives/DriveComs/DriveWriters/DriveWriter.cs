@@ -40,7 +40,7 @@ internal static class DriveWriter
 
         await DriveReader.ReadFirmware(com, cancellation);
 
-        ImmutableArray<Register> parametersToWrite = registers.OfType<Register>().Where(reg => !reg.Attributes.HasFlag(RegisterAttributes.ReadOnly) && (allowInvalids || !reg.DataPoints[4].Attributes.HasFlag(PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.DataPoint.DataAttributes.Invalid)) && ParameterFilter.Contains(reg.RegisterID)).ToImmutableArray();
+        ImmutableArray<Register> parametersToWrite = registers.OfType<Register>().Where(reg => !reg.Attributes.HasFlag(RegisterAttributes.ReadOnly) && (allowInvalids || !reg.DataPoints[(int)ParameterFieldId.CurrentValue].Attributes.HasFlag(PluginManager.Models.DriveModel.RegisterTable.TableDataPoint.DataPoint.DataAttributes.Invalid)) && ParameterFilter.Contains(reg.RegisterID)).ToImmutableArray();
         TaskTracker.TaskProgressReporter rootReporter = reporter.DeterminateTask(MagExplorer.Resources.Resources.Shared.WriteToDrive, parametersToWrite.Length);
         await WriteBatch(com, CancelProperty, parametersToWrite, rootReporter, cancellation);
     }
