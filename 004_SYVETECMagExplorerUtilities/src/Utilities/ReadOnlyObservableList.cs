@@ -33,11 +33,11 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
             ncceh.Invoke(this, e);
         });
     }
-    private PropertyChangedEventHandler CollectionChangedHandler(PropertyChangedEventHandler ncceh)
+    private PropertyChangedEventHandler PropertyChangedHandler(PropertyChangedEventHandler pceh)
     {
         return new((sender, e) =>
         {
-            ncceh.Invoke(this, e);
+            pceh.Invoke(this, e);
         });
     }
 
@@ -49,7 +49,7 @@ public class ReadOnlyObservableList<T> : INotifyCollectionChanged, IReadOnlyColl
         add
         {
             if (value == null) return;
-            var hand = CollectionChangedHandler(value);
+            var hand = PropertyChangedHandler(value);
             // Keyed by the caller's delegate, so remove can find the wrapper that was actually
             // attached to the source.
             propertyChangeHandlers[value] = propertyChangeHandlers.TryGetValue(value, out var prev) ? prev + hand : hand;

@@ -108,10 +108,10 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
             // Only the lowest path of each set is compared.
             var thisValueOrdered = _value.Order(comparer);
             var otherValueOrdered = other._value.Order(comparer);
-            var thisFirfst = thisValueOrdered.FirstOrDefault();
+            var thisFirst = thisValueOrdered.FirstOrDefault();
             var otherFirst = otherValueOrdered.FirstOrDefault();
             // Arguments are swapped so the order runs opposite to the path comparison.
-            return comparer.Compare(otherFirst, thisFirfst); //Intentional swap thisFirst with otherFirst
+            return comparer.Compare(otherFirst, thisFirst); //Intentional swap thisFirst with otherFirst
         }
     }
 }
