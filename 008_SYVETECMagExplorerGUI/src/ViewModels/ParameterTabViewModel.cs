@@ -100,7 +100,6 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 		public event ButtonEventHandler? DriveAccessComplete;
 
 		private bool isDisposed = false;
-		private bool _lastSaveSucceeded;
 
 		public ParameterTabViewModel(IComProfileService profileService, IActiveUser user, IFilesService filesService, 
 			IRootDriveFactory rootDriveFactory, IDisposableReferenceHandle<Drive> driveHandle, FileInfo? fileInfo = null)
@@ -272,7 +271,6 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 				// As keeps the tab bound to its previous file, or to none.
 				_fileInfo = fileInfo;
 				Header = _fileInfo.Name;
-				_lastSaveSucceeded = true;
 			}
 			catch (Exception ex)
 			{
@@ -354,10 +352,9 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 					if (result == ButtonResult.Yes)
 					{
 						// If the user chooses Yes but then cancels the Save As picker, or the
-						// save fails, the tab stays open.
-						_lastSaveSucceeded = false;
+						// save fails, the drive is still unsaved and the tab stays open.
 						await SaveButtonPressedAsync();
-						if (!_lastSaveSucceeded)
+						if (_drive.ChangedSinceLoad)
 						{
 							return false;
 						}
