@@ -64,16 +64,13 @@ public class ReadParameter : RootAsyncCommand<ReadParameter.Settings>
         {
             var drive = await driveFactory.MakeConnectionForProfile(profile);
 
-            await ReadValue(drive, uriPath);
+            if (!await ReadValue(drive, uriPath))
+                return 1;
         }
         catch(CommunicationFailureException ex)
         {
             AnsiConsole.Console.WriteExceptionOrMessage(ex);
 
-            return 1;
-        }
-        catch(ReadFailedException)
-        {
             return 1;
         }
         catch(Exception ex)
@@ -86,23 +83,20 @@ public class ReadParameter : RootAsyncCommand<ReadParameter.Settings>
         return 0;
     }
 
-    private static async Task ReadValue(SlimDrive drive, Uri Path)
+    private static async Task<bool> ReadValue(SlimDrive drive, Uri Path)
     {
         // Only a DataRow result counts as a value; any other result, null included, prints the
         // generic error and the command returns 1.
         if(await drive.ReadRegisterFromDrive(Path!) is DataRow val)
         {
             AnsiConsole.MarkupLine("[green]Value:[/] " + val.StringValue);
+            return true;
         }
         else
         {
             AnsiConsole.MarkupLine("[red]" + ErrorOutput.GenericError + "[/]");
-            throw new ReadFailedException();
+            return false;
         }
-    }
-
-    private sealed class ReadFailedException : Exception
-    {
     }
     public class Settings : ReadSettings
     {
