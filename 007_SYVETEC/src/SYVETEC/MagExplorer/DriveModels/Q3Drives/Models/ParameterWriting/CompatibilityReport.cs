@@ -80,10 +80,7 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             // Subscribed after the copy, so the counts are seeded once below and then kept
             // current by the handler on later changes.
             FileParameters.CollectionChanged += MergeParameters_CollectionChanged;
-            ParametersInvalidValueCount = FileParameters.InvalidCount;
-            _writeCompatibilityOverviewList.OverMaximum = FileParameters.OverMaxCount;
-            _writeCompatibilityOverviewList.UnderMinimum = FileParameters.UnderMinCount;
-            _writeCompatibilityOverviewList.InvalidSelection = FileParameters.InvalidSelectionCount;
+            UpdateCounts(FileParameters);
             foreach (DataRow row in FileParameters.Where(x => !x.Validate()))
             {
                 logger.Warn($"{row} is invalid");
@@ -187,11 +184,16 @@ namespace SYVETEC.MagExplorer.DriveModels.Q3Drives.Models.ParameterWriting
             if (sender is Table table)
             {
                 // Only a Table sender is read; other senders leave the counts unchanged.
-                ParametersInvalidValueCount = table.InvalidCount;
-                _writeCompatibilityOverviewList.OverMaximum = table.OverMaxCount;
-                _writeCompatibilityOverviewList.UnderMinimum = table.UnderMinCount;
-                _writeCompatibilityOverviewList.InvalidSelection = table.InvalidSelectionCount;
+                UpdateCounts(table);
             }
+        }
+
+        private void UpdateCounts(Table table)
+        {
+            ParametersInvalidValueCount = table.InvalidCount;
+            _writeCompatibilityOverviewList.OverMaximum = table.OverMaxCount;
+            _writeCompatibilityOverviewList.UnderMinimum = table.UnderMinCount;
+            _writeCompatibilityOverviewList.InvalidSelection = table.InvalidSelectionCount;
         }
 
         private void ActiveUser_OnUpdate(IActiveUser obj) => NotifyPropertyChanged(nameof(CanBypass));
