@@ -22,7 +22,9 @@ internal static class MageRunner
         Spectre.Console.AnsiConsole.Console = console;
         int start = console.Output.Length;
         await using Settings settings = await Settings.LoadAsync();
-        int exitCode = await SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args);
+        // mage is a process of its own beside the desktop program: its start waits for its hosted
+        // services, which must not hold up the desktop program's UI thread.
+        int exitCode = await Task.Run(() => SYVETEC.MagExplorer.Mage.Program.RunAsync(settings, args));
         return (exitCode, console.Output[start..]);
     }
 

@@ -206,6 +206,15 @@ public class DesktopJobTests
                 Picker.Answers.Enqueue(other);
             await GuiApp.Run(tab.CompareCommand.ExecuteAsync(type));
             await GuiApp.Until(() => main.ActiveTab is CompareTabViewModel);
+            if (type != "Drive")
+                continue;
+            // Closing the drive comparison leaves the parameter tab's own parameters in place.
+            main.ActiveTab!.CloseCommand.Execute(null);
+            await GuiApp.Until(() => !main.Tabs.OfType<CompareTabViewModel>().Any());
+            await GuiApp.Run(tab.SaveButtonPressedCommand.ExecuteAsync(null));
+            string csv = Path.ChangeExtension(param, ".csv");
+            Assert.Equal(0, (await MageRunner.RunAsync("file", "export", param, csv)).ExitCode);
+            Assert.Contains("Rated current,P-5,20", File.ReadAllText(csv));
         }
     }
 

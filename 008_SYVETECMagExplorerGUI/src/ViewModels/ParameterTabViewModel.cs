@@ -304,7 +304,7 @@ namespace SYVETEC.MagExplorer.GUI.ViewModels
 			if (rightDrive != null && FileInfo != null)
 			{
 				CreateCompareTabEvent?.Invoke(FileInfo,
-						DisposableReferenceHandle.New(_drive), GUIStrings.Drive, rightDrive);
+						DriveHandle, GUIStrings.Drive, rightDrive);
 			}
 		}
 
