@@ -1,3 +1,5 @@
+using PluginManager.Coms.Profile;
+using SYVETEC.MagExplorer.PluginManager.Coms.Profile;
 using SYVETEC.MagExplorer.Utilities.Utilities;
 
 namespace MagExplorer.Tests.Drive;
@@ -136,6 +138,19 @@ public class DriveJobTests
         {
             Environment.SetEnvironmentVariable("LMFLASH", previousTool);
         }
+    }
+
+    [Fact]
+    public async Task AJobStartedDuringAnExclusiveRunIsCancelledAndLeavesTheLinkFree()
+    {
+        using var session = new DriveSession();
+        var profile = new SerialProfile(new SerialInfo("Drive", DriveSession.Port, "", "", DriveSession.Port, [], [], [], []), DriveSession.Port, "DeviceID=" + DriveSession.Port);
+
+        // A firmware write runs exclusively; a job asking for the link meanwhile is cancelled, and
+        // the write still ends and gives the link back.
+        await profile.RunExclusiveTask(_ => Assert.ThrowsAnyAsync<OperationCanceledException>(() => profile.RunComTask((_, _) => Task.CompletedTask, default)))
+            .WaitAsync(TimeSpan.FromSeconds(20));
+        await profile.RunComTask((_, _) => Task.CompletedTask, default).WaitAsync(TimeSpan.FromSeconds(20));
     }
 
     /// <summary>An unsigned firmware package: a manifest and one firmware file.</summary>

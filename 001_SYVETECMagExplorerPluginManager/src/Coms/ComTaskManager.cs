@@ -101,12 +101,11 @@ class ComTaskManager
     private async Task<(ComWrapper com, CancellationToken)> GetCom(ComProfile profile, CancellationToken token)
     {
         await ComWrapperSemaphore.WaitAsync(token);
-        // Checked after taking the semaphore; throwing here happens outside the try, so the
-        // semaphore is not released.
-        TaskCanceller.Token.ThrowIfCancellationRequested();
-        token.ThrowIfCancellationRequested();
         try
         {
+            // Checked after taking the semaphore; throwing here still releases it below.
+            TaskCanceller.Token.ThrowIfCancellationRequested();
+            token.ThrowIfCancellationRequested();
             if (Com == null || !Com.IsConnected)
                 Com = await profile.GetConnection(token);
 
