@@ -77,6 +77,10 @@ public class DriveJobTests
         // An id the drive lacks gives the filled message and writes nothing.
         Assert.Equal(0, await session.Mage("write", "par", "30", "--id", "99"));
         Assert.Contains("Write Failed 30 Error after writing 0 parameters. Error reading response for 99.", session.Output);
+
+        // Without an id the write fails, and the exit code says so.
+        Assert.Equal(1, await session.Mage("write", "par", "30"));
+        Assert.Contains("doesn't have the parameter", session.Output);
     }
 
     [Fact]

@@ -76,10 +76,12 @@ public class WriteParameter : RootAsyncCommand<WriteParameter.Settings>
         catch (SYVETEC.MagExplorer.PluginManager.Utilities.TaskTracker.CommunicationFailureException e)
         {
             AnsiConsole.Console.WriteExceptionOrMessage(e);
+            return (int)ZalroRelExitCode.InvalidComPort;
         }
         catch (Exception e)
         {
             AnsiConsole.Console.WriteExceptionOrMessage(e);
+            return (int)ZalroRelExitCode.InvalidComPort;
         }
 
         return (int)ZalroRelExitCode.Success;
