@@ -237,9 +237,10 @@ internal sealed class RegisterTable : Table<Register>
             throw new NotSupportedException();
         }
         var item = value;
+        var old = Registers[index];
         Registers[index] = item;
 
-        CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, item, index));
+        CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, item, old, index));
     }
 
     public override Register this[Uri Path] => Registers[Path];
@@ -421,7 +422,7 @@ internal sealed class RegisterTable : Table<Register>
         if (dataRow.RowIdentifier == 0)
         {
             UpdateQ3User(dataRow);
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset, dataRow));
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
         else
         {
@@ -463,8 +464,10 @@ internal sealed class RegisterTable : Table<Register>
             var pth = ImmutableList.CreateBuilder<string>();
             pth.AddRange(Path);
             pth.Add(id.ToString());
-            // Only the register's own path list grows; the table's path index is not updated here.
-            dr.Path.Add(PluginManager.Utilities.UriUtils.PathToUri(pth.ToImmutableList()));
+            // The register's own path list and the table's path index both get the new path.
+            var uri = PluginManager.Utilities.UriUtils.PathToUri(pth.ToImmutableList());
+            if (dr.Path.Add(uri))
+                Registers.AddPathForId(uri, id);
             return true;
         }
         return false;
@@ -540,9 +543,12 @@ internal sealed class RegisterTable : Table<Register>
         protected override void InsertItem(int index, Register item)
         {
             base.InsertItem(index, item);
-            // Only the first path is indexed on insert, while SetItem and RemoveItem handle every
-            // path; a path already in the index makes Add throw after the item was stored.
-            PathToId.Add(item.Path.First(), GetKeyForItem(item));
+            // Every path is indexed, as in SetItem and RemoveItem; a path already in the index
+            // makes Add throw after the item was stored.
+            foreach (var pth in item.Path)
+            {
+                PathToId.Add(pth, GetKeyForItem(item));
+            }
         }
 
         public void AddPathForId(Uri Path, uint id)
