@@ -183,7 +183,10 @@ namespace SYVETEC.MagExplorer.PluginManager.Models.DriveModel.RegisterTable.Tabl
 			{
 				if (validator.ValidateNew(newData, out Uri? newUri))
 				{
+					var old = this with { };
 					this.Value = newUri;
+					_attributes |= DataAttributes.Unsaved;
+					NotifyChanged(old);
 					return true;
 				}
 			}
